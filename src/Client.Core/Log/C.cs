@@ -1,0 +1,7 @@
+namespace PRITENIX.Log
+{
+    public class C
+    {
+        public const string LogPath = @"C:\";
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace EvraDor
+{
+    public class IntToEmptyDefaltStringConverter : BaseValueConverter<IntToEmptyDefaltStringConverter>
+    {
+        public override object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+
+            if ((int)value != 99999999)
+            {
+                return ((int)value).ToString("#,##0");
+            }
+            else
+            {
+                return "";
+            }
+
+        }
+        public override object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace EvraDor
+{
+    public class DB_SQLITE
+    {
+        public DB_SQLITE()
+        {
+        }
+    }
+}

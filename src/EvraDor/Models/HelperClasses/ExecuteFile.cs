@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+using EvraDor.E;
+using EvraDor.Synchronizator.Classes.SG;
+using EvraDor.Synchronizator.Models;
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.Rendering;
+using Application = System.Windows.Application;
+
+namespace EvraDor.Models.HelperClasses;
+
+public static class ExecuteFile
+{
+    private static List<string> TempFiles = new();
+
+    public static byte[] GetPDF(eis_salesorder orderd)
+    {
+        byte[] FileChunks = null;
+        var results = new Dictionary<string, string>();
+        var ResultsNext = new Dictionary<int, Dictionary<string, string>>();
+
+        OrdersPDF iPar = new();
+        var document = iPar.start(orderd);
+        // Initialize renderer and output device
+        document.UseCmykColor = true;
+        var pdfRenderer = new PdfDocumentRenderer(true);
+        pdfRenderer.Document = document;
+
+        pdfRenderer.RenderDocument();
+
+        using (var stream = new MemoryStream())
+        {
+            pdfRenderer.Save(stream, true);
+            FileChunks = stream.ToArray();
+        }
+
+        return FileChunks;
+    }
+
+
+    private static string GetTempFile(string fileExtension)
+    {
+        return GetTempFile(Guid.NewGuid().ToString(), fileExtension);
+    }
+
+    private static string GetTempFile(string sName, string fileExtension)
+    {
+        var fileName = string.Format("{0}.{1}", sName, fileExtension);
+        return Path.Combine(Path.GetTempPath(), fileName);
+    }
+
+
+    public static void OpenBrowser(string url)
+    {
+        if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform
+                .Windows))
+        {
+            var psi = new ProcessStartInfo(url) { UseShellExecute = true };
+            Process.Start(psi);
+        }
+        else if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices
+                     .OSPlatform.Linux))
+        {
+            Process.Start("xdg-open", url);
+        }
+        else if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices
+                     .OSPlatform.OSX))
+        {
+            Process.Start("open", url);
+        }
+    }
+
+    public static void OpenFileFromResourceAsFORMAT(string DATAID_Soubor, FileType filetype)
+    {
+        try
+        {
+            var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
+            if (!File.Exists(sNewDir))
+            {
+                var doc2Shart = Application.GetResourceStream(new Uri(DATAID_Soubor));
+                // ... Write it to a byte string.
+                var array = ReadFully(doc2Shart.Stream);
+
+                File.WriteAllBytes(sNewDir, array);
+            }
+
+            OpenBrowser(sNewDir);
+        }
+        catch
+        {
+        }
+    }
+
+    public static string GetFileFromResourceAsFORMAT(string DATAID_Soubor, FileType filetype)
+    {
+        try
+        {
+            var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
+            if (!File.Exists(sNewDir))
+            {
+                var doc2Shart = Application.GetResourceStream(new Uri(DATAID_Soubor));
+                // ... Write it to a byte string.
+                var array = ReadFully(doc2Shart.Stream);
+
+                File.WriteAllBytes(sNewDir, array);
+            }
+
+            return sNewDir;
+        }
+        catch
+        {
+        }
+
+        return "";
+    }
+
+    private static byte[] ReadFully(Stream input)
+    {
+        var buffer = new byte[16 * 1024];
+        using (var ms = new MemoryStream())
+        {
+            int read;
+            while ((read = input.Read(buffer, 0, buffer.Length)) > 0)
+                ms.Write(buffer, 0, read);
+            return ms.ToArray();
+        }
+    }
+
+    private static string FileNameAndDirectory(string sDataID, FileType filetype)
+    {
+        var sLocalDirectory = Path.Combine(OS_Konfigurace.getAppDataDirectory(), "tmp");
+        if (!Directory.Exists(sLocalDirectory))
+            Directory.CreateDirectory(sLocalDirectory);
+
+        var sNewFile = new FileInfo(sDataID).Name;
+        switch (filetype)
+        {
+            case FileType.JPG:
+                sNewFile += ".jpg";
+                break;
+            case FileType.PDF:
+                sNewFile += ".pdf";
+                break;
+            case FileType.GIF:
+                sNewFile += ".gif";
+                break;
+            default:
+                sNewFile += ".pdf";
+                break;
+        }
+
+        string sNewDir = Path.Combine(sLocalDirectory, sNewFile);
+        return sNewDir;
+    }
+
+
+    public static void OpenFileDataIdPAthInWebBrowserAsFORMAT(string DATAID_Soubor, FileType filetype)
+    {
+        if (!Equals(DATAID_Soubor, null) && DATAID_Soubor.Length > 0)
+            try
+            {
+                if (File.Exists(DATAID_Soubor))
+                {
+                    var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
+
+                    if (!File.Exists(sNewDir))
+                        File.Copy(DATAID_Soubor, sNewDir);
+
+                    OpenBrowser(sNewDir);
+                }
+            }
+            catch (Exception exc)
+            {
+            }
+    }
+
+    public static void TryOpenFile(string filename, string extension, byte[] filecontent)
+    {
+        var tempFilePath = GetTempFile(filename, extension);
+        File.WriteAllBytes(tempFilePath, filecontent);
+
+        if (File.Exists(tempFilePath)) OpenBrowser(tempFilePath);
+    }
+
+    public static void CleanUpTempFiles()
+    {
+        for (var i = 0; i < TempFiles.Count; i++)
+        {
+            var filepath = TempFiles[i];
+            try
+            {
+                File.Delete(filepath);
+
+                TempFiles.RemoveAt(i);
+                i--;
+            }
+            catch (Exception exc)
+            {
+            }
+        }
+    }
+}

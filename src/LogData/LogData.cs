@@ -1,0 +1,9 @@
+namespace PRITENIX.Log
+{
+    public enum LogEntry_Level
+    {
+        LevelLow,
+        LevelMiddle,
+        LevelHigh,
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace MelriRex.HUB
+{
+    public enum PriceType
+    {
+        Action,
+        DPC,
+        Base
+    }
+
+}

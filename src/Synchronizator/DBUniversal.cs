@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Data;
+using OS_LandaTor_Dalteto.Synchronizator.PogData;
+using System.Text;
+using EvraDor;
+using static EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Configuration;
+using EvraDor.Synchronizator.Classes;
+using EvraDor.Synchronizator.PogData;
+using EvraDor.Synchronizator.DB;
+using OS_LandaTor_Dalteto;
+
+namespace OS_LandaTor_Dalteto.Synchronizator
+{
+    class DBUniversal
+    {
+        public static bool isDatabaseReady(DBType dbType, string sUserExtId, string sCustomerExtId, ref string sError)
+        {
+            return SQLiteFunctions.isDatabaseready(dbType, sUserExtId, sCustomerExtId, ref sError);
+        }
+
+        public static void ClearRegistration()
+        {
+            SQLiteFunctions.ClearRegistration(DBType.PRIVATE_DATA);
+        }
+
+        public static int getMonthStamp()
+        {
+            return SQLiteFunctions.getMonthStamp(DBType.PRIVATE_DATA);
+        }
+
+        private static int DeleteTable(ValidatorMode _mode, ref PogTableInfo pti)
+        {
+            StringBuilder sbIDs = new StringBuilder();
+            bool first = true;
+
+            Dictionary<int, DataRow> dRowRemoved = new Dictionary<int, DataRow>();
+            string sWhere = "";
+            int iFormalNumber = 0;
+
+            foreach (DataRow drRow in pti.DATA.XXXXDataTable.Rows)
+                if (drRow.RowState == DataRowState.Deleted)
+                {
+                    iFormalNumber++;
+                    dRowRemoved.Add(iFormalNumber, drRow);
+
+                    if (!first)
+                    {
+                        sbIDs.Append(",");
+                        first = false;
+                    }
+
+                    sbIDs.Append(drRow[pti.DBISPrimaryKeyName()]);
+                }
+            SQLiteFunctions.SQLiteWriteTable(_mode, pti, sWhere);
+
+            foreach (KeyValuePair<int, DataRow> kvRow in dRowRemoved)
+            {
+                pti.DATA.XXXXDataTable.Rows.Remove(kvRow.Value);
+            }
+
+
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using static PRITENIX.FS;
+namespace PRITENIX
+{
+    public enum FileStorage
+    {
+        LocalApplicationData,
+        CommonApplicationData,
+        ApplicationData,
+        RootC_PritenixTech,
+        RootC_
+    }
+}
