@@ -1,4 +1,3 @@
-using OS_LandaTor_Dalteto.Installers;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using EvraDor;
 using EvraDor.Synchronizator.Classes;
@@ -12,8 +11,7 @@ using PRITENIX.Log;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
-using static OS_LandaTor_Dalteto.G;
-using PRITENIX.Service;
+using OS_LandaTor_Dalteto.G;
 using PRITENIX;
 
 namespace EvraDor.Synchronizator.Classes

@@ -1,5 +1,4 @@
 using rentanix.G;
-using PRITENIX.Service;
 using Newtonsoft.Json;
 using System;
 using System.Management;

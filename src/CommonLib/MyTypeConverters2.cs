@@ -1,5 +1,7 @@
 using EvraDor.E;
 using OS_LandaTor_Dalteto.G;
+using MyDefaultColors = OS_LandaTor_Dalteto.G.C;
+using MyMethods = PRITENIX.U;
 using System;
 using System.Collections;
 using System.Globalization;

@@ -1,7 +1,6 @@
 using EvraDor.DataModels;
 using EvraDor.DI;
 using EvraDor.G;
-using EvraDor.Models.EshopModels;
 using EvraDor.Pages;
 using EvraDor.Synchronizator.Classes;
 using EvraDor.ViewModels;

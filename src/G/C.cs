@@ -5,10 +5,7 @@ using EvraDor.ViewModels;
 using MelriRex.HUB;
 using System.Windows;
 using System.Windows.Media;
-using Dna;
-using EvraDor.V;
 using System.Collections.Generic;
-using static OS_LandaTor_Dalteto.R;
 
 namespace OS_LandaTor_Dalteto.G {
     public static class C {

@@ -3,6 +3,13 @@ using System.Runtime.InteropServices;
 
 namespace OS_LandaTor_Dalteto
 {
+    [StructLayout(LayoutKind.Sequential)]
+    public struct POINT
+    {
+        public int X;
+        public int Y;
+    }
+
     /// <summary>
     /// POINT and MINMAXINFO are used to correctly set sizes for our own WindowChrome...
     /// This fixes issues with the app window being too large when MainWindow is maximized.

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using System.Data;
-using OS_LandaTor_Dalteto.Synchronizator.PogData;
 using System.Text;
 using EvraDor;
 using static EvraDor.Synchronizator.Classes.SE;
-using static EvraDor.Configuration;
 using EvraDor.Synchronizator.Classes;
-using EvraDor.Synchronizator.PogData;
-using EvraDor.Synchronizator.DB;
 using OS_LandaTor_Dalteto;
 
 namespace OS_LandaTor_Dalteto.Synchronizator

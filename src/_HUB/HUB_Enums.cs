@@ -61,7 +61,10 @@ namespace MelriRex.HUB
         User = 0,
         OZ_limited = 1,
         OZ_full = 2,
-        Katalog = 4
+        Katalog = 4,
+        Admin = 8,
+        Nadrizeny = 16,
+        Spravce = 32
     }
 
     public enum OrderState

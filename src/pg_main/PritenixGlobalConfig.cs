@@ -1,4 +1,3 @@
-using static PRITENIX.FS;
 namespace PRITENIX
 {
     public enum FileStorage

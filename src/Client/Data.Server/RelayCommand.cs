@@ -5,6 +5,7 @@ namespace PRITENIX
     public class RelayCommand : System.Windows.Input.ICommand
     {
         private Action mAction;
+        private Func<bool> mCanExecute;
 
         public event EventHandler CanExecuteChanged = (sender, e) => { };
 
@@ -13,7 +14,13 @@ namespace PRITENIX
             mAction = action;
         }
 
-        public bool CanExecute(object parameter) => true;
+        public RelayCommand(Action action, Func<bool> canExecute)
+        {
+            mAction = action;
+            mCanExecute = canExecute;
+        }
+
+        public bool CanExecute(object parameter) => mCanExecute?.Invoke() ?? true;
 
         public void Execute(object parameter)
         {

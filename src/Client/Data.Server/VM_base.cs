@@ -18,13 +18,13 @@ namespace PRITENIX
 {
     // INotifyPropertyChanged 
     // https://docs.microsoft.com/en-us/dotnet/desktop/wpf/data/how-to-implement-property-change-notification?view=netframeworkdesktop-4.8#example
-    public class VM_base : INotifyPropertyChanged
+    public partial class VM_base : INotifyPropertyChanged
     {
         public VM_base() { }
 
         #region Property Changes
 
-        public void OnPropertyChanged(string name)
+        public void OnPropertyChanged([CallerMemberName] string name = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }

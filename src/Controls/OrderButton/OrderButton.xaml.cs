@@ -11,7 +11,7 @@ namespace EvraDor.Controls
     /// </summary>
     public partial class OrderButton : Button
     {
-        public static readonly DependencyProperty OrderTypeProperty = DependencyProperty.Register("PoziceIkony", typeof(WorkOrder), typeof(OrderButton), new UIPropertyMetadata(WorkOrder.Order_A));
+        public static readonly DependencyProperty OrderTypeProperty = DependencyProperty.Register("OrderType", typeof(WorkOrder), typeof(OrderButton), new UIPropertyMetadata(WorkOrder.Order_A));
 
         public WorkOrder OrderType
         {

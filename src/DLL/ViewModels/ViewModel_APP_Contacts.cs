@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using System.Windows;
 using EvraDor.Synchronizator;
 using EvraDor.Synchronizator.Models;
-using EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SE;
 using EvraDor.DataModels;
 using OS_LandaTor_Dalteto.G;
 using System.Windows.Threading;

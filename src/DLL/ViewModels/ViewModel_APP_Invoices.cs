@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Data;
 using EvraDor.Synchronizator;
 using EvraDor.Synchronizator.Models;
-using EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SE;
 using EvraDor.DataModels;
 using OS_LandaTor_Dalteto.G;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;

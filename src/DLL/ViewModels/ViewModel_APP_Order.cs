@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Data;
 using EvraDor.Synchronizator;
 using EvraDor.Synchronizator.Models;
-using EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SE;
 using EvraDor.DataModels;
 using OS_LandaTor_Dalteto.G;
 using System.Windows.Threading;
@@ -16,7 +16,7 @@ using System.Windows.Input;
 using EvraDor.E;
 namespace EvraDor.ViewModels
 {
-    public class VM_APP_Order : VM_APP_base
+    public class VM_APP_Order : VM_APP_base, VM_ProductList
     {
         DispatcherTimer FulltextTimer = new DispatcherTimer();
         private Predicate<object> prPRODUKTY_filtr;

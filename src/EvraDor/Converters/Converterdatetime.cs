@@ -1,8 +1,6 @@
-using EvraDor.Settings;
 using System;
 using System.Globalization;
 using System.Windows.Controls;
-using static MelriRex.Server_Methods;
 
 namespace EvraDor
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using static MelriRex.HUB;
+using MelriRex.HUB;
 
 namespace EvraDor
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
 using EvraDor.Synchronizator.Models;
-using SPOL.Tools;
 
 namespace EvraDor
 {

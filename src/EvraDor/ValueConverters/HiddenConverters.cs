@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using EvraDor.Synchronizator.Models;
-using SPOL.Tools;
 
 namespace EvraDor
 {

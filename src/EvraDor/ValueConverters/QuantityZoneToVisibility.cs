@@ -1,5 +1,4 @@
 using LandaTor_Dalteto.G;
-using SPOL.Tools;
 using System;
 using System.Windows;
 using System.Windows.Controls;

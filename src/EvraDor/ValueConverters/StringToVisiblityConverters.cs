@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 using EvraDor.Synchronizator.Models;
-using SPOL.Tools;
 
 namespace EvraDor
 {

@@ -1,6 +1,5 @@
 using MelriRex.HUB;
 using EvraDor.Synchronizator.Models;
-using SPOL.Tools;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -15,7 +14,7 @@ namespace EvraDor
             VM_eis_product product = (VM_eis_product)value;
             if (!Equals(product, null))
             {
-                if (product.WarehouseQtyZone == OS_LandaTor_Dalteto.G.QuantityZone.Zero)
+                if (product.WarehouseQtyZone == LandaTor_Dalteto.G.QuantityZone.Zero)
                 {
                     return "";
                 }
@@ -40,7 +39,7 @@ namespace EvraDor
             VM_eis_product product = (VM_eis_product)value;
             if (!Equals(product, null))
             {
-                if (product.WarehouseQtyZone == OS_LandaTor_Dalteto.G.QuantityZone.Zero)
+                if (product.WarehouseQtyZone == LandaTor_Dalteto.G.QuantityZone.Zero)
                 {
                     return "";
                 }

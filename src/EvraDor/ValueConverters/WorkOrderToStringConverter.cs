@@ -1,5 +1,4 @@
 using MelriRex.HUB;
-using SPOL.Tools;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

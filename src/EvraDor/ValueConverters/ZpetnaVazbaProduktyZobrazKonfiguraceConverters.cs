@@ -1,4 +1,3 @@
-using SPOL.Tools;
 using System;
 using System.Windows;
 using System.Windows.Controls;

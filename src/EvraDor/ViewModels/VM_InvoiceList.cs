@@ -1,5 +1,4 @@
 using EvraDor.E;
-using EvraDor.Forms.WND;
 using EvraDor.Synchronizator.Models;
 using EvraDor.ViewModels.DLG;
 using PRITENIX;

@@ -1,6 +1,5 @@
 using EvraDor.DataModels;
 using EvraDor.DI;
-using EvraDor.Forms.WND;
 using PRITENIX;
 using System;
 using System.Collections.Generic;

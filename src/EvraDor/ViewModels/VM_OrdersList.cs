@@ -1,6 +1,5 @@
 using EvraDor.DI;
 using EvraDor.E;
-using EvraDor.Forms.WND;
 using EvraDor.Synchronizator.Models;
 using EvraDor.ViewModels.DLG;
 using PRITENIX;
@@ -213,7 +212,13 @@ namespace EvraDor.ViewModels
         }
         #endregion
 
-
+        /// <summary>
+        /// Po změně vybrané objednávky oznámí příkazy, které na ní závisejí.
+        /// </summary>
+        void Fire_CommandsAndFlags()
+        {
+            OnPropertyChanged(nameof(SelectDone_BackToStartCommand));
+        }
     }
 
 }

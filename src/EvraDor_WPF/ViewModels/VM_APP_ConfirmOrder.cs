@@ -2,7 +2,6 @@ namespace EvraDor.ViewModels
 {
     using LandaTor_Dalteto.G;
     using EvraDor.DataModels;
-    using EvraDor.DI;
     using EvraDor.Synchronizator.Models;
     using EvraDor.ViewModels;
     using System;

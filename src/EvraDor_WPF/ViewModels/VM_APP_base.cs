@@ -2,7 +2,6 @@ namespace EvraDor.ViewModels
 {
     using LandaTor_Dalteto;
     using EvraDor.DataModels;
-    using EvraDor.DI;
     using System;
     using System.ComponentModel;
     using System.Threading.Tasks;

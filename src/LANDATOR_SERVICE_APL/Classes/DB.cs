@@ -7,12 +7,7 @@ using EvraDor.Models;
 using EvraDor.Synchronizator.Classes;
 using MelriRex.HUB;
 using rentanix;
-using Dna;
-using Pritenix.Database;
 using Microsoft.Data.Sqlite;
-using static Pritenix.Database.SQLite_Pritenix;
-using static Pritenix.Classes.OPERATION_SYSTEM_Pritenix;
-using static Pritenix.Classes.dnOptions;
 using static EvraDor.DI.DI;
 
 namespace OS_LandaTor_Dalteto.Synchronizator.Classes
@@ -141,7 +136,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         {
             string actkey = getActKeyx(dbType);
             if (actkey.Length > 0)
-                return G.HG.StringToMD5(actkey);
+                return rentanix.G.HG.StringToMD5(actkey);
             else return "";
         }
 

@@ -4,8 +4,8 @@ using EvraDor;
 using EvraDor.Data;
 using EvraDor.DataModels;
 using EvraDor.DI;
-using EvraDor.Exceptions;
 using EvraDor.G;
+using U = EvraDor.G.U;
 using EvraDor.HUB;
 using EvraDor.Models;
 using EvraDor.Synchronizator.Classes;
@@ -29,6 +29,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using static EvraDor.G.U;
+using static EvraDor.DI.DI;
 using static PRITENIX.VM_base;
 using static System.Net.Mime.MediaTypeNames;
 

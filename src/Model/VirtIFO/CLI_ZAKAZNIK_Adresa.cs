@@ -4,7 +4,9 @@ namespace MelriRex.HUB
     {
         CustomerOwn = 3,
         Landator = 1,
-        Spedice = 2
+        Spedice = 2,
+        NakladakoveOtevrene = 4,
+        NakladakoveKrytePlachtou = 5
     }
 
     public enum SalesOrderPayment
@@ -12,7 +14,10 @@ namespace MelriRex.HUB
         Invoice = 0,
         InAdvance = 1,
         OnDelivery = 2,
-        CashToOZ = 3
+        CashToOZ = 3,
+        Hotove1 = 4,
+        Hotove2 = 5,
+        Privat = 6
     }
 
 }

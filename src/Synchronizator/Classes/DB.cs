@@ -221,7 +221,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                     o_line.isDovykryvat = true;
                                     o_line.Vlozit = o_line.Quantity - o_line.Dodano;
                                 }
-                                else if (solvedAs == SolvedAs.NONE || solvedAs == SolvedAs.Vyresena)
+                                else if (solvedAs == SolvedAs.Neresit || solvedAs == SolvedAs.PridanoDoKosiku)
                                 {
                                     o_line.StavDodani = OrderLineDeliveryState.Nevykryto_OK;
                                     o_line.StavPolozkyObjednavky = StavPolozkyObjednavky.Vyresena;

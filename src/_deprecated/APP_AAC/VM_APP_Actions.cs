@@ -1,7 +1,6 @@
 namespace EvraDor.ViewModels
 {
     using EvraDor.DataModels;
-    using EvraDor.DI;
     using System;
     using System.ComponentModel;
     using System.Threading.Tasks;

@@ -7,7 +7,6 @@ namespace EvraDor.ViewModels
     using PRITENIX;
     using System.Runtime.CompilerServices;
     using System.Text.Json.Serialization;
-    using static EvraDor.E.E_Screen;
 
     public class VM_CategoryList_base : VM_base
     {

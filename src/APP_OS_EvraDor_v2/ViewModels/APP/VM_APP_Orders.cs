@@ -9,19 +9,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using EvraDor.Classes;
 using EvraDor.Data;
 using EvraDor.DI;
 using EvraDor.Synchronizator.Classes;
-using EvraDor.Synchronizator.Jobs;
 using EvraDor.Synchronizator.Models;
-using EvraDor.Synchronizator.Properties;
-using EvraDor.Utils;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using Sentry;
 using Sentry.Protocol;
 using PRITENIX;
-using static PRITENIX.PRITENIX;
 #endregion
 
 namespace EvraDor.ViewModels

@@ -1,8 +1,8 @@
 using EvraDor.Synchronizator.Models;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -147,7 +147,7 @@ namespace EvraDor.Models.HelperClasses
         void PAGE_HEADER(Section section)
         {
             var base64 = EvraDor.G.U.LoadImage("EvraDor.AppData." + OS_LandaTor_Dalteto.G.C.DATAID_IMG_PRO_PDF_OBJEDNAVKY);
-            string filename = EvraDor.G.U.MigraDocFilenameFromByteArray(base64);
+            var filename = EvraDor.G.U.MigraDocFilenameFromByteArray(base64);
 
 
             Image image = section.Headers.Primary.AddImage(filename);

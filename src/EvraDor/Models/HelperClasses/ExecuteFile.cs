@@ -4,10 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows;
 using EvraDor.E;
-using EvraDor.Synchronizator.Classes.SG;
+using static EvraDor.Synchronizator.Classes.SG;
 using EvraDor.Synchronizator.Models;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.Rendering;
 using Application = System.Windows.Application;
 
 namespace EvraDor.Models.HelperClasses;

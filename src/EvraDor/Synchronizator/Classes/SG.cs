@@ -1,9 +1,7 @@
 using rentanix.G;
 using OS_LandaTor_Dalteto.Synchronizator;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
-using EvraDor.Classes;
 using EvraDor.L;
-using EvraDor.Log;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,9 +10,7 @@ using System.Linq;
 using System.Reflection.Emit;
 using System.Resources;
 using EvraDor;
-using Dna;
 using PRITENIX.Log;
-using PRITENIX.G;
 using System.Windows.Media.Imaging;
 using EvraDor.ViewModels;
 
@@ -169,7 +165,7 @@ namespace EvraDor.Synchronizator.Classes
 
                     PogFiles.POGFileInitParameters(pti);
 
-                    if (pti.SyncType == SE.TableTypes.SYNC)
+                    if (pti.SyncType == SE.SyncType.Synced)
                     {
                         if (DB.SQLiteValidateTable(SE.ValidatorMode.SYNC, pti) > 0)
                             DB.SyncStatus = SE.SyncStatusType.Corrupt;

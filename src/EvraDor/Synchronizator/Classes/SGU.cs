@@ -1,4 +1,3 @@
-using Dna;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

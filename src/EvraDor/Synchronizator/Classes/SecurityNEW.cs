@@ -356,7 +356,7 @@ namespace EvraDor.Synchronizator.Classes
                     obfuscator.Append(key[i]);
 
             }
-            return obfuscator.ToString().StringToMD5();
+            return HG.StringToMD5(obfuscator.ToString());
         }
 
         public static string getPublicDbKey()

@@ -1,7 +1,7 @@
 using EvraDor.DI;
 using EvraDor.E;
 using EvraDor.G;
-using EvraDor.Model;
+using U = EvraDor.G.U;
 using EvraDor.Synchronizator.Models;
 using EvraDor.ViewModels;
 using LandaTor_Dalteto.G;

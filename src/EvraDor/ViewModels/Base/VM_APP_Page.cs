@@ -2,7 +2,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Data;
-using static PRITENIX.PRITENIX;
 #endregion
 namespace EvraDor.ViewModels;
 public class VM_APP_page : VM_APP_base

@@ -4,7 +4,6 @@ using EvraDor.ViewModels;
 using System.Windows;
 using PRITENIX.Log;
 using EvraDor.L;
-using PRITENIX.G;
 
 namespace EvraDor.Pages
 {

@@ -1,4 +1,3 @@
-using EvraDor.exceptions;
 
 namespace OS_LandaTor_Dalteto.Synchronizator;
 

@@ -8,28 +8,18 @@ using System.Linq;
 using System.Xml.XPath;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using System.Windows;
-using EvraDor.D;
 using EvraDor.G;
-using EvraDor.SE;
-using EvraDor.Synchronizator.Classes.SG;
-using Q = EvraDor.Synchronizator.Classes.SE.Query;
+using static EvraDor.Synchronizator.Classes.SG;
 using SE = EvraDor.Synchronizator.Classes.SE;
-using C = EvraDor.Synchronizator.Classes.SG.OS_Konfigurace;
 using DI = EvraDor.DI.DI;
-using O=EvraDor.O;
 using EvraDor.E;
 using Microsoft.Data.Sqlite;
 using System.Collections.ObjectModel;
 using Microsoft.EntityFrameworkCore;
-using EvraDor.Application;
 using EvraDor.ViewModels;
 using EvraDor.Synchronizator.Models;
 using EvraDor.HUB;
-using EvraDor.Synchronizator.TransferObjects;
-using EvraDor.Windows.Orders;
 using System.Security.Cryptography;
-using EvraDor.EF.V1;
-using EvraDor.Misc;
 using Sentry;
 
 namespace OS_LandaTor_Dalteto.Synchronizator.Classes
@@ -383,12 +373,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             {
                 if (!DisableConnection)
                 {
-                    dbConSyncINDIVIDUAL = new SqliteConnection(C.Sync_Individual.getDBConnectionstring());
+                    dbConSyncINDIVIDUAL = new SqliteConnection(OS_Konfigurace.Sync_Individual.getDBConnectionstring());
                     dbConSyncINDIVIDUAL.Open();
-                    SetPassword(dbConSyncINDIVIDUAL, C.Private.DBPassword);
-                    dbConData_INDIVIDUAL = new SqliteConnection(C.Private_Individual.getDBConnectionstring());
+                    SetPassword(dbConSyncINDIVIDUAL, OS_Konfigurace.Private.DBPassword);
+                    dbConData_INDIVIDUAL = new SqliteConnection(OS_Konfigurace.Private_Individual.getDBConnectionstring());
                     dbConData_INDIVIDUAL.Open();
-                    SetPassword(dbConData_INDIVIDUAL, C.Private.DBPassword);
+                    SetPassword(dbConData_INDIVIDUAL, OS_Konfigurace.Private.DBPassword);
                 }
 
                 return true;
@@ -450,21 +440,21 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     OS_DBConfig oldDB = new OS_DBConfig(oldDBfileName);
                     if (!File.Exists(oldDB.getDBFullPath()))
                     {
-                        DeleteRemainingDBfiles(new List<string> { C.Local.getDBFullPath() });
+                        DeleteRemainingDBfiles(new List<string> { OS_Konfigurace.Local.getDBFullPath() });
                         File.Create(oldDB.getDBFullPath());
                     }
                     #endregion
-                    dbConPrivate = new SqliteConnection(C.Private.getDBConnectionstring());
+                    dbConPrivate = new SqliteConnection(OS_Konfigurace.Private.getDBConnectionstring());
                     dbConPrivate.Open();
-                    SetPassword(dbConPrivate, C.Private.DBPassword);
+                    SetPassword(dbConPrivate, OS_Konfigurace.Private.DBPassword);
 
-                    dbConPublic = new SqliteConnection(C.Public.getDBConnectionstring());
+                    dbConPublic = new SqliteConnection(OS_Konfigurace.Public.getDBConnectionstring());
                     dbConPublic.Open();
-                    SetPassword(dbConPublic, C.Public.DBPassword);
+                    SetPassword(dbConPublic, OS_Konfigurace.Public.DBPassword);
 
-                    dbConSync_PUBLIC = new SqliteConnection(C.Sync.getDBConnectionstring());
+                    dbConSync_PUBLIC = new SqliteConnection(OS_Konfigurace.Sync.getDBConnectionstring());
                     dbConSync_PUBLIC.Open();
-                    SetPassword(dbConSync_PUBLIC, C.Sync.DBPassword);
+                    SetPassword(dbConSync_PUBLIC, OS_Konfigurace.Sync.DBPassword);
                 }
                 
                 return true;

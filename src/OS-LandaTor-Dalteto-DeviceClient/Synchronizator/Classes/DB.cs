@@ -1,10 +1,8 @@
 using EvraDor.DI;
-using EvraDor.LL.LogedUserLib.Models;
 using EvraDor.Models;
 using EvraDor.Synchronizator.Models;
 using EvraDor.ViewModels;
 using EvraDor.HUB;
-using Dna;
 using MelriRex.HUB;
 using OS_LandaTor_Dalteto.G;
 using System.Data;

@@ -6,8 +6,8 @@ using System.Linq;
 using System.Text;
 using MelriRex.HUB;
 using Microsoft.Data.Sqlite;
-using EvraDor.Synchronizator.Classes.SE;
-using EvraDor.Synchronizator.Classes.SG;
+using static EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SG;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -25,6 +25,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         public static bool init()
         {
+            LoadSqlCipher();
             SyncStatus = SyncStatusType.OK;
             if (ConnectDBs()) return true;
             return false;

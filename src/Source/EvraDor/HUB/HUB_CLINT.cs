@@ -18,7 +18,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using HUB_CONNECTION = global::HUB;
+using HUB_CONNECTION = EvraDor.HUB.HUB;
 
 namespace EvraDor.HUB
 {
@@ -712,7 +712,7 @@ namespace EvraDor.HUB
             }
             catch (Exception e)
             {
-                L.LogMessageToFileIfLogEnabled(new LogEntry() { Message = "CLIENT__FOR_HUB__ConnectAsClient " + e.Message });
+                PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new LogEntry() { Message = "CLIENT__FOR_HUB__ConnectAsClient " + e.Message });
             }
         }
 

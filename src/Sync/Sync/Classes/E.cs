@@ -44,7 +44,11 @@ eis_category,
 eis_productstatus,
 eis_company,
 eis_currency,
-tmp
+tmp,
+sys_params,
+sys_tables,
+eis_customercontactperson,
+eio_task
         }
         public enum AppModeType
         {
@@ -109,7 +113,8 @@ tmp
         }
         public enum SyncType
         {
-            Synced, Local
+            Synced, Local,
+            Cloud_2_DB = Synced
         }
         public enum TableType
         {

@@ -1,4 +1,3 @@
-using EvraDor.P;
 using PRITENIX;
 using System;
 using System.Collections;
@@ -10,7 +9,7 @@ using System.Windows.Input;
 
 namespace EvraDor.ViewModels
 {
-    public class VM_APP_Sortiment:VM_APP_base
+    public class VM_APP_Sortiment:VM_APP_base, VM_ProductList
     {
         #region Menu_Category
         private System.Collections.ObjectModel.Collection<VM_CategoryList_base> _Categories = new System.Collections.ObjectModel.Collection<VM_CategoryList_base>();

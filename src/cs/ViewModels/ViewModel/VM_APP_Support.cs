@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Dna;
 using System.Drawing.Imaging;
 using System.Net.Http;
 using Microsoft.Win32;

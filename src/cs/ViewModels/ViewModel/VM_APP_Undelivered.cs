@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using Dna;
 using System.Windows.Controls.Primitives;
 
 namespace EvraDor.ViewModels

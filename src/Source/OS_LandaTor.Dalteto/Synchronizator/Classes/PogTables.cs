@@ -1,4 +1,4 @@
-using EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SE;
 using System.Collections.Generic;
 
 namespace OS_LandaTor_Dalteto.Synchronizator

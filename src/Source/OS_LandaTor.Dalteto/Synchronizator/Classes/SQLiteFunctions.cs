@@ -1,4 +1,4 @@
-using EvraDor.Synchronizator.Classes.SE;
+using static EvraDor.Synchronizator.Classes.SE;
 using Microsoft.Data.Sqlite;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using System;

@@ -9,7 +9,9 @@ using Microsoft.Data.Sqlite;
 using EvraDor;
 using EvraDor.Models;
 using EvraDor.Synchronizator.Classes;
-using EvraDor.Synchronizator.Classes.SE;
+using DI = EvraDor.DI;
+using static EvraDor.Synchronizator.Classes.SE;
+using static OS_LandaTor_Dalteto.Synchronizator.Classes.Nastaveni;
 
 namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 {

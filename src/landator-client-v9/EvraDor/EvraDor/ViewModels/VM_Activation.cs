@@ -1,10 +1,8 @@
-using EvraDor.Database;
 using EvraDor.DI;
 using EvraDor.HUB;
 using EvraDor.Models;
 using EvraDor.Synchronizator.Classes;
 using EvraDor.Synchronizator.Models;
-using EvraDor.Synchronizator.ViewModels;
 using Microsoft.EntityFrameworkCore;
 using PRITENIX;
 using Sentry.Protocol;
