@@ -1,19 +1,14 @@
 using EvraDor.DataModels;
-using EvraDor.Synchronizator.Classes;
-using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using PRITENIX.Config;
-using System.IO;
 using System.Windows;
 
 namespace EvraDor
 {
     /// <summary>
-    /// Start aplikace: konfigurace prostředí, složky a databáze, hlavní okno a první stránka.
+    /// Start aplikace: konfigurace a databáze (AppStart), hlavní okno, spojení s HUBem a první stránka.
     /// </summary>
     public partial class App : Application
     {
-        public const string csResetDatabases = "-resetdatabases";
-
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
@@ -26,11 +21,7 @@ namespace EvraDor
                 return;
             }
 
-            SC.InicializaceKonstant(CFG.JSON.Prostredi);
-            if (!string.IsNullOrEmpty(CFG.JSON.WebServerURL))
-                SG.OS_Konfigurace.WebServerURL = CFG.JSON.WebServerURL;
-            PRITENIX.Log.L.Set_FilePathName(Path.Combine(SG.OS_Konfigurace.getAppDataDirectory(), "logs"));
-            SC.InicializaceAdresaru(e.Args.Contains(csResetDatabases));
+            bool bDataOk = AppStart.Init(e.Args);
 
             MainWindow = new MainWindow();
             MainWindow.Show();
@@ -38,7 +29,7 @@ namespace EvraDor
             if (!string.IsNullOrEmpty(CFG.JSON.HUB_URL))
                 _ = HUB.HUB.APP_HUB.HUB_Start();
 
-            DI.DI.VM_APP.GoToPage(ApplicationPage.Synchronize);
+            DI.DI.VM_APP.GoToPage(bDataOk ? ApplicationPage.Synchronize : ApplicationPage.Error);
         }
     }
 }

@@ -1,0 +1,28 @@
+using PRITENIX.Config;
+
+namespace EvraDor.Tests
+{
+    /// <summary>
+    /// Spustí datovou část aplikace (AppStart) nad dočasnou složkou dat.
+    /// </summary>
+    public static class TestApp
+    {
+        static readonly object Lock = new object();
+        static bool bStarted;
+
+        public static string DataHome { get; } = Path.Combine(Path.GetTempPath(), "evrador-tests-" + Environment.ProcessId);
+
+        public static void Start()
+        {
+            lock (Lock)
+            {
+                if (bStarted) return;
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+                CFG.JSON = new ConfigJSON { Prostredi = OS_LandaTor_Dalteto.G.Prostredi.debug_MMU_DEVEL, WebServerURL = "http://127.0.0.1:1/external/xmlpogsync/" };
+                if (!AppStart.Init(new[] { AppStart.csResetDatabases }))
+                    throw new InvalidOperationException("AppStart.Init selhal");
+                bStarted = true;
+            }
+        }
+    }
+}
