@@ -336,10 +336,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             G_ptiReturnObject.DBBrarovelColumnNames = this.DBBrarovelColumnNames;
             G_ptiReturnObject.DBBrarovelColumnNamesCamel = this.DBBrarovelColumnNamesCamel;
             G_ptiReturnObject.SYNC.ColumnNames = this.SYNC.ColumnNames;
-            for (int i = 0; i < DBBrarovelDataTable.Rows.Count; i++)
+            G_ptiReturnObject.DBBrarovelDataTable = this.DBBrarovelDataTable.Clone();
+            for (int i = from; i < DBBrarovelDataTable.Rows.Count; i++)
             {
-                if (i >= count) { break; }
-                G_ptiReturnObject.DBBrarovelDataTable.Rows.Add(DBBrarovelDataTable.Rows[i]);
+                if (i >= from + count) { break; }
+                G_ptiReturnObject.DBBrarovelDataTable.ImportRow(DBBrarovelDataTable.Rows[i]);
             }
             return G_ptiReturnObject;
 

@@ -64,7 +64,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public static void getBrarovelTableIDs(PogTableInfo _table, Param _Param, ref string MessageProgres)
         {
-            getBrarovelTable(_table, getBrarovelTableFunctionGetList, _Param, ref MessageProgres);
+            getBrarovelTable(_table, getBrarovelTableFunctionGetIDList, _Param, ref MessageProgres);
         }
 
         public static void getBrarovelTableData(PogTableInfo _table, ref string ProgressMessage)
@@ -425,7 +425,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             }
             catch (Exception exr)
             {
-                if (!bLogExeption)
+                if (bLogExeption)
                     ErrorCodes.RaiseExeption(-13, exr.Message);
             }
             return sResult.Trim() + "\n";

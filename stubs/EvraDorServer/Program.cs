@@ -14,8 +14,10 @@ if (string.IsNullOrWhiteSpace(dataFolder) || !Directory.Exists(dataFolder))
 }
 
 builder.Services.AddSingleton(new TableStore(Path.GetFullPath(dataFolder)));
+builder.Services.AddSignalR();
 
 var app = builder.Build();
 app.MapXmlPogSync();
+app.MapHub<ClientHub>("/hub"); // plain stand-in for the distributor's SignalR hub (activation always refused), ClientHub.cs
 app.Run();
 return 0;

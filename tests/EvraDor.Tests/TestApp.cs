@@ -1,5 +1,8 @@
 using PRITENIX.Config;
 
+// Databáze, DI a konfigurace jsou statické: testy běží po jednom.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace EvraDor.Tests
 {
     /// <summary>
@@ -17,6 +20,7 @@ namespace EvraDor.Tests
             lock (Lock)
             {
                 if (bStarted) return;
+                Directory.CreateDirectory(DataHome);
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
                 CFG.JSON = new ConfigJSON { Prostredi = OS_LandaTor_Dalteto.G.Prostredi.debug_MMU_DEVEL, WebServerURL = "http://127.0.0.1:1/external/xmlpogsync/" };
                 if (!AppStart.Init(new[] { AppStart.csResetDatabases }))

@@ -27,7 +27,7 @@ namespace EvraDor.ViewModels
         #region"Properties"
 
         eis_salesinvoice _Invoice_Selected;
-        eis_salesinvoice Invoice_Selected
+        public eis_salesinvoice Invoice_Selected
         { get { return _Invoice_Selected; }
             set
             {

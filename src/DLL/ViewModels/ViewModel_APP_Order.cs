@@ -73,7 +73,7 @@ namespace EvraDor.ViewModels
                 {
                     fultext = item => (
                         ((VM_eis_product)item).Name.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase)
-                                    || ((VM_eis_product)item).Name.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase)
+                                    || ((VM_eis_product)item).VoucherNr.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase)
                                     || ((VM_eis_product)item).getDescription.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase)
                             );
                 }
@@ -234,6 +234,8 @@ namespace EvraDor.ViewModels
             {
 
             }
+            FulltextTimer.Tick += FulltextTimer_Tick;
+            FulltextTimer.Interval = new TimeSpan(0, 0, 0, 0, 250);
             InitOrdersWithDelay();
             
             GoToSortimentCommand = new RelayCommand(async () => await _GoToSortimentCommand());
@@ -253,6 +255,13 @@ namespace EvraDor.ViewModels
         }
 
         #endregion
+
+        /// <summary>Hledání se použije až chvíli po posledním stisku klávesy (jako v sortimentu)</summary>
+        private void FulltextTimer_Tick(object sender, EventArgs e)
+        {
+            FulltextTimer.Stop();
+            setFilter();
+        }
 
         bool _GoToIsRunning = false;
         public bool GoToIsRunning

@@ -18,5 +18,15 @@ namespace EvraDor.Data
         {
             optionsBuilder.UseSqlite(SG.OS_Konfigurace.Local_Individual.getDBConnectionstring());
         }
+
+        /// <summary>
+        /// Modely jsou psány bez nullable anotací: textové sloupce smí být NULL (nový slot objednávky nemá žádný text,
+        /// vyprázdněný slot má Note = null).
+        /// </summary>
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(x => x.GetProperties()).Where(x => x.ClrType == typeof(string)))
+                property.IsNullable = true;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using EvraDor.DataModels;
 using EvraDor.Pages;
+using EvraDor.ViewModels;
 
 namespace EvraDor
 {
@@ -9,47 +10,50 @@ namespace EvraDor
         {
             switch (page)
             {
+                case ApplicationPage.APP:
+                    return new Page_APP(viewModel as VM_APP_page);
+
                 case ApplicationPage.Synchronize:
-                    return new Page_Synchronize();
+                    return new Page_Synchronize(viewModel as VM_Synchronize);
 
                 case ApplicationPage.Error:
-                    return new Page_Error();
+                    return new Page_Error(viewModel as VM_Error);
 
                 case ApplicationPage.Activation:
-                    return new ActivationPage();
+                    return new ActivationPage(viewModel as VM_Activation);
 
                 case ApplicationPage.SelectCustomer:
-                    return new Page_SelectCustomer();
+                    return new Page_SelectCustomer(viewModel as VM_SelectCustomer);
 
                 case ApplicationPage.Info:
-                    return new Page_Info();
+                    return new Page_Info(viewModel as VM_Info);
 
                 case ApplicationPage.APP_Contacts:
-                    return new Page_APP_Contacts();
+                    return new Page_APP_Contacts(viewModel as VM_APP_Contacts);
 
                 case ApplicationPage.APP_Contacts2:
-                    return new Page_APP_Contacts2();
+                    return new Page_APP_Contacts2(viewModel as VM_APP_Contacts2);
 
                 case ApplicationPage.APP_Invoices:
-                    return new Page_APP_Invoices();
+                    return new Page_APP_Invoices(viewModel as VM_APP_Invoices);
 
                 case ApplicationPage.APP_Order:
-                    return new Page_APP_Order();
+                    return new Page_APP_Order(viewModel as VM_APP_Order);
 
                 case ApplicationPage.APP_Orders:
-                    return new Page_APP_Orders();
+                    return new Page_APP_Orders(viewModel as VM_APP_Orders);
 
                 case ApplicationPage.APP_Rewards:
-                    return new Page_APP_Rewards();
+                    return new Page_APP_Rewards(viewModel as VM_APP_Rewards);
 
                 case ApplicationPage.APP_Sortiment:
-                    return new Page_APP_Sortiment();
+                    return new Page_APP_Sortiment(viewModel as VM_APP_Sortiment);
 
                 case ApplicationPage.APP_Support:
-                    return new Page_APP_Support();
+                    return new Page_APP_Support(viewModel as VM_APP_Support);
 
                 case ApplicationPage.APP_Undelivered:
-                    return new Page_APP_Undelivered();
+                    return new Page_APP_Undelivered(viewModel as VM_APP_Undelivered);
 
                 case ApplicationPage.APP_ConfirmOrder:
                     return new Page_APP_ConfirmOrder();
@@ -97,6 +101,8 @@ namespace EvraDor
                 return ApplicationPage.APP_ConfirmReward;
             else if (page is Page_Error)
                 return ApplicationPage.Error;
+            else if (page is Page_APP)
+                return ApplicationPage.APP;
             else
                 System.Diagnostics.Debugger.Break();
             return ApplicationPage.Error;

@@ -83,13 +83,15 @@ namespace EvraDor.ViewModels
 
         #region PRE_Init_APP, POST_Init_APP
         /// <summary>
-        /// Před naplněním sortimentu: vyprázdní popisy a galerie a načte sazby DPH.
+        /// Před naplněním sortimentu: vyprázdní popisy a galerie, načte sazby DPH a sklady
+        /// (kód skladu zákazníka KES / RPS určuje expiraci, dopravu zdarma a stav skladu produktů).
         /// </summary>
         public void PRE_Init_APP()
         {
             Descriptions = new Dictionary<int, string>();
             PripravkyData = new OSAPP_PripravkyData();
             VatCodes = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.GetVatCodes(SE.DBType.PRIVATE_DATA);
+            PRE_Init_APP_Warehouses();
         }
 
         /// <summary>

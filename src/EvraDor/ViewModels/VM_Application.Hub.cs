@@ -54,36 +54,11 @@ namespace EvraDor.ViewModels
                 }
                 do
                 {
-                    ApplyTis(Tis);
+                    // stav skladu na produkty uplatňuje HUB_Instance.ReceiveFullWarehouse (proběhne synchronně)
+                    EvraDor.HUB.HUB_Instance.ReceiveFullWarehouse(Tis).GetAwaiter().GetResult();
                     Tis = Fronta_Tis.TryDequeue(out TransportIntervals dalsi) ? dalsi : new TransportIntervals();
                 }
                 while (Tis.Items.Count > 0);
-            }
-        }
-
-        void ApplyTis(TransportIntervals tis)
-        {
-            var produkty = AllProducts.ToLookup(p => p.eis_productid);
-            string sSklad = Warehouse_Kod;
-            foreach (var receivedItem in tis.Items)
-            {
-                VM_eis_product fpa = produkty[receivedItem.ID_Product].FirstOrDefault();
-                if (fpa == null)
-                {
-                    continue;
-                }
-                if (sSklad == "KES")
-                {
-                    fpa.WarehouseQtyMin = receivedItem.Quantity_KES_Min;
-                    fpa.WarehouseQtyMax = receivedItem.Quantity_KES_Max;
-                    fpa.WarehouseInfoText = receivedItem.Info_KES;
-                }
-                else if (sSklad == "RPS")
-                {
-                    fpa.WarehouseQtyMin = receivedItem.Quantity_RPS_Min;
-                    fpa.WarehouseQtyMax = receivedItem.Quantity_RPS_Max;
-                    fpa.WarehouseInfoText = receivedItem.Info_RPS;
-                }
             }
         }
 

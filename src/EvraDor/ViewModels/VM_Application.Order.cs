@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
-using System.Windows.Threading;
 
 namespace EvraDor.ViewModels
 {
@@ -437,6 +436,7 @@ namespace EvraDor.ViewModels
         void UlozLokalniObjednavku(eis_salesorder order)
         {
             Slot(WorkOrder.Order_A);
+            ObservableCollection<eis_salesorder> lokalni = LocalOrders; // načte uložené dřív, než tato přibude do úložiště
             order.VoucherNr = Guid.NewGuid().ToString();
             order.DateCreated = DateTime.Now;
             order.DateTime_Edited = DateTime.UtcNow;
@@ -446,7 +446,7 @@ namespace EvraDor.ViewModels
                 db.LocalSalesOrders.Add(order);
                 db.SaveChanges();
             }
-            LocalOrders.Add(order);
+            lokalni.Add(order);
         }
 
         #endregion
@@ -455,11 +455,51 @@ namespace EvraDor.ViewModels
 
         /// <summary>Velikost části zprávy pro HUB (SignalR má výchozí limit zprávy 32 kB, byte[] jde v base64)</summary>
         const int ciVelikostCasti = 16 * 1024;
-        const int ciSendingOrders_s = 30;
-        const int ciSharedOrders_s = 5;
+        const int ciSendingOrders_ms = 30000;
+        const int ciSharedOrders_ms = 5000;
 
-        DispatcherTimer _TIMER_SendingOrders;
-        DispatcherTimer _TIMER_SharedOrders;
+        System.Threading.Timer _TIMER_SendingOrders;
+        System.Threading.Timer _TIMER_SharedOrders;
+        bool _bSharedOrdersBezi;
+
+        /// <summary>
+        /// Zastavený opakovaný časovač (spustí se Change). Tik běží ve vlákně, které časovač založilo, má-li SynchronizationContext
+        /// (vlákno UI), jinak ve vlákně časovače; tik nesmí vyhodit výjimku.
+        /// </summary>
+        static System.Threading.Timer NovyCasovac(Action tik)
+        {
+            SynchronizationContext kontext = SynchronizationContext.Current;
+            return new System.Threading.Timer(_ =>
+            {
+                if (kontext != null)
+                    kontext.Post(x => tik(), null);
+                else
+                    tik();
+            }, null, Timeout.Infinite, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// JSON objednávky pro HUB jen s daty: vlastnosti typů UI (System.Windows.*: příkazy, pohled Lines) se vynechají.
+        /// </summary>
+        class BezVlastnostiUI : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+            {
+                Newtonsoft.Json.Serialization.JsonProperty property = base.CreateProperty(member, memberSerialization);
+                property.Ignored |= property.PropertyType?.Namespace?.StartsWith("System.Windows") == true;
+                return property;
+            }
+        }
+
+        static readonly JsonSerializerSettings csJsonObjednavky = new JsonSerializerSettings { ContractResolver = new BezVlastnostiUI() };
+
+        /// <summary>
+        /// Objednávka pro HUB (CLIENT__FOR_HUB__SendOrderBinary): gzip(JSON eis_salesorder) po částech s MD5 celé zprávy.
+        /// </summary>
+        internal static void PosliObjednavkuPoCastech(eis_salesorder order, Action<int, bool, byte[], string> posli)
+        {
+            PosliPoCastech(PRITENIX.U.Zip(JsonConvert.SerializeObject(order, csJsonObjednavky)), posli);
+        }
 
         /// <summary>
         /// Rozdělí zprávu na části 0..N-1 (poslední s příznakem Last) a každou předá k odeslání s MD5 celé zprávy.
@@ -481,12 +521,8 @@ namespace EvraDor.ViewModels
         /// </summary>
         public void StartTimerForSendingOrders(bool bNow)
         {
-            if (_TIMER_SendingOrders == null)
-            {
-                _TIMER_SendingOrders = new DispatcherTimer { Interval = TimeSpan.FromSeconds(ciSendingOrders_s) };
-                _TIMER_SendingOrders.Tick += (sender, e) => SendWaitingOrders();
-            }
-            _TIMER_SendingOrders.Start();
+            _TIMER_SendingOrders ??= NovyCasovac(SendWaitingOrders);
+            _TIMER_SendingOrders.Change(ciSendingOrders_ms, ciSendingOrders_ms);
             if (bNow)
             {
                 SendWaitingOrders();
@@ -499,10 +535,19 @@ namespace EvraDor.ViewModels
         /// </summary>
         void SendWaitingOrders()
         {
-            List<eis_salesorder> cekajici = LocalOrders.Where(x => x.Status == SalesOrderStatus.Saved || x.Status == SalesOrderStatus.Send).ToList();
+            List<eis_salesorder> cekajici;
+            try
+            {
+                cekajici = LocalOrders.Where(x => x.Status == SalesOrderStatus.Saved || x.Status == SalesOrderStatus.Send).ToList();
+            }
+            catch (Exception e)
+            {
+                PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new PRITENIX.Log.LogEntry { Message = "Odeslání objednávek: " + e.Message });
+                return;
+            }
             if (cekajici.Count == 0)
             {
-                _TIMER_SendingOrders?.Stop();
+                _TIMER_SendingOrders?.Change(Timeout.Infinite, Timeout.Infinite);
                 return;
             }
             foreach (eis_salesorder order in cekajici)
@@ -524,10 +569,9 @@ namespace EvraDor.ViewModels
                         order.LoadDataFromJSON();
                     }
                     order.lastSendTry = DateTime.Now;
-                    byte[] data = PRITENIX.U.Zip(JsonConvert.SerializeObject(order));
                     Guid guid = SecurityNew.GetActiveGuid();
                     string sOrderID = order.LocalId.ToString();
-                    PosliPoCastech(data, (part, last, cast, md5) => EvraDor.HUB.HUB.APP_HUB.CLIENT__FOR_HUB__SendOrderBinary(guid, sOrderID, part, last, cast, md5));
+                    PosliObjednavkuPoCastech(order, (part, last, cast, md5) => EvraDor.HUB.HUB.APP_HUB.CLIENT__FOR_HUB__SendOrderBinary(guid, sOrderID, part, last, cast, md5));
                 }
                 catch (Exception e)
                 {
@@ -542,14 +586,11 @@ namespace EvraDor.ViewModels
         /// </summary>
         public void StartTimerForSharedOrders(bool bNow)
         {
-            if (_TIMER_SharedOrders == null)
+            _TIMER_SharedOrders ??= NovyCasovac(SendSharedOrders);
+            if (!_bSharedOrdersBezi)
             {
-                _TIMER_SharedOrders = new DispatcherTimer { Interval = TimeSpan.FromSeconds(ciSharedOrders_s) };
-                _TIMER_SharedOrders.Tick += (sender, e) => SendSharedOrders();
-            }
-            if (!_TIMER_SharedOrders.IsEnabled)
-            {
-                _TIMER_SharedOrders.Start();
+                _bSharedOrdersBezi = true;
+                _TIMER_SharedOrders.Change(ciSharedOrders_ms, ciSharedOrders_ms);
             }
             if (bNow)
             {
@@ -573,7 +614,8 @@ namespace EvraDor.ViewModels
                 List<WorkOrder> kOdeslani = Enum.GetValues<WorkOrder>().Where(wo => Slot(wo).UploadOrder).ToList();
                 if (kOdeslani.Count == 0)
                 {
-                    _TIMER_SharedOrders?.Stop();
+                    _bSharedOrdersBezi = false;
+                    _TIMER_SharedOrders?.Change(Timeout.Infinite, Timeout.Infinite);
                     return;
                 }
                 Guid guid = SecurityNew.GetActiveGuid();

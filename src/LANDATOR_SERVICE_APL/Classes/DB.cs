@@ -48,15 +48,15 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         public static double stringToDouble(string str_in)
         {
             if (str_in == "") return 0;
-            return Convert.ToDouble(convStrDC(str_in));
+            return Convert.ToDouble(convStrDC(str_in), System.Globalization.CultureInfo.InvariantCulture);
         }
         static string convStrDC(string str_in)
         {
             string sx = "";
             for (int i1 = 0; i1 < str_in.Length; i1++)
             {
-                if (str_in[i1] == '.')
-                    sx = sx + ",";
+                if (str_in[i1] == ',')
+                    sx = sx + ".";
                 else
                     sx = sx + str_in[i1];
             }

@@ -196,7 +196,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         iCondition = 0;
                         // --- stazeni vlastní faktury   
                         if( DI.VM_APP.isActivated && EvraDor.Synchronizator.Classes.SG.OS_Konfigurace.GetPDFInvoice){
-                            param.AddCondition(iCondition, 0, "attr_name", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                            param.AddCondition(iCondition++, 0, "attr_name", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                         }
                         // --- stazeni i ksnihovake nastavenni
                         param.AddCondition(iCondition++, 0, "attr_name", 0, "bnmain");

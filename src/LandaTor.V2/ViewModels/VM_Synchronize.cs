@@ -279,7 +279,7 @@ public class VM_Synchronize : VM_base {
                     break;
                 case SyncRunType.ADMIN_USER_SET:
                     await ADMIN_USER_SET();
-                    break;
+                    return;
                 case SyncRunType.MISSING_ADMIN_FREE_AND_USER:
                     await MISSING_ADMIN_FREE_AND_USER();
                     return;
@@ -460,7 +460,7 @@ public class VM_Synchronize : VM_base {
         int iLastCount = -1;
         DB.SyncStatus = SE.SyncStatusType.Corrupt;
         int iTables = ToDoTables.Count;
-        int Add = 100 / iTables;
+        int Add = 100 / Math.Max(iTables, 1);
         Progress = 0;
         int i = 0;
         while (DownloadedTables.Count != ToDoTables.Count && iLastCount != DownloadedTables.Count) {

@@ -84,7 +84,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     {
                         try
                         {
-                            decimal rate = decimal.Parse(data[1].Replace('.', ',')) * 10;
+                            decimal rate = decimal.Parse(data[1].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * 10;
                             o_line.SazbaDesetiny = (int)rate;
                         }
                         catch

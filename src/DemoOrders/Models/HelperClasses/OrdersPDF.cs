@@ -392,7 +392,7 @@ namespace EvraDor.Models.HelperClasses
                     vypocet = item.TotalPriceVat;
                 }
 
-                Decimal extendedPrice = 0;
+                Decimal extendedPrice = vypocet / (1 + item.SazbaDesetiny / 1000m);
 
                 Row row = TABLE_OrderItems.AddRow();
 

@@ -73,6 +73,10 @@ public static class ExecuteFile
         }
     }
 
+    /// <summary>
+    /// Otevře soubor dodaný s programem (statický zdroj, ObjectType.StaticZDROJ): prostředek WPF AppData/&lt;DATAID&gt;,
+    /// DATAID je jméno souboru v cestě z G.U.DATA_ID_TO_FilePath. Zkopíruje jej do tmp s příponou formátu a otevře.
+    /// </summary>
     public static void OpenFileFromResourceAsFORMAT(string DATAID_Soubor, FileType filetype)
     {
         try
@@ -80,7 +84,7 @@ public static class ExecuteFile
             var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
             if (!File.Exists(sNewDir))
             {
-                var doc2Shart = Application.GetResourceStream(new Uri(DATAID_Soubor));
+                var doc2Shart = Application.GetResourceStream(new Uri("pack://application:,,,/AppData/" + new FileInfo(DATAID_Soubor).Name));
                 // ... Write it to a byte string.
                 var array = ReadFully(doc2Shart.Stream);
 

@@ -153,6 +153,7 @@ namespace EvraDor.Synchronizator.Classes
                         PogFiles.POGFileGetTableParameters(tempInfo, 2, resource);
 
                         PogFiles.POGFileGetTableParameters(tempInfo, 0, resource);
+                        PogFiles.POGFileInitParameters(tempInfo);
                     }
                 }
 
@@ -162,8 +163,6 @@ namespace EvraDor.Synchronizator.Classes
             {
                 if (ValidateX(pti, todo))
                 {
-
-                    PogFiles.POGFileInitParameters(pti);
 
                     if (pti.SyncType == SE.SyncType.Synced)
                     {

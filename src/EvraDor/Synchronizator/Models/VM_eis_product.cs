@@ -459,7 +459,7 @@ namespace EvraDor.Synchronizator.Models
             for (int i = 0; i < 64; i++)
             {
                 if (!C.FilterBitToVMIcon.ContainsKey((FilterBits)i))
-                    break;
+                    continue;
                 if (ProductFilterFlags[i])
                     tmpRet.Icons.Add(C.FilterBitToVMIcon[(FilterBits)i]);
             }

@@ -12,4 +12,20 @@ namespace EvraDor.Pages
             InitializeComponent();
         }
     }
+
+    /// <summary>
+    /// Dodací adresa (struktura s poli, na která se nedá vázat) jako jeden řádek textu: název, ulice, PSČ město.
+    /// </summary>
+    public class DodaciAdresaNaText : System.Windows.Data.IValueConverter
+    {
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value is Nastaveni.DodaciAdresa a ? a.nazev + ", " + a.ulice + ", " + a.psc + " " + a.mesto : "";
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return DependencyProperty.UnsetValue;
+        }
+    }
 }

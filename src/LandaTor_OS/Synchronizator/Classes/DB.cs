@@ -756,13 +756,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                             case "SWIFT": invoice.QR_Swift = vl; break;
                             case "IBAN": invoice.QR_IBAN = vl; break;
 
-                            case "DPH0": invoice.QR_DPH_0 = decimal.Parse(vl.Replace('.', ',')); break;
+                            case "DPH0": invoice.QR_DPH_0 = decimal.Parse(vl.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); break;
 
-                            case "DPH1": invoice.QR_DPH_1 = decimal.Parse(vl.Replace('.', ',')); break;
-                            case "DPH2": invoice.QR_DPH_2 = decimal.Parse(vl.Replace('.', ',')); break;
+                            case "DPH1": invoice.QR_DPH_1 = decimal.Parse(vl.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); break;
+                            case "DPH2": invoice.QR_DPH_2 = decimal.Parse(vl.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); break;
 
-                            case "DPH1Z": invoice.QR_DPH_1_Zaklad = decimal.Parse(vl.Replace('.', ',')); break;
-                            case "DPH2Z": invoice.QR_DPH_2_Zaklad = decimal.Parse(vl.Replace('.', ',')); break;
+                            case "DPH1Z": invoice.QR_DPH_1_Zaklad = decimal.Parse(vl.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); break;
+                            case "DPH2Z": invoice.QR_DPH_2_Zaklad = decimal.Parse(vl.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); break;
                         }
                     }
                 }

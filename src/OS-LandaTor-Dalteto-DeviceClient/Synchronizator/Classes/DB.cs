@@ -486,7 +486,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 }
 
                                 var dtm = G.GU.string_brarovel__2__DateTime(dataST[1]);
-                                var sleva = System.Convert.ToDecimal(dataST[2].Replace('.', ','));
+                                var sleva = System.Convert.ToDecimal(dataST[2].Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                                 var bonify = dataST[3];
 
                                 VM_Predzasobeni_Termin termin = new VM_Predzasobeni_Termin { SlecialniBonusy = bonify, Sleva = sleva, Splatnost = dtm };

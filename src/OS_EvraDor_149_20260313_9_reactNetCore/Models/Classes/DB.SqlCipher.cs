@@ -16,6 +16,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 return;
             SQLite3Provider_dynamic_cdecl.Setup("sqlcipher", new SqlCipherLibrary());
             raw.SetProvider(new SQLite3Provider_dynamic_cdecl());
+            raw.sqlite3_config(raw.SQLITE_CONFIG_URI, 1); // ATTACH 'file:memdb1?mode=memory&cache=shared'
             bSqlCipherLoaded = true;
         }
 

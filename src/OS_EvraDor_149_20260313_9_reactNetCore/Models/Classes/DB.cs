@@ -294,7 +294,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 foreach (var pi in BlobsAdd)
                                 {
 #pragma warning disable CS0618 // Type or member is obsolete
-                                    cmd.Parameters.Add(pi.Key, SqliteType.Blob, 20).Value = pi.Value;
+                                    cmd.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
 #pragma warning restore CS0618 // Type or member is obsolete
                                 }
 
@@ -454,7 +454,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     foreach (var pi in BlobsAdd)
                     {
 #pragma warning disable CS0618 // Type or member is obsolete
-                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob, 20).Value = pi.Value;
+                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
 #pragma warning restore CS0618 // Type or member is obsolete
                     }
 
@@ -468,7 +468,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     foreach (var pi in BlobsUpdate)
                     {
 #pragma warning disable CS0618 // Type or member is obsolete
-                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob, 20).Value = pi.Value;
+                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
 #pragma warning restore CS0618 // Type or member is obsolete
                     }
 

@@ -126,12 +126,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         };
                 int var_r = 6; for (int i = 0; i < pairs.Count(); i++)
                 {
-                    if ((var_r - 6) == 0)
+                    if ((var_r % 6) == 0)
                     {
                         vm_row = new VM_ParametrValueList_Row
                         {
                             Items = new List<VM_ParametrValueList_Item>()
                         };
+                        vm_list.Rows.Add(vm_row);
                     }
                     VM_ParametrValueList_Item vm_item = new VM_ParametrValueList_Item
                     {

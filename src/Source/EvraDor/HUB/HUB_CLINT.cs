@@ -63,6 +63,7 @@ namespace EvraDor.HUB
             _connection.On<int, bool, byte[], string>("HUB__FOR_CLIENT__UpdateWarehouseBinary", HUB__FOR_CLIENT__UpdateWarehouseBinary);
             _connection.On<string>("HUB_2_CLI_Dovykryt_Ok", HUB_2_CLI_Dovykryt_Ok);
             _connection.On<string, OrderState, string>("HUB__FOR_CLIENT__OrderState", HUB__FOR_CLIENT__OrderState);
+            _connection.On<string>("HUB_2_CLI_SendOrderBinaryOk", HUB_2_CLI_SendOrderBinaryOk);
 
         }
         public async System.Threading.Tasks.Task HUB_Start()
@@ -274,7 +275,7 @@ namespace EvraDor.HUB
                     }
                 case DataType_HUB_TO_CLI.SharedOrder:
                     {
-                        CallWithLock(DI.DI.VM_APP._lockFor_APP_Setting_Receiver, dataID, part, Last, data, MD5, Zpracuj_APP_SETTINGS);
+                        CallWithLockUniversal(DI.DI.VM_APP._lockFor_APP_Setting_Receiver, dataID, part, Last, data, MD5, Zpracuj_SHARED_ORDER, Zpracuj_SHARED_ORDER_JSON);
                         break;
                     }
                 default: break;
@@ -328,7 +329,7 @@ namespace EvraDor.HUB
             }
         }
 
-        async System.Threading.Tasks.Task ReceiveFullWarehouse(TransportIntervals tis)
+        internal static async System.Threading.Tasks.Task ReceiveFullWarehouse(TransportIntervals tis)
         {
             Stopwatch sw0 = new Stopwatch();
             sw0.Start();
@@ -489,6 +490,22 @@ namespace EvraDor.HUB
                 catch (Exception e)
                 {
                 }
+            });
+        }
+
+        /// <summary>
+        /// Jedna sdílená objednávka (DataType_HUB_TO_CLI.SharedOrder, gzip(JSON Transport_SHARED_ORDER)):
+        /// uplatní se stejně jako seznam (VM_APP.Apply_SharedOrders) na vlákně UI. Potvrzení HUBu posílá Zpracuj_SHARED_ORDER,
+        /// jen když se uplatnění povede (výjimka zachycená v RaceiveChunkWithActiob = bez potvrzení, HUB pošle znovu).
+        /// </summary>
+        public void Zpracuj_SHARED_ORDER_JSON(string dataID, string JsonData)
+        {
+            var SharedOrder = JsonConvert.DeserializeObject<Transport_SHARED_ORDER>(JsonData);
+
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                DI.DI.VM_APP.PRIJATO_SharedOrders = new Transport_SHARED_ORDERS { ORDERS = { SharedOrder } };
+                DI.DI.VM_APP.Apply_SharedOrders();
             });
         }
 

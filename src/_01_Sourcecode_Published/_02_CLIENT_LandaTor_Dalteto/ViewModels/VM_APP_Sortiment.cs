@@ -547,7 +547,7 @@ namespace EvraDor.ViewModels
             SelectedLVL2.IsExpanded = true;
             SelectedLVL2.IsSelected = true;
             SelectedLVL1.IsExpanded = true;
-            SelectedLVL2.IsSelected = true;
+            SelectedLVL1.IsSelected = true;
             CategorySelected = SelectedLVL1;
         }
 
@@ -584,7 +584,7 @@ namespace EvraDor.ViewModels
             SelectedLVL2.IsExpanded = true;
             SelectedLVL2.IsSelected = true;
             SelectedLVL1.IsExpanded = true;
-            SelectedLVL2.IsSelected = true;
+            SelectedLVL1.IsSelected = true;
             CategorySelected = SelectedLVL1;
             CategoryName = CategorySelected.Name;
 
@@ -730,13 +730,12 @@ namespace EvraDor.ViewModels
                         }
                     }
                     prPRODUKTY_filtr = AllFiltersTogether;
-                    
+                    Products.Filter = prPRODUKTY_filtr;
                 }
                 else
                 {
                     prPRODUKTY_filtr = null;
                 }
-                Products.Filter = prPRODUKTY_filtr;
             }
             catch (Exception ex)
             {

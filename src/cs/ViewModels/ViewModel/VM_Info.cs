@@ -208,6 +208,7 @@ namespace EvraDor.ViewModels
             while (object.Equals(vm, null))
             {
                 i++;
+                vm = ViewModelLocator.Instance.VM_Sortiment;
                 System.Threading.Thread.Sleep(5);
             }
             if (!object.Equals(vm, null))

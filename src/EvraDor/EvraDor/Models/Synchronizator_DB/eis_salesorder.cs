@@ -223,6 +223,7 @@ namespace EvraDor.Synchronizator.Models
             {
                 Delivery = DI.DI.VM_APP.OrderDelivery;
                 Payment = DI.DI.VM_APP.OrderPayment;
+                Note = DI.DI.VM_APP.OrderNote;
                 NoteInt = DI.DI.VM_APP.GetOrderNoteJSON(out Dictionary<string, int> res);
                 LocalLines = res;
 

@@ -686,7 +686,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     cmd6.CommandText = sqlI;
                     foreach (var pair in SQLiteByteStore)
                     {
-                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob, (int)20).Value = pair.Value;
+                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
                     }
                     cmd6.ExecuteNonQuery();
                     cmd6 = cn.CreateCommand();
@@ -696,7 +696,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     cmd6.CommandText = sqlU;
                     foreach (var pair in SQLiteByteStoreKeyValue)
                     {
-                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob, (int)20).Value = pair.Value;
+                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
                     }
                     cmd6.ExecuteNonQuery();
                 }

@@ -67,6 +67,7 @@ namespace PRITENIX
             }
 
             ReceivedDataChunks.Clear();
+            LastIndex = -1;
 
             string message = U.Unzip(receivedBytes);
             MD5 = U.ByteArrayToMD5(receivedBytes);

@@ -1,0 +1,225 @@
+using System.Data;
+using System.Globalization;
+using System.Resources;
+using System.Text;
+using EvraDor.Data;
+using EvraDor.E;
+using EvraDor.Synchronizator.Classes;
+using EvraDor.Synchronizator.Models;
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using OS_LandaTor_Dalteto.Synchronizator;
+using Xunit;
+using static EvraDor.Synchronizator.Classes.SE;
+using DB = OS_LandaTor_Dalteto.Synchronizator.Classes.DB;
+
+namespace EvraDor.Tests
+{
+    /// <summary>
+    /// Lokální databáze: schéma z RES (SG.init), zápis a čtení tabulek (DB.WriteTable / DB.ReadTable), PUBLIC připojená
+    /// k PRIVATE, aktivační klíč a lokální úložiště EF (ApplicationDBContext). Čísla se čtou v kultuře en-US, kde
+    /// záměna '.' za ',' dává desetkrát větší hodnoty.
+    /// </summary>
+    public class DbTests
+    {
+        static void InCulture(string _culture, Action _test)
+        {
+            CultureInfo old = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(_culture);
+            try { _test(); }
+            finally { CultureInfo.CurrentCulture = old; }
+        }
+
+        static List<string> Columns(SqliteConnection _cn, string _table)
+        {
+            var columns = new List<string>();
+            using var reader = new SqliteCommand("PRAGMA main.table_info('" + _table + "')", _cn).ExecuteReader();
+            while (reader.Read())
+                columns.Add(reader.GetString(1));
+            return columns;
+        }
+
+        static string Schema()
+        {
+            var sb = new StringBuilder();
+            foreach (DBType dbType in new[] { DBType.PRIVATE_DATA, DBType.PUBLIC_DATA, DBType.SYNC })
+            {
+                using var reader = new SqliteCommand("SELECT type, name, sql FROM sqlite_master ORDER BY name", DB.DBSelector(dbType)).ExecuteReader();
+                while (reader.Read())
+                    sb.Append(dbType).Append('|').Append(reader.GetString(0)).Append('|').Append(reader.GetString(1)).Append('|').Append(reader[2]).Append('\n');
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>Zapíše řádek do DATA tabulky přes DB.WriteTable a vrátí ho tak, jak ho přečte DB.ReadTable.</summary>
+        static DataRow WriteAndReadBack(PogTableInfo _pti, SqliteConnection _cn, Dictionary<string, object> _values)
+        {
+            _pti.DATA.XXXXDataTable = DB.ReadTable(_cn, _pti.TableName);
+            DataRow dr = _pti.DATA.XXXXDataTable.NewRow();
+            foreach (var kvp in _values)
+                dr[kvp.Key] = kvp.Value;
+            _pti.DATA.XXXXDataTable.Rows.Add(dr);
+            Assert.True(DB.WriteTable(ValidatorMode.DATA, _cn, _pti));
+            _pti.DATA.XXXXDataTable = DB.ReadTable(_cn, _pti.TableName);
+            return _pti.DATA.XXXXDataTable.Select("evidioid = '" + _values["evidioid"] + "'").Single();
+        }
+
+        /// <summary>Smaže řádek přečtený WriteAndReadBack (DB.WriteTable maže řádky ve stavu Deleted).</summary>
+        static void Delete(PogTableInfo _pti, SqliteConnection _cn, DataRow _row)
+        {
+            _row.Delete();
+            Assert.True(DB.WriteTable(ValidatorMode.DATA, _cn, _pti));
+        }
+
+        /// <summary>Připojí (znovu) PUBLIC k PRIVATE: připojená PUBLIC je kopie z okamžiku připojení.</summary>
+        static void AttachPublic()
+        {
+            try { DB.DetachPublicFromPrivate(); } catch (SqliteException) { }
+            DB.AttachPublicToPrivate();
+        }
+
+        [Fact]
+        public void SgInit_CreatesEveryTableOfRes_SecondRunChangesNothing()
+        {
+            TestApp.Start();
+            var res = new ResourceManager(typeof(EvraDor.Synchronizator.RES)).GetResourceSet(CultureInfo.InvariantCulture, true, true);
+            var resTables = res.Cast<System.Collections.DictionaryEntry>().Select(x => (string)x.Key)
+                .Where(x => x.StartsWith("class_")).Select(x => x.Substring(6)).OrderBy(x => x).ToList();
+            Assert.Equal(resTables, SG.ExistujiciTabulky.Values.Select(x => x.TableName).OrderBy(x => x).ToList());
+
+            // Tabulky s cílem ADMIN_INDIVIDUAL__CLIENT_PRIVATE vznikají až po aktivaci (jejich DB určuje aktivace).
+            foreach (PogTableInfo pti in SG.ExistujiciTabulky.Values.Where(x => x.DATA_Target != DATA_DBTarget.ADMIN_INDIVIDUAL__CLIENT_PRIVATE))
+            {
+                Assert.Empty(pti.DATA.ColumnNames.Keys.Except(Columns(DB.DBSelector(pti.DATA_Target), pti.TableName)));
+                if (pti.SyncType == SyncType.Synced)
+                    Assert.Empty(pti.SYNC.ColumnNames.Keys.Except(Columns(DB.DBSelector(pti.SYNC_Target), pti.TableName)));
+            }
+
+            // každou změnu schématu (nová tabulka, sloupec, přestavba tabulky) hlásí validace jako SyncStatus Corrupt
+            string before = Schema();
+            DB.SyncStatus = SyncStatusType.OK;
+            Assert.True(SG.init(ValidateExecute.STATIC_TABLE_DB__ALL_NOT_ROAMING));
+            Assert.Equal(SyncStatusType.OK, DB.SyncStatus);
+            Assert.Equal(before, Schema());
+        }
+
+        [Fact]
+        public void WriteTable_ReadTable_RoundTripsTextDecimalAndBlob()
+        {
+            TestApp.Start();
+            var pub = DB.DBSelector(DBType.PUBLIC_DATA);
+            byte[] content = Enumerable.Range(0, 5000).Select(x => (byte)(x * 7)).ToArray();
+            InCulture("en-US", () =>
+            {
+                DataRow file = WriteAndReadBack(SG.ExistujiciTabulky[APP_TABLES.sysfiles], pub, new Dictionary<string, object>
+                {
+                    ["evidioid"] = "dbtests-1", ["objectname"] = "eis_product", ["objectid"] = "9801", ["filename"] = "Příbalový leták 'A'.pdf", ["content"] = content
+                });
+                Assert.Equal("Příbalový leták 'A'.pdf", file["filename"]);
+                Assert.Equal(content, (byte[])file["content"]);
+                Delete(SG.ExistujiciTabulky[APP_TABLES.sysfiles], pub, file);
+
+                DataRow product = WriteAndReadBack(SG.ExistujiciTabulky[APP_TABLES.eis_product], pub, new Dictionary<string, object>
+                {
+                    ["evidioid"] = "dbtests-2", ["extid"] = "DBT9801", ["name"] = "Test", ["pricevatmst"] = 1234.5678m
+                });
+                Assert.Equal(1234.5678m, Convert.ToDecimal(product["pricevatmst"], CultureInfo.InvariantCulture));
+                Delete(SG.ExistujiciTabulky[APP_TABLES.eis_product], pub, product);
+                Assert.Empty(DB.ReadTable(pub, "eis_product").Select("evidioid = 'dbtests-2'"));
+            });
+        }
+
+        [Fact]
+        public void AttachPublicToPrivate_PrivateConnectionReadsPublicTables()
+        {
+            TestApp.Start();
+            var pub = DB.DBSelector(DBType.PUBLIC_DATA);
+            var priv = DB.DBSelector(DBType.PRIVATE_DATA);
+            PogTableInfo warehouses = SG.ExistujiciTabulky[APP_TABLES.eis_warehouse];
+            DataRow row = WriteAndReadBack(warehouses, pub, new Dictionary<string, object>
+            {
+                ["evidioid"] = "9701", ["extid"] = "DBT9701", ["name"] = "SK97", ["description"] = "Sklad Brno"
+            });
+            Assert.Empty(Columns(priv, "eis_warehouse"));
+
+            AttachPublic();
+            var read = DB.GetWarehouses(DBType.PRIVATE_DATA);
+            Assert.Equal(("SK97", "Sklad Brno", "DBT9701"), (read[9701].Kod, read[9701].Name, read[9701].EXTID));
+
+            Delete(warehouses, pub, row);
+            AttachPublic();
+        }
+
+        [Fact]
+        public void ActKeyParser_RefusesMalformedKeys()
+        {
+            static string Hex(string _text) => Convert.ToHexString(Encoding.ASCII.GetBytes(_text));
+            string guid = Guid.NewGuid().ToString();
+            foreach (string key in new[] { null, "", "XYZ1", "ABC", Hex("bez oddelovacu"), Hex(guid + "|" + guid), Hex("kratky|" + guid + "|app"), Hex(guid + "|kratky|app") })
+            {
+                Assert.False(SecurityNew.testActKeyFromHexString(key, out string customer, out string user));
+                Assert.Equal(("NEEXISTUJICI", "NEEXISTUJICI"), (customer, user));
+            }
+        }
+
+        /// <summary>
+        /// EF úložiště vznikne migrací; vyřešený řádek (SolvedAs) uložený přes ApplicationDBContext čte DB.getAllSalesOrderLinesAll,
+        /// která čte řádky objednávek v PRIVATE (s připojenou PUBLIC) a sazbu DPH z textu "datum|sazba" v en-US.
+        /// </summary>
+        [Fact]
+        public void Migrate_SolvedLineIsReadByOrderLines_InAnyCulture()
+        {
+            TestApp.Start();
+            var priv = DB.DBSelector(DBType.PRIVATE_DATA);
+            PogTableInfo lines = SG.ExistujiciTabulky[APP_TABLES.eis_salesorderline];
+            // u zákazníka leží řádky v PRIVATE (ADMIN_INDIVIDUAL__CLIENT_PRIVATE); bez aktivace je tam založí validátor
+            SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, lines, 0);
+            DataRow line = WriteAndReadBack(lines, priv, new Dictionary<string, object>
+            {
+                ["evidioid"] = "dbtests-3", ["eis_salesorderid"] = 9601, ["quantity"] = 5, ["weight"] = 2, ["unitpricemst"] = 10, ["pricevatmst"] = 12.1m,
+                ["order"] = 1, ["pricemst"] = 10, ["productname"] = "Test", ["productdescription"] = "K9601", ["text01"] = "|21.0", ["deliverystate"] = 0, ["extid"] = "L9601"
+            });
+            var solved = new eis_salesorderline { ID_eis_salesorderline = (long)line["eis_salesorderlineid"], SolvedAt = DateTime.Now, SolvedAs = SolvedAs.Neresit };
+            var slot = new eis_salesorder { LocalId = 9601 }; // jako nový slot: bez textů (sloupce NOT NULL by ho odmítly)
+            using (var db = new ApplicationDBContext())
+            {
+                db.Database.Migrate();
+                // lokální DB se při -resetdatabases nemaže: zbytek stejných klíčů z dřívějšího běhu pryč
+                db.RemoveRange(db.LocalOrderLinesSolved.Where(x => x.ID_eis_salesorderline == solved.ID_eis_salesorderline).ToList());
+                db.RemoveRange(db.LocalSalesOrders.Where(x => x.LocalId == slot.LocalId).ToList());
+                db.SaveChanges();
+                db.AddRange(solved, slot);
+                db.SaveChanges();
+            }
+            try
+            {
+                AttachPublic();
+                InCulture("en-US", () =>
+                {
+                    var order = new eis_salesorder { Status = SalesOrderStatus.MoneyS5_Invoiced, MasteStateDate = DateTime.Now };
+                    eis_salesorderline read = DB.getAllSalesOrderLinesAll(DBType.PRIVATE_DATA, new Dictionary<long, eis_salesorder> { [9601] = order }).Single();
+                    Assert.Equal((OrderLineDeliveryState.Nevykryto_OK, 0, 210), (read.StavDodani, read.Vlozit, read.SazbaDesetiny));
+                });
+            }
+            finally
+            {
+                using var db = new ApplicationDBContext();
+                db.RemoveRange(solved, slot);
+                db.SaveChanges();
+                Delete(lines, priv, line);
+            }
+        }
+
+        /// <summary>Součty bodů (getPriznaneBody) přicházejí jako text čísla z SQLite nebo v kultuře procesu.</summary>
+        [Fact]
+        public void StringToDouble_ReadsSumsAlikeInAnyCulture()
+        {
+            foreach (string culture in new[] { "en-US", "de-DE", "cs-CZ" })
+                InCulture(culture, () =>
+                {
+                    Assert.Equal(1251.25, DB.stringToDouble("1251.25"));
+                    Assert.Equal(1251.25, DB.stringToDouble(1251.25.ToString()));
+                });
+        }
+    }
+}
