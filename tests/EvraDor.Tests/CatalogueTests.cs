@@ -95,15 +95,7 @@ namespace EvraDor.Tests
             Fill(t[APP_TABLES.agb_vrnpohyb], priv,
                 R("evidioid", "1", "id", "5|3|r,1,2,3,4,5,6,7,8,9,10,11,12|r,0|r,0", "zakaznikosobaid", "901", "typbodu", 9));
 
-            using (var attached = new Microsoft.Data.Sqlite.SqliteCommand("PRAGMA database_list", priv).ExecuteReader())
-                while (attached.Read())
-                    if (attached.GetString(1) == "PUB")
-                    {
-                        attached.Close();
-                        DB.DetachPublicFromPrivate();
-                        break;
-                    }
-            DB.AttachPublicToPrivate();
+            TestApp.AttachPublic();
             return true;
         }
 

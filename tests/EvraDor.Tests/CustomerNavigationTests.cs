@@ -91,15 +91,7 @@ namespace EvraDor.Tests
 
             // jako po synchronizaci zákazníka: jeho pohyby bodů v PRIVATE (čte je VM_APP_Rewards), PUBLIC připojená k PRIVATE
             SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, SG.ExistujiciTabulky[APP_TABLES.agb_vrnpohyb], 0);
-            using (var attached = new SqliteCommand("PRAGMA database_list", DB.DBSelector(DBType.PRIVATE_DATA)).ExecuteReader())
-                while (attached.Read())
-                    if (attached.GetString(1) == "PUB")
-                    {
-                        attached.Close();
-                        DB.DetachPublicFromPrivate();
-                        break;
-                    }
-            DB.AttachPublicToPrivate();
+            TestApp.AttachPublic();
             DB.getProducts(DBType.PRIVATE_DATA, new(), new(), new(), new());
 
             var support = EvraDor.DI.DI.VM_APP_Support_SINGLETON;

@@ -71,13 +71,6 @@ namespace EvraDor.Tests
             Assert.True(DB.WriteTable(ValidatorMode.DATA, _cn, _pti));
         }
 
-        /// <summary>Připojí (znovu) PUBLIC k PRIVATE: připojená PUBLIC je kopie z okamžiku připojení.</summary>
-        static void AttachPublic()
-        {
-            try { DB.DetachPublicFromPrivate(); } catch (SqliteException) { }
-            DB.AttachPublicToPrivate();
-        }
-
         [Fact]
         public void SgInit_CreatesEveryTableOfRes_SecondRunChangesNothing()
         {
@@ -142,12 +135,12 @@ namespace EvraDor.Tests
             });
             Assert.Empty(Columns(priv, "eis_warehouse"));
 
-            AttachPublic();
+            TestApp.AttachPublic();
             var read = DB.GetWarehouses(DBType.PRIVATE_DATA);
             Assert.Equal(("SK97", "Sklad Brno", "DBT9701"), (read[9701].Kod, read[9701].Name, read[9701].EXTID));
 
             Delete(warehouses, pub, row);
-            AttachPublic();
+            TestApp.AttachPublic();
         }
 
         [Fact]
@@ -193,7 +186,7 @@ namespace EvraDor.Tests
             }
             try
             {
-                AttachPublic();
+                TestApp.AttachPublic();
                 InCulture("en-US", () =>
                 {
                     var order = new eis_salesorder { Status = SalesOrderStatus.MoneyS5_Invoiced, MasteStateDate = DateTime.Now };

@@ -58,15 +58,7 @@ namespace EvraDor.Tests
                 pti.DATA.XXXXDataTable.Rows.Add(dr);
             }
             Assert.True(DB.WriteTable(ValidatorMode.DATA, pub, pti));
-            using (var seznam = new SqliteCommand("PRAGMA database_list", DB.DBSelector(DBType.PRIVATE_DATA)).ExecuteReader())
-                while (seznam.Read())
-                    if (seznam.GetString(1) == "PUB")
-                    {
-                        seznam.Close();
-                        DB.DetachPublicFromPrivate();
-                        break;
-                    }
-            DB.AttachPublicToPrivate();
+            TestApp.AttachPublic();
             return true;
         }
 

@@ -197,12 +197,7 @@ namespace EvraDor.Tests
                 SQLiteFunctions.SQLiteValidateTable(SE.DBType.PRIVATE_DATA, SG.ExistujiciTabulky[t], 2);
                 Proved(cn, "DELETE FROM " + t);
             }
-            using var cmd = cn.CreateCommand();
-            cmd.CommandText = "PRAGMA database_list";
-            if (!DB.GetTable(cmd).AsEnumerable().Any(r => (string)r["name"] == "PUB"))
-            {
-                DB.AttachPublicToPrivate();
-            }
+            TestApp.AttachPublic();
             using ApplicationDBContext db = new ApplicationDBContext();
             db.Database.Migrate();
             db.LocalOrderLinesSolved.RemoveRange(db.LocalOrderLinesSolved.ToList());

@@ -1,4 +1,7 @@
+using Microsoft.Data.Sqlite;
+using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using PRITENIX.Config;
+using static EvraDor.Synchronizator.Classes.SE;
 
 // Databáze, DI a konfigurace jsou statické: testy běží po jednom.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +30,22 @@ namespace EvraDor.Tests
                     throw new InvalidOperationException("AppStart.Init selhal");
                 bStarted = true;
             }
+        }
+
+        /// <summary>
+        /// Připojí PUBLIC k PRIVATE jako po synchronizaci (je-li už připojená, nejdřív ji odpojí).
+        /// </summary>
+        public static void AttachPublic()
+        {
+            using (var attached = new SqliteCommand("PRAGMA database_list", DB.DBSelector(DBType.PRIVATE_DATA)).ExecuteReader())
+                while (attached.Read())
+                    if (attached.GetString(1) == "PUB")
+                    {
+                        attached.Close();
+                        DB.DetachPublicFromPrivate();
+                        break;
+                    }
+            DB.AttachPublicToPrivate();
         }
     }
 }
