@@ -187,9 +187,7 @@ namespace EvraDor.ViewModels
         /// </summary>
         public void SetOrderDovykryt_OK(string lineID)
         {
-            eis_salesorderline line = DI.DI.VM_ORS.Lines?.SourceCollection.OfType<eis_salesorderline>().ToList()
-                .FirstOrDefault(x => x.EXTID_PolozkaObjednavkyPrijateID?.Trim() == lineID);
-            if (line == null)
+            if (!Dovykryt_Cekajici.TryRemove(lineID, out eis_salesorderline line))
             {
                 return;
             }
