@@ -12,10 +12,13 @@ namespace EvraDor.Pages
 
         public bool ShouldAnimateOut { get; set; }
 
+        /// <summary>
+        /// View model stránky; PageHost jej předá i při návratu na stejnou stránku, bez view modelu si stránka nechá svůj.
+        /// </summary>
         public object ViewModelObject
         {
             get => DataContext;
-            set => DataContext = value;
+            set { if (value != null) DataContext = value; }
         }
     }
 
