@@ -6,11 +6,11 @@ using System.Xml.Linq;
 namespace EvraDorServer;
 
 /// <summary>
-/// The client's Param/Filter/Condition (src/LandaTor-Dalteto/Synchronizator/Param.cs:227-250,
-/// src/Synchronizator/Filter.cs:143-153, Condition.cs:38-77) write
+/// The client's Param/Filter/Condition (src/LandaTor-Dalteto/Synchronizator/Param.cs:44-60,
+/// src/Synchronizator/Filter.cs:40-52, Condition.cs:58-77) write
 /// <c>&lt;arguments&gt;&lt;argument attribute="col" comparator="=" value="v"/&gt;…&lt;argument attribute="OR"/&gt;…&lt;/arguments&gt;</c>:
 /// the conditions of one Filter are ANDed, and Filters are separated by an
-/// <c>attribute="OR"</c> argument. Comparators: = &lt;&gt; &lt; &gt; IN (also accepted: == != &lt;= &gt;= NOT IN).
+/// <c>attribute="OR"</c> argument. Comparators: = &lt;&gt; &lt; &gt; IN (Condition.GetOperator's).
 /// An IN value is the client's ListStringToStringIN form, "(1,2,3)" or "('a','b')" with '' for a quote.
 /// Attribute "id" means the row id; other names find a column as TableStore.FindColumn does; a row
 /// without that column has the value "". Values compare as numbers when both sides are numbers
@@ -75,16 +75,11 @@ public sealed class SyncFilter
 
         public static Condition Create(string attribute, string comparator, string value)
         {
-            var normal = string.Join(' ', comparator.ToUpperInvariant().Split(' ', StringSplitOptions.RemoveEmptyEntries));
-            var op = normal switch
-            {
-                "=" or "==" => "=",
-                "<>" or "!=" => "<>",
-                "<" or ">" or "<=" or ">=" or "IN" or "NOT IN" => normal,
-                _ => throw new SyncError(400, $"unknown comparator '{comparator}' for attribute '{attribute}'"),
-            };
+            var op = comparator.Trim().ToUpperInvariant();
+            if (op is not ("=" or "<>" or "<" or ">" or "IN"))
+                throw new SyncError(400, $"unknown comparator '{comparator}' for attribute '{attribute}'");
             var condition = new Condition { Attribute = attribute, Op = op, Value = value };
-            if (op is "IN" or "NOT IN")
+            if (op == "IN")
             {
                 condition.texts = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 foreach (var item in SplitList(value))
@@ -102,10 +97,7 @@ public sealed class SyncFilter
             "<>" => Compare(actual, Value) != 0,
             "<" => Compare(actual, Value) < 0,
             ">" => Compare(actual, Value) > 0,
-            "<=" => Compare(actual, Value) <= 0,
-            ">=" => Compare(actual, Value) >= 0,
-            "IN" => InList(actual),
-            _ => !InList(actual),
+            _ => InList(actual),
         };
 
         bool InList(string actual) =>

@@ -19,7 +19,7 @@ namespace EvraDorServer;
 /// A row's id is its <c>id</c> attribute, else the value of its primary-key element
 /// (<c>&lt;table&gt;id</c>, <c>sysfilesId</c> for sysfiles). The child element names are served as they
 /// are, so they must be the names the client's POG class files know for that table.
-/// A table exists when its file exists; files are re-read when they change on disk.
+/// A table with no file has no rows (Update makes its file); files are re-read when they change on disk.
 /// </summary>
 public sealed class TableStore(string folder)
 {
@@ -35,14 +35,14 @@ public sealed class TableStore(string folder)
 
     public string PathOf(string table) => Path.Combine(Folder, table + ".xml");
 
-    public bool Exists(string table) => IsValidName(table) && File.Exists(PathOf(table));
-
     /// <summary>All rows of a table, in file order.</summary>
     public IReadOnlyList<SyncRow> Read(string table)
     {
         lock (gate)
         {
             var file = new FileInfo(PathOf(table));
+            if (!file.Exists)
+                return [];
             var (stamp, length) = (file.LastWriteTimeUtc, file.Length); // taken before reading: a later edit reloads
             if (cache.TryGetValue(table, out var hit) && hit.Stamp == stamp && hit.Length == length)
                 return hit.Rows;
@@ -68,7 +68,6 @@ public sealed class TableStore(string folder)
             long maxId = byId.Keys.Concat(posted.Select(i => RowId(table, i) ?? ""))
                 .Select(k => long.TryParse(k, out var n) ? n : 0).DefaultIfEmpty(0).Max();
             int inserted = 0, replaced = 0;
-            var ids = new List<string>();
 
             foreach (var item in posted)
             {
@@ -87,7 +86,6 @@ public sealed class TableStore(string folder)
                 if (byId.ContainsKey(id)) replaced++;
                 else { added.Add(id); inserted++; }
                 byId[id] = row;
-                ids.Add(id);
             }
             // A replaced row keeps its place, new rows go last (one ReplaceNodes: ReplaceWith is linear per call).
             root.ReplaceNodes(root.Nodes()
@@ -96,7 +94,7 @@ public sealed class TableStore(string folder)
 
             Save(table, root);
             cache.Remove(table);
-            return new UpdateResult(inserted, replaced, ids);
+            return new UpdateResult(inserted, replaced);
         }
     }
 
@@ -142,6 +140,8 @@ public sealed class TableStore(string folder)
 
     XElement LoadRoot(string table)
     {
+        if (!File.Exists(PathOf(table)))
+            return new XElement(table);
         XDocument doc;
         try
         {
@@ -193,7 +193,7 @@ public sealed class TableStore(string folder)
 /// <summary>One stored row: its id, its &lt;item&gt; element and the hash served for it.</summary>
 public sealed record SyncRow(string Id, XElement Item, string Hash);
 
-public sealed record UpdateResult(int Inserted, int Replaced, IReadOnlyList<string> Ids);
+public sealed record UpdateResult(int Inserted, int Replaced);
 
 /// <summary>A table file that cannot be served as it is.</summary>
 public sealed class DataFileException(string message) : Exception(message);

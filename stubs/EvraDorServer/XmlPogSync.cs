@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
-using Microsoft.AspNetCore.Http.Features;
 
 namespace EvraDorServer;
 
@@ -24,16 +23,16 @@ namespace EvraDorServer;
 /// </code>
 /// GetIdList items carry only id and hash; GetList items carry the row's columns too. The Update answer
 /// has no data attribute (the client would add returned rows to the table it uploads).
-/// Errors (unknown object, bad query, broken data file) answer a 4xx/5xx status with a plain-text body:
-/// the client's HttpWebRequest throws on it, PostQuery returns "\n", and AnalyzeAnswer reports an error
-/// (DBBrarovel.cs:166); a client that read the body anyway would fail to parse it as XML, also an error.
+/// A table with no file in the data folder answers as a table with no rows.
+/// Errors (bad query, broken data file) answer a 4xx/5xx status with a plain-text body: the client's
+/// HttpWebRequest throws on it and PostQuery raises its error -13 (DBBrarovel.cs:426-429).
 /// POST /activity (the client's ping after uploading an order activity, DBBrarovel.cs:284) answers "OK".
+/// GET /update/&lt;file&gt; serves the data folder's update/&lt;file&gt; (the update bar's UpdateURL, VM_Application.Update.cs).
 /// </summary>
 public static class XmlPogSync
 {
     public const string SyncPath = "/external/xmlpogsync";
     public const string ActivityPath = "/activity";
-    const long MaxBody = 512L * 1024 * 1024;
 
     public static IEndpointRouteBuilder MapXmlPogSync(this IEndpointRouteBuilder app)
     {
@@ -43,15 +42,14 @@ public static class XmlPogSync
             logs.CreateLogger("XmlPogSync").LogInformation("activity ping");
             return Results.Text("OK", "text/plain; charset=utf-8");
         });
+        app.MapGet("/update/{file}", (string file, TableStore store) =>
+            File.Exists(Path.Combine(store.Folder, "update", file)) ? Results.File(Path.Combine(store.Folder, "update", file)) : Results.NotFound());
         return app;
     }
 
     static async Task HandleQuery(HttpContext context, TableStore store, ILoggerFactory logs)
     {
         var log = logs.CreateLogger("XmlPogSync");
-        if (context.Features.Get<IHttpMaxRequestBodySizeFeature>() is { IsReadOnly: false } limit)
-            limit.MaxRequestBodySize = MaxBody;
-
         int status = 200;
         string contentType = "text/xml; charset=utf-8", body;
         try
@@ -104,8 +102,8 @@ public static class XmlPogSync
         var query = communication.Element("query") ?? throw new SyncError(400, "no <query> in <communication>");
         var command = (string?)query.Attribute("command") ?? "";
         var table = (string?)query.Attribute("object") ?? "";
-        if (!store.Exists(table))
-            throw new SyncError(404, $"unknown object '{table}' (no {table}.xml in the data folder)");
+        if (!TableStore.IsValidName(table))
+            throw new SyncError(400, $"object '{table}' is not a table name");
 
         var answer = new XElement("answer");
         if (query.Attribute("id") is { } queryId) answer.Add(new XAttribute("id", queryId.Value));
@@ -141,8 +139,6 @@ public static class XmlPogSync
         {
             var items = DecodeUpdateData(query, table);
             var result = store.Upsert(table, items);
-            answer.Add(new XAttribute("count", result.Ids.Count), new XAttribute("inserted", result.Inserted),
-                new XAttribute("replaced", result.Replaced), new XAttribute("ids", string.Join(',', result.Ids)));
             summary = $"Update {table}: {result.Inserted} inserted, {result.Replaced} replaced";
         }
         else
@@ -165,25 +161,15 @@ public static class XmlPogSync
         return int.TryParse(text.Trim(), out var n) ? n : throw new SyncError(400, $"{name}=\"{text}\" is not a number");
     }
 
-    /// <summary>Update's data: base64 (encoding="base64", the client's only form) of gzip (compression="gzip")
+    /// <summary>Update's data: base64 (the client's only form) of gzip (compression="gzip")
     /// of <c>&lt;table&gt;&lt;item id=…&gt;&lt;column&gt;value&lt;/column&gt;…&lt;/item&gt;…&lt;/table&gt;</c> (DBBrarovel.cs:209-253).</summary>
     static List<XElement> DecodeUpdateData(XElement query, string table)
     {
         var data = (string?)query.Attribute("data") ?? throw new SyncError(400, "Update without a data attribute");
-        var encoding = (string?)query.Attribute("encoding") ?? "base64";
         byte[] bytes;
-        if (encoding.Equals("base64", StringComparison.OrdinalIgnoreCase))
-        {
-            try { bytes = Convert.FromBase64String(data); }
-            catch (FormatException) { throw new SyncError(400, "Update data is not base64"); }
-        }
-        else
-        {
-            bytes = Encoding.UTF8.GetBytes(data);
-        }
-        bool gzip = string.Equals((string?)query.Attribute("compression"), "gzip", StringComparison.OrdinalIgnoreCase)
-            || (bytes.Length > 2 && bytes[0] == 0x1f && bytes[1] == 0x8b);
-        if (gzip)
+        try { bytes = Convert.FromBase64String(data); }
+        catch (FormatException) { throw new SyncError(400, "Update data is not base64"); }
+        if (string.Equals((string?)query.Attribute("compression"), "gzip", StringComparison.OrdinalIgnoreCase))
         {
             try { bytes = Gunzip(bytes); }
             catch (InvalidDataException) { throw new SyncError(400, "Update data is not gzip"); }

@@ -47,6 +47,10 @@ namespace EvraDor.Tests
             TestApp.Start();
             await using var server = await StubServer.StartAsync();
             var table = SG.ExistujiciTabulky[APP_TABLES.eis_warehouse];
+            // server, který tabulku ještě nemá, odpoví prázdným seznamem (první synchronizace nekončí chybou)
+            await Sync(server.SyncURL, table);
+            Assert.Empty(LocalValues(table, "name"));
+            server.TakeQueries();
             server.WriteTable("eis_warehouse",
                 Row("eis_warehouse", "1", "extid", "KES", "name", "Kestřany", "description", "hlavní"),
                 Row("eis_warehouse", "2", "extid", "RPS", "name", "Rapotice", "description", ""),

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using EvraDor.ViewModels;
 using PRITENIX.Config;
 using Xunit;
@@ -9,41 +7,25 @@ namespace EvraDor.Tests
 {
     public class UpdateTests
     {
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public async Task UpdateBar_StoresDownloadedVersion_AndCanRetryAfterFailure()
         {
             var app = new VM_Application();
             var states = new List<State>();
             app.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(app.BAR_UPDATE_State)) states.Add(app.BAR_UPDATE_State); };
-            int port = FreePort();
-            CFG.JSON.UpdateURL = $"http://127.0.0.1:{port}/update/EvraDor.msix";
+            await using var server = await StubServer.StartAsync();
+            CFG.JSON.UpdateURL = server.SyncURL.Replace("/external/xmlpogsync/", "/update/EvraDor.msix");
 
+            // na serveru ještě žádná nová verze není
             await app.GetAndInstallNewVersion();
             Assert.Equal(new[] { State.DOWNLOADING, State.READY_TO_DOWNLOAD }, states);
 
             byte[] package = Enumerable.Range(0, 70000).Select(i => (byte)i).ToArray();
-            using var server = new HttpListener();
-            server.Prefixes.Add($"http://127.0.0.1:{port}/");
-            server.Start();
-            var serve = Task.Run(async () =>
-            {
-                var ctx = await server.GetContextAsync();
-                await ctx.Response.OutputStream.WriteAsync(package);
-                ctx.Response.Close();
-            });
+            Directory.CreateDirectory(Path.Combine(server.DataFolder, "update"));
+            File.WriteAllBytes(Path.Combine(server.DataFolder, "update", "EvraDor.msix"), package);
             states.Clear();
 
             await app.GetAndInstallNewVersion();
-            await serve;
             Assert.Equal(new[] { State.DOWNLOADING, State.READY_TO_RESTART }, states);
             Assert.Equal(package, File.ReadAllBytes(app.BAR_UPDATE_UpdateFilename));
         }
