@@ -26,8 +26,7 @@ namespace EvraDor
             MainWindow = new MainWindow();
             MainWindow.Show();
 
-            if (!string.IsNullOrEmpty(CFG.JSON.HUB_URL))
-                _ = HUB.HUB.APP_HUB.HUB_Start();
+            _ = HUB.HUB.APP_HUB.HUB_Start();
 
             DI.DI.VM_APP.GoToPage(bDataOk ? ApplicationPage.Synchronize : ApplicationPage.Error);
         }

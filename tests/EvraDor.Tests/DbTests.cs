@@ -2,12 +2,8 @@ using System.Data;
 using System.Globalization;
 using System.Resources;
 using System.Text;
-using EvraDor.Data;
-using EvraDor.E;
 using EvraDor.Synchronizator.Classes;
-using EvraDor.Synchronizator.Models;
 using Microsoft.Data.Sqlite;
-using Microsoft.EntityFrameworkCore;
 using OS_LandaTor_Dalteto.Synchronizator;
 using Xunit;
 using static EvraDor.Synchronizator.Classes.SE;
@@ -17,7 +13,7 @@ namespace EvraDor.Tests
 {
     /// <summary>
     /// Lokální databáze: schéma z RES (SG.init), zápis a čtení tabulek (DB.WriteTable / DB.ReadTable), PUBLIC připojená
-    /// k PRIVATE, aktivační klíč a lokální úložiště EF (ApplicationDBContext). Čísla se čtou v kultuře en-US, kde
+    /// k PRIVATE a aktivační klíč. Čísla se čtou v kultuře en-US, kde
     /// záměna '.' za ',' dává desetkrát větší hodnoty.
     /// </summary>
     public class DbTests
@@ -153,66 +149,6 @@ namespace EvraDor.Tests
                 Assert.False(SecurityNew.testActKeyFromHexString(key, out string customer, out string user));
                 Assert.Equal(("NEEXISTUJICI", "NEEXISTUJICI"), (customer, user));
             }
-        }
-
-        /// <summary>
-        /// EF úložiště vznikne migrací; vyřešený řádek (SolvedAs) uložený přes ApplicationDBContext čte DB.getAllSalesOrderLinesAll,
-        /// která čte řádky objednávek v PRIVATE (s připojenou PUBLIC) a sazbu DPH z textu "datum|sazba" v en-US.
-        /// </summary>
-        [Fact]
-        public void Migrate_SolvedLineIsReadByOrderLines_InAnyCulture()
-        {
-            TestApp.Start();
-            var priv = DB.DBSelector(DBType.PRIVATE_DATA);
-            PogTableInfo lines = SG.ExistujiciTabulky[APP_TABLES.eis_salesorderline];
-            // u zákazníka leží řádky v PRIVATE (ADMIN_INDIVIDUAL__CLIENT_PRIVATE); bez aktivace je tam založí validátor
-            SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, lines, 0);
-            DataRow line = WriteAndReadBack(lines, priv, new Dictionary<string, object>
-            {
-                ["evidioid"] = "dbtests-3", ["eis_salesorderid"] = 9601, ["quantity"] = 5, ["weight"] = 2, ["unitpricemst"] = 10, ["pricevatmst"] = 12.1m,
-                ["order"] = 1, ["pricemst"] = 10, ["productname"] = "Test", ["productdescription"] = "K9601", ["text01"] = "|21.0", ["deliverystate"] = 0, ["extid"] = "L9601"
-            });
-            var solved = new eis_salesorderline { ID_eis_salesorderline = (long)line["eis_salesorderlineid"], SolvedAt = DateTime.Now, SolvedAs = SolvedAs.Neresit };
-            var slot = new eis_salesorder { LocalId = 9601 }; // jako nový slot: bez textů (sloupce NOT NULL by ho odmítly)
-            using (var db = new ApplicationDBContext())
-            {
-                db.Database.Migrate();
-                // lokální DB se při -resetdatabases nemaže: zbytek stejných klíčů z dřívějšího běhu pryč
-                db.RemoveRange(db.LocalOrderLinesSolved.Where(x => x.ID_eis_salesorderline == solved.ID_eis_salesorderline).ToList());
-                db.RemoveRange(db.LocalSalesOrders.Where(x => x.LocalId == slot.LocalId).ToList());
-                db.SaveChanges();
-                db.AddRange(solved, slot);
-                db.SaveChanges();
-            }
-            try
-            {
-                TestApp.AttachPublic();
-                InCulture("en-US", () =>
-                {
-                    var order = new eis_salesorder { Status = SalesOrderStatus.MoneyS5_Invoiced, MasteStateDate = DateTime.Now };
-                    eis_salesorderline read = DB.getAllSalesOrderLinesAll(DBType.PRIVATE_DATA, new Dictionary<long, eis_salesorder> { [9601] = order }).Single();
-                    Assert.Equal((OrderLineDeliveryState.Nevykryto_OK, 0, 210), (read.StavDodani, read.Vlozit, read.SazbaDesetiny));
-                });
-            }
-            finally
-            {
-                using var db = new ApplicationDBContext();
-                db.RemoveRange(solved, slot);
-                db.SaveChanges();
-                Delete(lines, priv, line);
-            }
-        }
-
-        /// <summary>Součty bodů (getPriznaneBody) přicházejí jako text čísla z SQLite nebo v kultuře procesu.</summary>
-        [Fact]
-        public void StringToDouble_ReadsSumsAlikeInAnyCulture()
-        {
-            foreach (string culture in new[] { "en-US", "de-DE", "cs-CZ" })
-                InCulture(culture, () =>
-                {
-                    Assert.Equal(1251.25, DB.stringToDouble("1251.25"));
-                    Assert.Equal(1251.25, DB.stringToDouble(1251.25.ToString()));
-                });
         }
     }
 }

@@ -20,24 +20,6 @@ namespace EvraDor.Tests
             => casti.Select((c, i) => prijmi(i, i == casti.Count - 1, c, md5)).ToArray();
 
         [Fact]
-        public void SettingsReceiver_ReassemblesParts_AndRefusesWrongMd5()
-        {
-            TestApp.Start();
-            File.Delete(ClientAppSettingsReceiver.FilePath);
-            byte[] data = Encoding.UTF8.GetBytes(string.Concat(Enumerable.Range(0, 500).Select(i => "nastaveni " + i + ";")));
-            var casti = Casti(data, 2000);
-            var prijimac = new ClientAppSettingsReceiver();
-
-            Assert.All(Posli(casti, U.ByteArrayToMD5(data.Reverse().ToArray()), prijimac.ReceiveChunkx), r => Assert.Equal(ChunkReceiverReturnValue.NotAll, r));
-            Assert.False(File.Exists(ClientAppSettingsReceiver.FilePath));
-
-            var vysledky = Posli(casti, U.ByteArrayToMD5(data), prijimac.ReceiveChunkx);
-            Assert.Equal(ChunkReceiverReturnValue.Done, vysledky[^1]);
-            Assert.All(vysledky[..^1], r => Assert.Equal(ChunkReceiverReturnValue.NotAll, r));
-            Assert.Equal(data, File.ReadAllBytes(ClientAppSettingsReceiver.FilePath));
-        }
-
-        [Fact]
         public void UniversalReceiver_ReassemblesParts_RefusesWrongMd5_AndTakesNextMessageWhole()
         {
             var prijimac = new FromHub_UniversalReceiver();

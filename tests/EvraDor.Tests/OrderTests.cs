@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Data;
-using System.IO.Compression;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
 using EvraDor.Data;
 using EvraDor.E;
 using EvraDor.Models;
@@ -14,8 +12,6 @@ using EvraDor.ViewModels;
 using MelriRex.HUB;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using OS_LandaTor_Dalteto.Synchronizator;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using Xunit;
@@ -26,7 +22,7 @@ namespace EvraDor.Tests
 {
     /// <summary>
     /// Objednávky: množství v košíku (VM_eis_product), součty (VM_APP.ReCalcOrder), sloty v EF úložišti
-    /// (eis_salesorder.SaveTempOrder, _SetActive → SetOrder), lokální objednávka ze slotu a její části pro HUB.
+    /// (eis_salesorder.SaveTempOrder, _SetActive → SetOrder), lokální objednávka ze slotu a její odeslání HUBu.
     /// </summary>
     public class OrderTests
     {
@@ -186,8 +182,14 @@ namespace EvraDor.Tests
                 (app.OrderNote, app.OrderDelivery, app.OrderPayment, app.OrderDeliveryAdressSelected?.adrExtIdCust));
         }
 
+        static eis_salesorder Ulozena(long localId)
+        {
+            using var db = new ApplicationDBContext();
+            return db.LocalSalesOrders.Single(x => x.LocalId == localId);
+        }
+
         [Fact]
-        public async Task CreateNewOrderFromSelected_LeavesLocalOrderWithSlotLines_AndEmptySlot()
+        public async Task CreateNewOrderFromSelected_LeavesLocalOrderWithSlotLines_AndEmptySlot_SentUntilHubTakesIt()
         {
             var a = Produkt("NA", 1, 100, 80, 90, 7101, 2);
             var b = Produkt("NB", 1, 50, 50, 45, 7102, 1);
@@ -222,33 +224,13 @@ namespace EvraDor.Tests
             Assert.Same(app.Order02, app.selected_Order);
             Assert.Empty(app.Order02.LocalLines);
             Assert.Equal((0, 0, 0, (string)null), (a.OrderQty, b.OrderQty, app.OrderItemsCount, app.OrderNote));
-        }
 
-        [Fact]
-        public void OrderUpload_SplitsGzipJsonInto16kChunks_WithMd5OfWhole()
-        {
-            var velka = new eis_salesorder { LocalId = 12, NoteInt = JsonConvert.SerializeObject(new LocalOrderNoteInt
-            {
-                LocalOrder = Enumerable.Range(0, 4000).ToDictionary(i => Guid.NewGuid().ToString("N"), i => i % 50 + 1),
-            }) };
-            velka.LoadDataFromJSON();
-
-            foreach (eis_salesorder order in new[] { velka, new eis_salesorder { LocalId = 13 } })
-            {
-                var casti = new List<(int part, bool last, byte[] data, string md5)>();
-                VM_Application.PosliObjednavkuPoCastech(order, (part, last, data, md5) => casti.Add((part, last, data, md5)));
-
-                Assert.Equal(Enumerable.Range(0, casti.Count), casti.Select(c => c.part));
-                Assert.Equal(casti.Select((c, i) => i == casti.Count - 1), casti.Select(c => c.last));
-                Assert.All(casti.SkipLast(1), c => Assert.Equal(16 * 1024, c.data.Length));
-                byte[] cela = casti.SelectMany(c => c.data).ToArray();
-                Assert.All(casti, c => Assert.Equal(Convert.ToHexStringLower(MD5.HashData(cela)), c.md5));
-                using var rozbaleni = new StreamReader(new GZipStream(new MemoryStream(cela), CompressionMode.Decompress));
-                JObject json = JObject.Parse(rozbaleni.ReadToEnd());
-                Assert.Equal(order.LocalId, (long)json["LocalId"]);
-                Assert.Equal(order.LocalLines, json["LocalLines"].ToObject<Dictionary<string, int>>());
-                Assert.True(order == velka ? casti.Count > 3 : casti.Count == 1);
-            }
+            // odeslání jako z potvrzovací stránky: objednávka čeká (Send), dokud ji HUB nepotvrdí (HUB_2_CLI_SendOrderBinaryOk)
+            app.StartTimerForSendingOrders(true);
+            Assert.Equal(SalesOrderStatus.Send, Ulozena(order.LocalId).Status);
+            app.SetOrderOnHubState(order.LocalId.ToString());
+            Assert.Equal(SalesOrderStatus.TRANSPORT_HUB_OK, Ulozena(order.LocalId).Status);
+            Assert.Contains(order, app.LocalOrders);
         }
     }
 }

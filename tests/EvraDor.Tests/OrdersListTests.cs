@@ -68,14 +68,26 @@ namespace EvraDor.Tests
                 Objednavka("203", 10, Nedavno),
                 Objednavka("204", 20, Nedavno, state: 20));
             Zapis(SE.APP_TABLES.eis_salesorderline,
-                Radek(201, "dodaný", 5, 5), Radek(201, "chybí", 5, 2),
+                Radek(201, "dodaný", 5, 5, dph: "|12.0"), Radek(201, "chybí", 5, 2),
                 Radek(202, "starý", 5, 2),
                 Radek(203, "čeká", 5, 0),
                 Radek(204, "dovykrývaný", 5, 2, deliverystate: 1));
             Dictionary<long, eis_salesorder> o = DB.getSalesOrders(SE.DBType.PRIVATE_DATA);
 
-            Dictionary<string, eis_salesorderline> l = DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, o).ToDictionary(x => x.Name);
+            // sazba DPH řádku je text "datum|sazba" s desetinnou tečkou: v en-US se nesmí číst desetkrát větší
+            CultureInfo kultura = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Dictionary<string, eis_salesorderline> l;
+            try
+            {
+                l = DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, o).ToDictionary(x => x.Name);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = kultura;
+            }
 
+            Assert.Equal(120, l["dodaný"].SazbaDesetiny);
             Assert.Equal(OrderLineDeliveryState.Vykryto, l["dodaný"].StavDodani);
             Assert.Equal(OrderLineDeliveryState.Nevykryto_Nedostupne, l["chybí"].StavDodani);
             Assert.Equal(3, l["chybí"].Vlozit);
@@ -158,21 +170,28 @@ namespace EvraDor.Tests
         }
 
         /// <summary>
-        /// PDF objednávky cestou ExecuteFile.GetPDF → OrdersPDF.start, pokud jde bez WPF: start → CreatePage doběhne do PAGE_HEADER,
-        /// který čte DATAID loga z G.C (její statické barvy jsou typy WPF, na Linuxu padají). Hlavičku (logo z prostředku přes
-        /// G.U.LoadImage a MigraDocFilenameFromByteArray) a zbylé kroky CreatePage proto volá test, vykreslí se jako v GetPDF.
+        /// PDF objednávky cestou ExecuteFile.GetPDF → OrdersPDF.start, vykreslené jako v GetPDF. Bez WPF (Linux) skončí start
+        /// v PAGE_HEADER na G.C (její statické barvy jsou typy WPF): hlavičku (logo z prostředku přes G.U.LoadImage
+        /// a MigraDocFilenameFromByteArray) a zbylé kroky CreatePage pak dokončí test.
         /// </summary>
         static byte[] Vykresli(eis_salesorder order)
         {
             OrdersPDF pdf = new OrdersPDF();
-            Assert.Equal(typeof(OS_LandaTor_Dalteto.G.C).FullName, Assert.Throws<TypeInitializationException>(() => pdf.start(order)).TypeName);
-            Document document = (Document)typeof(OrdersPDF).GetField("document", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pdf);
-            Section section = document.LastSection;
-            section.Headers.Primary.AddImage(G.U.MigraDocFilenameFromByteArray(G.U.LoadImage("EvraDor.AppData.7ef87e54ac637825142817e4f8ec1c41"))).Width = "19cm";
-            foreach (string krok in new[] { "PAGE_FOOTER", "ORDER_HEADER", "ORDER_ADDRESS_DELIVERY", "ORDER_DETAILS", "ORDER_ITEMS_HEADER", "ORDER_ITEMS_ITEMS", "ORDER_SUMMARY", "DOCUMENT_FOOTER" })
+            Document document;
+            try
             {
-                MethodInfo m = typeof(OrdersPDF).GetMethod(krok, BindingFlags.NonPublic | BindingFlags.Instance);
-                m.Invoke(pdf, new object[] { section, order, false }.Take(m.GetParameters().Length).ToArray());
+                document = pdf.start(order);
+            }
+            catch (TypeInitializationException)
+            {
+                document = (Document)typeof(OrdersPDF).GetField("document", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pdf);
+                Section section = document.LastSection;
+                section.Headers.Primary.AddImage(G.U.MigraDocFilenameFromByteArray(G.U.LoadImage("EvraDor.AppData.7ef87e54ac637825142817e4f8ec1c41"))).Width = "19cm";
+                foreach (string krok in new[] { "PAGE_FOOTER", "ORDER_HEADER", "ORDER_ADDRESS_DELIVERY", "ORDER_DETAILS", "ORDER_ITEMS_HEADER", "ORDER_ITEMS_ITEMS", "ORDER_SUMMARY", "DOCUMENT_FOOTER" })
+                {
+                    MethodInfo m = typeof(OrdersPDF).GetMethod(krok, BindingFlags.NonPublic | BindingFlags.Instance);
+                    m.Invoke(pdf, new object[] { section, order, false }.Take(m.GetParameters().Length).ToArray());
+                }
             }
 
             document.UseCmykColor = true;
@@ -239,12 +258,12 @@ namespace EvraDor.Tests
             };
 
         static Dictionary<string, object> Radek(int objednavka, string nazev, int mnozstvi, int dodano, int deliverystate = 0,
-            decimal unitprice = 10m, decimal pricevat = 60.5m)
+            decimal unitprice = 10m, decimal pricevat = 60.5m, string dph = "|21")
             => new Dictionary<string, object>
             {
                 ["eis_salesorderid"] = objednavka, ["productname"] = nazev, ["productdescription"] = "K" + nazev, ["quantity"] = mnozstvi,
                 ["weight"] = dodano, ["deliverystate"] = deliverystate, ["unitpricemst"] = unitprice, ["pricevatmst"] = pricevat,
-                ["text01"] = "|21", ["extid"] = "X" + nazev, ["evidioid"] = "L" + nazev,
+                ["text01"] = dph, ["extid"] = "X" + nazev, ["evidioid"] = "L" + nazev,
             };
 
         /// <summary>

@@ -496,7 +496,7 @@ namespace EvraDor.ViewModels
         /// <summary>
         /// Objednávka pro HUB (CLIENT__FOR_HUB__SendOrderBinary): gzip(JSON eis_salesorder) po částech s MD5 celé zprávy.
         /// </summary>
-        internal static void PosliObjednavkuPoCastech(eis_salesorder order, Action<int, bool, byte[], string> posli)
+        static void PosliObjednavkuPoCastech(eis_salesorder order, Action<int, bool, byte[], string> posli)
         {
             PosliPoCastech(PRITENIX.U.Zip(JsonConvert.SerializeObject(order, csJsonObjednavky)), posli);
         }

@@ -8,8 +8,6 @@ namespace EvraDor.ViewModels
     /// </summary>
     public class WindowViewModel : VM_base
     {
-        protected Window mWindow;
-
         public double WindowMinimumWidth { get; set; } = 800;
 
         public double WindowMinimumHeight { get; set; } = 500;
@@ -18,7 +16,6 @@ namespace EvraDor.ViewModels
 
         public WindowViewModel(Window window)
         {
-            mWindow = window;
         }
     }
 }

@@ -460,7 +460,7 @@ public class VM_Synchronize : VM_base {
         int iLastCount = -1;
         DB.SyncStatus = SE.SyncStatusType.Corrupt;
         int iTables = ToDoTables.Count;
-        int Add = 100 / Math.Max(iTables, 1);
+        int Add = 100 / iTables;
         Progress = 0;
         int i = 0;
         while (DownloadedTables.Count != ToDoTables.Count && iLastCount != DownloadedTables.Count) {
