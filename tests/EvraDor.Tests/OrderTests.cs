@@ -211,6 +211,7 @@ namespace EvraDor.Tests
             eis_salesorder order = Assert.Single(app.LocalOrders, x => x.Note == poznamka);
             var polozky = new Dictionary<string, int> { ["NA" + Beh] = 3, ["NB" + Beh] = 2 };
             Assert.True(order.LocalId > 9);
+            Assert.Equal(-order.LocalId, order.GlobalId); // přehled objednávek (VM_ORS.FillOrders) ji už zařadil
             Assert.Equal((SalesOrderStatus.Saved, 340m, 402.40m, "ADR1"), (order.Status, order.TotalAmount, order.TotalAmountVat, order.ExtId_DeliveryAddress));
             using (var db = new ApplicationDBContext())
             {

@@ -400,6 +400,7 @@ namespace EvraDor.ViewModels
             }
             SaveOrderNeeded = false;
             StartTimerForSharedOrders(false);
+            DI.DI.VM_ORS.FillOrders();
         }
 
         /// <summary>

@@ -52,6 +52,15 @@ namespace EvraDor.Controls
             set => SetValue(ImagePathProperty, value);
         }
 
+        /// <summary>Klik na materiál otevře jeho stažený soubor (jako PDF faktury, eis_salesinvoice).</summary>
+        private void SupportItem_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (DataContext is VM_SupportItem item)
+            {
+                Models.HelperClasses.ExecuteFile.OpenFileDataIdPAthInWebBrowserAsFORMAT(FilePath, item.DATAID_Soubor_format);
+            }
+        }
+
 
     }
 }

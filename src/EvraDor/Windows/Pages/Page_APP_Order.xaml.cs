@@ -15,6 +15,7 @@ namespace EvraDor.Pages
         public Page_APP_Order(VM_APP_Order specificViewModel) : base(specificViewModel)
         {
             InitializeComponent();
+            ViewModel.setFilter(); // košík se mohl v sortimentu změnit (+, −, + balení)
         }
     }
 }

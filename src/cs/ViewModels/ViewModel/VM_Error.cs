@@ -36,7 +36,7 @@ namespace EvraDor.ViewModels
         {
             DI.DI.VM_APP.m.ReleaseMutex();
             ProcessStartInfo sexe = new ProcessStartInfo();
-            sexe.Arguments = "/C choice /C Y /N /D Y /T 1 & START \"\" \"" + Assembly.GetEntryAssembly().Location + "\"";
+            sexe.Arguments = "/C choice /C Y /N /D Y /T 1 & START \"\" \"" + Environment.ProcessPath + "\"";
             sexe.WindowStyle = ProcessWindowStyle.Hidden;
             sexe.CreateNoWindow = true;
             sexe.FileName = "cmd.exe";
