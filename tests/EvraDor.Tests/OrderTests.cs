@@ -66,6 +66,7 @@ namespace EvraDor.Tests
         static VM_Application Priprav(params VM_eis_product[] produkty)
         {
             TestApp.Start();
+            TestApp.EmptyOrderTables(); // přehled objednávek (FillOrders) čte i objednávky ze serveru
             using (var db = new ApplicationDBContext()) db.Database.Migrate();
             foreach (string pole in new[] { "_VM_APP_ORDER_SINGLETON", "_VM_APP_Sortiment_SINGLETON" })
             {

@@ -210,24 +210,12 @@ namespace EvraDor.Tests
         static void Priprav()
         {
             TestApp.Start();
-            var cn = DB.DBSelector(SE.DBType.PRIVATE_DATA);
-            foreach (SE.APP_TABLES t in new[] { SE.APP_TABLES.eis_salesorder, SE.APP_TABLES.eis_salesorderline })
-            {
-                SQLiteFunctions.SQLiteValidateTable(SE.DBType.PRIVATE_DATA, SG.ExistujiciTabulky[t], 2);
-                Proved(cn, "DELETE FROM " + t);
-            }
+            TestApp.EmptyOrderTables();
             TestApp.AttachPublic();
             using ApplicationDBContext db = new ApplicationDBContext();
             db.Database.Migrate();
             db.LocalOrderLinesSolved.RemoveRange(db.LocalOrderLinesSolved.ToList());
             db.SaveChanges();
-        }
-
-        static void Proved(Microsoft.Data.Sqlite.SqliteConnection cn, string sql)
-        {
-            using var cmd = cn.CreateCommand();
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
         }
 
         /// <summary>Zapíše řádky do tabulky programovým DB.WriteTable (sloupce podle POG, ostatní prázdné).</summary>

@@ -1,5 +1,7 @@
 using Microsoft.Data.Sqlite;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
+using OS_LandaTor_Dalteto.Synchronizator;
+using EvraDor.Synchronizator.Classes;
 using PRITENIX.Config;
 using static EvraDor.Synchronizator.Classes.SE;
 
@@ -29,6 +31,20 @@ namespace EvraDor.Tests
                 if (!AppStart.Init(new[] { AppStart.csResetDatabases }))
                     throw new InvalidOperationException("AppStart.Init selhal");
                 bStarted = true;
+            }
+        }
+
+        /// <summary>
+        /// Tabulky objednávek ze serveru v PRIVATE, prázdné: vznikají jinak až při synchronizaci aktivované aplikace,
+        /// zde stejnou funkcí programu (SQLiteValidateTable).
+        /// </summary>
+        public static void EmptyOrderTables()
+        {
+            foreach (APP_TABLES t in new[] { APP_TABLES.eis_salesorder, APP_TABLES.eis_salesorderline })
+            {
+                SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, SG.ExistujiciTabulky[t], 2);
+                using var cmd = new SqliteCommand("DELETE FROM " + t, DB.DBSelector(DBType.PRIVATE_DATA));
+                cmd.ExecuteNonQuery();
             }
         }
 
