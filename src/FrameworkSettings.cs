@@ -160,6 +160,25 @@ namespace EvraDor.Synchronizator.Classes
                     break;
 
                 case OS_LandaTor_Dalteto.G.Prostredi.GARRANIA_PRODUKCE:
+                    SG.OS_Konfigurace = new OS_Config
+                    {
+                        WebServerURL = "https://demo-b.example/external/xmlpogsync/",
+                        Public = new OS_DBConfig(csPublicDBName),
+                        Private = new OS_DBConfig(csPrivateDBName),
+                        Sync = new OS_DBConfig(csSyncDBName),
+                        Private_Individual = new OS_DBConfig(csPrivateDBName, true),
+                        Local_Individual = new OS_DBConfig(csLocalDBName, true),
+                        Local = new OS_DBConfig(csLocalDBName),
+                        APPCENTER_AppExit = "APP_Exit",
+                        APPCENTER_AppCode = "<APPCENTER_LIVE_APP_CODE>",
+                        Sync_Individual = new OS_DBConfig(csSyncDBName, true),
+                        KeyFile = "DEVEL_appid.data",
+                        InstallDirectory = csGARRANIA__DirectoryLIVE,
+						LockDatabases = true,
+						CUSTOMER_ADMIN_EXTID = "ivkhlavni",
+					};
+                    break;
+
                 case OS_LandaTor_Dalteto.G.Prostredi.GARRANIA_TEST:
                 case OS_LandaTor_Dalteto.G.Prostredi.GARRANIA_MMU_DEVEL:
                     SG.OS_Konfigurace = new OS_Config
@@ -184,7 +203,7 @@ namespace EvraDor.Synchronizator.Classes
                 case OS_LandaTor_Dalteto.G.Prostredi.ABOServer_LIVE:
                     SG.OS_Konfigurace = new OS_Config
                     {
-                        WebServerURL = "http://main.example/external/xmlpogsync/",
+                        WebServerURL = "https://main.example/external/xmlpogsync/",
                         Public = new OS_DBConfig(csPublicDBName),
                         Private = new OS_DBConfig(csPrivateDBName),
                         Sync = new OS_DBConfig(csSyncDBName),

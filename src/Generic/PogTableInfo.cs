@@ -242,7 +242,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             Dictionary<string, int> lClearUp = new Dictionary<string, int>();
             foreach (KeyValuePair<string, string> kvp in DBBrarovelMD5)
             {
-                if (!_RemoveIds.ContainsKey(kvp.Key))
+                if (_RemoveIds.ContainsKey(kvp.Key))
                 {
                     lClearUp.Add(kvp.Key, 0);
                 }
@@ -259,16 +259,15 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             foreach (DataRow dr in DBBrarovelDataTable.Rows)
             {
                 string sID = dr[DBBrarovelPrimaryKeyName()].ToString();
-                ErrorCodes.RaiseExeption(-50, "MD5 JINAK");
                 string sMD5 = Functions.DataRowToMD5(dr, DATA.ColumnNames);
 
-                if (!DBISMD5.ContainsKey(sID))
+                if (!DBBrarovelMD5.ContainsKey(sID))
                 {
-                    DBISMD5.Add(sID, sMD5);
+                    DBBrarovelMD5.Add(sID, sMD5);
                 }
                 else
                 {
-                    ErrorCodes.RaiseExeption(-44, "ID v IS se opakuje - duplicitni ID");
+                    ErrorCodes.RaiseExeption(-44, "ID v Brarovel se opakuje - duplicitni ID");
                 }
             }
 

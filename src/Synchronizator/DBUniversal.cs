@@ -43,11 +43,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     if (!first)
                     {
                         sbIDs.Append(",");
-                        first = false;
                     }
+                    first = false;
 
-                    sbIDs.Append(drRow[pti.DBISPrimaryKeyName()]);
+                    sbIDs.Append(drRow[pti.DBISPrimaryKeyName(), DataRowVersion.Original]);
                 }
+            sWhere = "(" + sbIDs.ToString() + ")";
             SQLiteFunctions.SQLiteWriteTable(_mode, pti, sWhere);
 
             foreach (KeyValuePair<int, DataRow> kvRow in dRowRemoved)

@@ -21,7 +21,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public static string StringToMD5(string _sTemp)
         {
-            byte[] dHash = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(System.Text.Encoding.ASCII.GetBytes(_sTemp));
+            byte[] dHash = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(System.Text.Encoding.UTF8.GetBytes(_sTemp));
             System.Text.StringBuilder dResult = new System.Text.StringBuilder();
             for (int i = 0; i < dHash.Length; i++) /* pro kazdy byte */
             {
@@ -94,25 +94,33 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         private static System.Collections.Generic.Dictionary<string, RegularExpression> GetColumnValue_FindRegulars(string sExpresion)
         {
             System.Collections.Generic.Dictionary<string, RegularExpression> newDict = new System.Collections.Generic.Dictionary<string, RegularExpression>();
-            while (sExpresion.Contains(@"[$R:") && sExpresion.Contains(@":R$]"))
+            while (sExpresion.Contains(@"[$R") && sExpresion.Contains(@"R$]"))
             {
-                // find first [$R:
-                int iStart = sExpresion.IndexOf(@"[$R:");
-                string sFunctionEnd = sExpresion.Substring(iStart + 3, 2) + @":R$]";
+                // find first [$Rxx: - [$Rxx:vyraz:$Rxx$:regularni vyraz:$Rxx$:maska:xxR$]
+                int iStart = sExpresion.IndexOf(@"[$R");
+                string sFunctionType = sExpresion.Substring(iStart + 3, 2);
+                string sFunctionEnd = @":" + sFunctionType + @"R$]";
+                string sFunctionStart = @"[$R" + sFunctionType + @":";
                 if (sExpresion.Contains(sFunctionEnd))
                 {
                     int iEnd = sExpresion.IndexOf(sFunctionEnd);
-                    string sFullExpresion = sExpresion.Substring(iStart, iEnd - iStart);
-                    string sLocalExpresion = sExpresion.Substring(iStart, iEnd - iStart);
-                    string sRegularExpressionContent = sExpresion.Substring(iStart, iEnd - iStart);
-                    string sReturnMask = sExpresion.Substring(iStart, iEnd - iStart);
+                    string sFullExpresion = sExpresion.Substring(iStart, iEnd - iStart + sFunctionEnd.Length);
+                    string[] asParts = sExpresion.Substring(iStart + sFunctionStart.Length, iEnd - (iStart + sFunctionStart.Length)).Split(@":$R" + sFunctionType + @"$:");
+                    string sLocalExpresion = asParts[0];
+                    string sRegularExpressionContent = asParts[1];
+                    string sReturnMask = asParts[2];
 
                     RegularExpression newRE = new RegularExpression();
                     newRE.expresion = sLocalExpresion;
                     newRE.regularexpression = sRegularExpressionContent;
                     newRE.returnmask = sReturnMask;
 
+                    sExpresion = sExpresion.Replace(sFullExpresion, @"");
                     newDict.Add(sFullExpresion, newRE);
+                }
+                else
+                {
+                    break;
                 }
             }
             return newDict;
@@ -188,17 +196,25 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             string sRegExpExpresion = @"";
             string sRegExpMask = @"";
             string sValue;
-            while (sExpresion.Contains(@"{$R:") && sExpresion.Contains(@":R$}"))
+            while (sExpresion.Contains(@"{$R") && sExpresion.Contains(@"R$}"))
             {
-                // najdu prvni {$R:
-                int iStart = sExpresion.IndexOf(@"{$R:");
-                string sFunctionEnd = sExpresion.Substring(iStart + 3, 2) + @":R$}";
+                // najdu prvni {$Rxx: - {$Rxx:sloupec:$Rxx$:regularni vyraz:$Rxx$:maska:xxR$}
+                int iStart = sExpresion.IndexOf(@"{$R");
+                string sFunctionType = sExpresion.Substring(iStart + 3, 2);
+                string sFunctionEnd = @":" + sFunctionType + @"R$}";
+                string sFunctionStart = @"{$R" + sFunctionType + @":";
                 if (sExpresion.Contains(sFunctionEnd))
                 {
                     int iEnd = sExpresion.IndexOf(sFunctionEnd);
-                    sExpresionColumn = sExpresion.Substring(iStart, iEnd - iStart);
-                    sRegExpExpresion = sExpresion.Substring(iStart, iEnd - iStart);
-                    sRegExpMask = sExpresion.Substring(iStart, iEnd - iStart);
+                    string[] asParts = sExpresion.Substring(iStart + sFunctionStart.Length, iEnd - (iStart + sFunctionStart.Length)).Split(@":$R" + sFunctionType + @"$:");
+                    sExpresionColumn = asParts[0];
+                    sRegExpExpresion = asParts[1];
+                    sRegExpMask = asParts[2];
+                    sExpresion = sExpresion.Remove(iStart, iEnd - iStart + sFunctionEnd.Length);
+                }
+                else
+                {
+                    break;
                 }
             }
             sValue = GetColumnValue_ProcesColumnWithouExpression(_DataSet, sExpresionColumn);
@@ -305,7 +321,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             {
                 foreach (Group g in ma.Groups)
                 {
-                    int iId = g.Index;
+                    string iId = g.Name;
                     sReturnMask = sReturnMask.Replace(@"[" + iId.ToString() + @"]", g.Value);
                 }
             }

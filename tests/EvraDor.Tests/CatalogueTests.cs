@@ -165,6 +165,23 @@ namespace EvraDor.Tests
         }
 
         [Fact]
+        public void GetProductsTable_CustomerWithoutPointsSettings_ListsProducts()
+        {
+            _ = Data.Value;
+            foreach (var table in new[] { APP_TABLES.eis_salesorderlinelocal, APP_TABLES.agb_vrnbodovycenik })
+                SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, SG.ExistujiciTabulky[table], 0);
+            Assert.False(DB.isAdmin);
+            Assert.Empty(DB.ReadTable(DB.DBSelector(DBType.PUBLIC_DATA), "agb_vrnnastaveni").Rows);
+
+            DB.idCustomerMatka = "0";
+            DataTable products;
+            try { products = DB.getProducts(DBType.PRIVATE_DATA, "", false, "", false, false, false, false, ""); }
+            finally { DB.idCustomerMatka = null; }
+
+            Assert.Contains(products.Rows.Cast<DataRow>(), r => r[1].ToString() == "K901");
+        }
+
+        [Fact]
         public void GetProducts_ListsActiveIngredientsInRowsOfSix()
         {
             var alfa = LoadProducts(out _).Single(p => p.eis_productid == 901);

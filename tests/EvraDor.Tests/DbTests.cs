@@ -5,6 +5,7 @@ using System.Text;
 using EvraDor.Synchronizator.Classes;
 using Microsoft.Data.Sqlite;
 using OS_LandaTor_Dalteto.Synchronizator;
+using OS_LandaTor_Dalteto.Synchronizator.Classes;
 using Xunit;
 using static EvraDor.Synchronizator.Classes.SE;
 using DB = OS_LandaTor_Dalteto.Synchronizator.Classes.DB;
@@ -90,6 +91,54 @@ namespace EvraDor.Tests
             Assert.True(SG.init(ValidateExecute.STATIC_TABLE_DB__ALL_NOT_ROAMING));
             Assert.Equal(SyncStatusType.OK, DB.SyncStatus);
             Assert.Equal(before, Schema());
+        }
+
+        [Fact]
+        public void SQLiteValidateTable_TableWithOtherColumnType_RecreatedWithItsOwnKey()
+        {
+            TestApp.Start();
+            PogTableInfo units = SG.ExistujiciTabulky[APP_TABLES.eis_unit];
+            var cn = DB.DBSelector(ValidatorMode.DATA, units);
+            new SqliteCommand("DROP TABLE eis_unit; CREATE TABLE eis_unit (eis_unitid INTEGER PRIMARY KEY AUTOINCREMENT, name INTEGER)", cn).ExecuteNonQuery();
+
+            DB.SQLiteValidateTable(ValidatorMode.DATA, units);
+
+            using (var reader = new SqliteCommand("PRAGMA main.table_info('eis_unit')", cn).ExecuteReader())
+                while (reader.Read())
+                    if (reader.GetInt32(5) == 1)
+                        Assert.Equal("eis_unitid", reader.GetString(1));
+            Assert.Equal(0, DB.SQLiteValidateTable(ValidatorMode.DATA, units));
+        }
+
+        [Fact]
+        public void InicializaceKonstant_LiveSyncsOverHttps_ProductionHasItsOwnFiles()
+        {
+            OS_Config saved = SG.OS_Konfigurace;
+            try
+            {
+                SC.InicializaceKonstant(OS_LandaTor_Dalteto.G.Prostredi.ABOServer_LIVE);
+                Assert.StartsWith("https://", SG.OS_Konfigurace.WebServerURL);
+
+                SC.InicializaceKonstant(OS_LandaTor_Dalteto.G.Prostredi.GARRANIA_PRODUKCE);
+                OS_Config c = SG.OS_Konfigurace;
+                Assert.Equal(("public.db", "private.db", "sync.db", "local.db", "GARRANIA", "APP_Exit"),
+                    (c.Public.DBFilesName, c.Private.DBFilesName, c.Sync.DBFilesName, c.Local.DBFilesName, c.InstallDirectory, c.APPCENTER_AppExit));
+            }
+            finally
+            {
+                SG.OS_Konfigurace = saved;
+            }
+        }
+
+        [Fact]
+        public async Task LogMessageToFileAsync_ConcurrentMessages_AllWritten()
+        {
+            TestApp.Start();
+            string marker = Guid.NewGuid().ToString("N");
+
+            await Task.WhenAll(Enumerable.Range(0, 200).Select(i => Task.Run(() => PRITENIX.Log.L.LogMessageToFileAsync(new PRITENIX.Log.LogEntry { Message = marker + " " + i }))));
+
+            Assert.Equal(200, File.ReadLines(TestApp.LogFile()).Count(l => l.Contains(marker)));
         }
 
         [Fact]

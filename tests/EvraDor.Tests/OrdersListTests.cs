@@ -11,6 +11,7 @@ using EvraDor.E;
 using EvraDor.Models.HelperClasses;
 using EvraDor.Synchronizator.Classes;
 using EvraDor.Synchronizator.Models;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.Rendering;
@@ -98,6 +99,25 @@ namespace EvraDor.Tests
             Assert.Equal(OrderLineDeliveryState.Objednano, l["čeká"].StavDodani);
             Assert.Equal(OrderDeliveryState.Objednano, o[203].StavDodani);
             Assert.Equal(SalesOrderSlaveVykrytiStatus.Vyresena, o[204].SalesOrderSlaveVykrytiStatus);
+        }
+
+        [Fact]
+        public void getAllSalesOrderLinesAll_UnreadableLine_RaisesIt_FillOrdersLogsIt()
+        {
+            Priprav();
+            Zapis(SE.APP_TABLES.eis_salesorder, Objednavka("601", 20, Nedavno));
+            Zapis(SE.APP_TABLES.eis_salesorderline, Radek(601, "bez dat", 5, 5));
+            new SqliteCommand("UPDATE eis_salesorderline SET text01 = NULL", DB.DBSelector(SE.DBType.PRIVATE_DATA)).ExecuteNonQuery();
+
+            Assert.Throws<InvalidCastException>(() => DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, DB.getSalesOrders(SE.DBType.PRIVATE_DATA)));
+
+            static int Logged() => TestApp.LogFile() is string log && File.Exists(log) ? File.ReadLines(log).Count(x => x.Contains("Nelze načíst řádky objednávek")) : 0;
+            _ = DI.DI.VM_ORS; // vznikem už načetl objednávky
+            int before = Logged();
+            PRITENIX.Config.CFG.JSON.LOG_Enabled = true;
+            try { DI.DI.VM_ORS.FillOrders(); }
+            finally { PRITENIX.Config.CFG.JSON.LOG_Enabled = false; }
+            Assert.Equal(before + 1, Logged());
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using EvraDor.Synchronizator.Classes;
 using OS_LandaTor_Dalteto.Synchronizator;
 using OS_LandaTor_Dalteto.Synchronizator.Classes;
+using Microsoft.Data.Sqlite;
 using System.Data;
+using System.Reflection;
 using Xunit;
 using static EvraDor.Synchronizator.Classes.SE;
 
@@ -73,6 +75,24 @@ namespace EvraDor.Tests
             // beze změny na serveru se stahuje jen seznam id
             await Sync(server.SyncURL, table);
             Assert.Equal(new[] { "GetIdList eis_warehouse" }, server.TakeQueries());
+
+            // lokálně změněný řádek (liší se jen znakem s diakritikou) se ze serveru obnoví
+            new SqliteCommand("UPDATE eis_warehouse SET name = 'Kestšany' WHERE evidioid = '1'", DB.DBSelector(table.DATA_Target)).ExecuteNonQuery();
+            await Sync(server.SyncURL, table);
+            Assert.Equal("Kestřany", LocalValues(table, "name")["1"]);
+        }
+
+        [Fact]
+        public async Task SyncDownloadTable_UnreadableServerRow_RaisesError()
+        {
+            TestApp.Start();
+            await using var server = await StubServer.StartAsync();
+            var table = SG.ExistujiciTabulky[APP_TABLES.eis_productstatus];
+            server.WriteTable("eis_productstatus",
+                Row("eis_productstatus", "1", "extid", "S1", "eis_productid", "901", "type", "20"),
+                Row("eis_productstatus", "2", "extid", "S2", "eis_productid", "902", "type", ""));
+
+            await Assert.ThrowsAsync<FormatException>(() => Sync(server.SyncURL, table));
         }
 
         [Fact]
@@ -115,6 +135,56 @@ namespace EvraDor.Tests
 
             Assert.Equal(new[] { "3", "4" }, pack.DBBrarovelDataTable.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
             Assert.Equal(5, table.DBBrarovelDataTable.Rows.Count);
+
+            // hashe řádků ze serveru: Actualize je spočte do DBBrarovelMD5, Remove odebere právě zadaná id
+            table.DBBrarovelMD5Actualize();
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, table.DBBrarovelMD5.Keys);
+            Assert.Empty(table.DBISMD5);
+            table.DBBrarovelMD5Remove(new Dictionary<string, int> { ["2"] = 0, ["4"] = 0 });
+            Assert.Equal(new[] { "1", "3", "5" }, table.DBBrarovelMD5.Keys);
+        }
+
+        [Fact]
+        public void DeleteTable_RemovesDeletedRowsFromDatabaseAndTable()
+        {
+            TestApp.Start();
+            var table = SG.ExistujiciTabulky[APP_TABLES.eis_unit];
+            var cn = DB.DBSelector(table.DATA_Target);
+            new SqliteCommand("DELETE FROM eis_unit; INSERT INTO eis_unit (eis_unitid, evidioid, extid) VALUES (1, '1', 'KS'), (2, '2', 'BAL'), (3, '3', 'L')", cn).ExecuteNonQuery();
+            table.Datatable_DATA_Read();
+            foreach (DataRow dr in table.DATA.XXXXDataTable.Select("eis_unitid <> 2"))
+                dr.Delete();
+
+            typeof(DBUniversal).GetMethod("DeleteTable", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { ValidatorMode.DATA, table });
+
+            Assert.Equal(new[] { "2" }, table.DATA.XXXXDataTable.Rows.Cast<DataRow>().Select(r => r["evidioid"].ToString()));
+            Assert.Equal(new Dictionary<string, string> { ["2"] = "BAL" }, LocalValues(table, "extid"));
+        }
+
+        [Fact]
+        public void ValidateDatabase_RegistersEveryPogTable()
+        {
+            TestApp.Start();
+            PogFiles.init();
+            var status = new BGWorkerStatus();
+            var tables = new PogTables { POGTables = new Dictionary<APP_TABLES, PogTableInfo>() };
+
+            DBSync.ValidateDatabase(ref status, ref tables, false);
+
+            Assert.Equal(SG.ExistujiciTabulky.Keys.OrderBy(x => x), tables.POGTables.Keys.OrderBy(x => x));
+        }
+
+        [Fact]
+        public void GetColumnValue_FillsColumnsAndRegularExpressionBlocks()
+        {
+            var ds = new DataSet();
+            DataTable t = ds.Tables.Add("t");
+            t.Columns.Add("name");
+            t.Columns.Add("code");
+            t.Rows.Add("OneAB-12Three", "K7");
+
+            Assert.Equal("x<AB-12|K7>y", Functions.GetColumnValue(ds, @"x[$R01:[$C:name:C$]|[$C:code:C$]:$R01$:One([A-Z]+)-(\d+)Three\|(.*):$R01$:<[1]-[2]|[3]>:01R$]y"));
+            Assert.Equal("12", Functions.GetColumnValue(ds, @"[$C:{$R02:t:name:$R02$:-(\d+):$R02$:[1]:02R$}:C$]"));
         }
     }
 }

@@ -48,6 +48,10 @@ namespace EvraDor.Tests
             }
         }
 
+        /// <summary>Soubor, do kterého L zapisuje (cesta se ustálí prvním zápisem).</summary>
+        public static string LogFile() =>
+            (string)typeof(PRITENIX.Log.L).GetField("OUT_LOG_FilePathName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+
         /// <summary>
         /// Připojí PUBLIC k PRIVATE jako po synchronizaci (je-li už připojená, nejdřív ji odpojí).
         /// </summary>

@@ -171,9 +171,17 @@ namespace PRITENIX.Log
 
             try
             {
-                await EnsureLogFilePathAsync();
+                await semaphore.WaitAsync();
+                try
+                {
+                    await EnsureLogFilePathAsync();
 
-                await File.AppendAllTextAsync(OUT_LOG_FilePathName, logLine);
+                    await File.AppendAllTextAsync(OUT_LOG_FilePathName, logLine);
+                }
+                finally
+                {
+                    semaphore.Release();
+                }
 
                 if (new FileInfo(OUT_LOG_FilePathName).Length > iLOG_MaxFileSizeMB * 1024 * 1024)
                 {

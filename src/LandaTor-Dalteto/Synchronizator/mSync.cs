@@ -156,8 +156,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     }
                     else
                     {
-                        // --- neagmin pouze jeho dealera     
-                        param.AddCondition(0, 0, "kod", 0, sValue);
+                        // --- neagmin pouze jeho dealera (dealer zakaznika nebo jeho matky)
+                        param.AddCondition(0, 0, "customerextid", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                        param.AddCondition(1, 0, "customerextid", 0, DI.VM_APP.ActivatedUser.EXTID_Customer_Matka);
                     }
                     break;
                 case APP_TABLES.agb_vrnbodovycenik:
@@ -343,7 +344,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }
 
 
@@ -545,7 +546,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 string sBrarovelID = drISDBRow[_Table.DBISBrarovelIdKeyName()].ToString();
                 if (paramDic.ContainsKey(sBrarovelID))
                 {
-                    string sISID = drISDBRow[_Table.DBBrarovelPrimaryKeyName()].ToString();
+                    string sISID = drISDBRow[_Table.DBISPrimaryKeyName()].ToString();
                     string sMD5IS = Functions.DataRowToMD5(drISDBRow, _Table.DATA.ColumnNames);
                     string sMD5Brarovel = _Table.DBBrarovelMD5[sBrarovelID];
                     // ---                  

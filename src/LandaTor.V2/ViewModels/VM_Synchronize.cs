@@ -142,9 +142,11 @@ public class VM_Synchronize : VM_base {
             await executeSync(SE.SyncExecute.USER_SELECT); 
         }  catch (Exception exc) {
             Debugger.Break();
-        } finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+            VM_APP.App_Error = "CHYBA " + exc.Message;
+            VM_APP.GoToPage(ApplicationPage.Error);
+            return;
         }
+        DB.SetDBOk(SE.DBType.PRIVATE_DATA);
 
         DB.AttachPublicToPrivate();
 
@@ -155,9 +157,11 @@ public class VM_Synchronize : VM_base {
             await executeSync(SE.SyncExecute.NON_FREE);
         }  catch (Exception exc) {
             Debugger.Break();
-        } finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+            VM_APP.App_Error = "CHYBA " + exc.Message;
+            VM_APP.GoToPage(ApplicationPage.Error);
+            return;
         }
+        DB.SetDBOk(SE.DBType.PRIVATE_DATA);
         SyncDone_GotoApp();
     }
     async Task USER_FULL() {
@@ -184,9 +188,11 @@ public class VM_Synchronize : VM_base {
             await executeSync(SE.SyncExecute.FULL); 
         }  catch (Exception exc) {
             Debugger.Break();
-        } finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+            VM_APP.App_Error = "CHYBA " + exc.Message;
+            VM_APP.GoToPage(ApplicationPage.Error);
+            return;
         }
+        DB.SetDBOk(SE.DBType.PRIVATE_DATA);
 
         DB.AttachPublicToPrivate();
 
@@ -200,10 +206,12 @@ public class VM_Synchronize : VM_base {
         HUB.APP_HUB.CLIENT__FOR_HUB__Allowed(SecurityNew.GetActiveGuid(), SecurityNew.GetNextGuid(), SecurityNew.StaticGuid, SecurityNew.GetAppId(), SecurityNew.GetFutureAppId(), actHash, "2.9.1", VM_APP.USERCODE);
 
         DB.SetDBCorupted(SE.DBType.PRIVATE_DATA);
-        try { await executeSync(SE.SyncExecute.FREE_AND_USER_SELECT); }  catch  { }
-          finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+        try { await executeSync(SE.SyncExecute.FREE_AND_USER_SELECT); }  catch (Exception exc) {
+            VM_APP.App_Error = "CHYBA " + exc.Message;
+            VM_APP.GoToPage(ApplicationPage.Error);
+            return;
         }
+        DB.SetDBOk(SE.DBType.PRIVATE_DATA);
 
         DB.AttachPublicToPrivate();
         VM_APP.setUsers(out var isLandaTorUserInDB);
@@ -223,10 +231,12 @@ public class VM_Synchronize : VM_base {
         DB.SetDBCorupted(SE.DBType.PRIVATE_DATA);
         try {
             await executeSync(SE.SyncExecute.USER_DATA);
-        }  catch  { }
-        finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+        }  catch (Exception exc) {
+            VM_APP.App_Error = "CHYBA " + exc.Message;
+            VM_APP.GoToPage(ApplicationPage.Error);
+            return;
         }
+        DB.SetDBOk(SE.DBType.PRIVATE_DATA);
         DB.AttachIndividualToPrivate();
         DB.disconnectAdminDBs();
 
@@ -389,6 +399,7 @@ public class VM_Synchronize : VM_base {
             await downloadAll(exec);
         } else {
             VM_APP.App_Error = "Zkontrolujte připojení k internetu ! Nelze se ořipojit k serveru.";
+            throw new Exception(VM_APP.App_Error);
         }
     }
     private bool checkConnection() {

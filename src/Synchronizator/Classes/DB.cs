@@ -297,7 +297,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             catch (Exception ex)
             {
                 Debugger.Break();
-                return new ObservableCollection<eis_salesorderline>();
+                throw;
             }
         }
 

@@ -328,9 +328,9 @@ namespace EvraDor.ViewModels
 				{
 					l = DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, ServerSideOrders);
 				}
-				catch
+				catch (Exception ex)
 				{
-
+					PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new PRITENIX.Log.LogEntry { Function = "FillOrders", Message = "Nelze načíst řádky objednávek: " + ex.Message });
 					return;
 				}
 
@@ -463,9 +463,10 @@ namespace EvraDor.ViewModels
 				setFilter();
 		        setLineFilter();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				Debugger.Break();
+				PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new PRITENIX.Log.LogEntry { Function = "FillOrders", Message = "Nelze načíst objednávky: " + ex.Message });
 			}
 
 		}

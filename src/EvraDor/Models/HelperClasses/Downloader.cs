@@ -107,7 +107,7 @@ public class Downloader
                 ObjectType = ObjectType.UNKNOW
             };
             var addedOrGot = DataID_to_DataToReceive.AddOrUpdate(_DataID, _DownloadItem,
-                (key, oldValue) => _DownloadItem);
+                (key, oldValue) => oldValue);
         }
 
         DataID_to_DataToReceive[_DataID].ReceiveChunk(part, bLast, data);

@@ -37,7 +37,8 @@ public class VM_APP_page : VM_APP_base
     }
     protected override Task _Search_Reset()
     {
-	    OC_ProductsView.Filter = null;
+	    if (!Equals(OC_ProductsView, null))
+		    OC_ProductsView.Filter = null;
 	    return Task.CompletedTask;
     }
 

@@ -56,12 +56,14 @@ public static class PogFiles
 	/// <summary>
 	/// podle načtených souborů vytvoří potřebné tabulky a přidá je do PogTables, bude je případně i aktualizovat
 	/// </summary>
-	/// <exception cref="System.NotFiniteNumberException"></exception>
+	/// <exception cref="System.ArgumentException">-16: dva Pog objekty definuji stejnou tabulku</exception>
 	/// <picpog>PogFiles_Do.png</picpog>
 	internal static void Do(ref System.Collections.Generic.Dictionary<string, int> ExistujiciTabulky, ref BGWorkerStatus _bwStatus, ref int iChaged, ref PogTables _AllTables)
 	{
 		foreach (System.Collections.DictionaryEntry entry in resourceSet)
 		{
+			if (!entry.Key.ToString().Contains("class_"))
+				continue;
 			var resourceKey = entry.Key.ToString().Replace("class_", "");
 			PogTableInfo pogtableinfo = new PogTableInfo(EvraDor.L.LC.getTable(resourceKey));
 			POGFileInitParameters(pogtableinfo);
@@ -75,8 +77,6 @@ public static class PogFiles
 			{
 				ErrorCodes.RaiseExeption(-16, "Nektery z Pog objektu obsahuji definici stejne tabulky! " + pogtableinfo.TableName);
 			}
-
-			throw new System.NotFiniteNumberException();
 		}
 	}
 	

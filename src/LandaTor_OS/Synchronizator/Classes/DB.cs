@@ -229,14 +229,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             {
                 case SE.ValidatorMode.DATA:
                     {
-                        sIdColumn = pti.DBSyncPrimaryKeyName();
-                        colDatatype = pti.DBSyncPrimaryKeyDataTypeAndFormat();
+                        sIdColumn = pti.DBISPrimaryKeyName();
+                        colDatatype = pti.DBISPrimaryKeyDataTypeAndFormat();
                         break;
                     }
                 case SE.ValidatorMode.SYNC:
                     {
-                        sIdColumn = pti.DBISPrimaryKeyName();
-                        colDatatype = pti.DBISPrimaryKeyDataTypeAndFormat();
+                        sIdColumn = pti.DBSyncPrimaryKeyName();
+                        colDatatype = pti.DBSyncPrimaryKeyDataTypeAndFormat();
                         break;
                     }
             }

@@ -490,7 +490,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             try
             {
                 var cn = DB.DBSelector(_mode, pti);
-                string sSQL4 = "DELETE FROM '" + pti.TableName + "' WHERE  IN " + sIn;
+                string sSQL4 = "DELETE FROM '" + pti.TableName + "' WHERE `" + pti.DBISPrimaryKeyName() + "` IN " + sIn;
                 string s =
                 System.Configuration.ConfigurationManager.AppSettings["SQLiteSynchronous"];
                 if (Equals(s, null)) { s = "0"; }

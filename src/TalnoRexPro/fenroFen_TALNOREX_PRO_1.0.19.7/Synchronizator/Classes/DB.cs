@@ -534,6 +534,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 string commandText = concatStr("SELECT ",
                                                "koeficient", " FROM ", "agb_vrnnastaveni");
                 DataTable Koef = dbGetDataTable(dbType, commandText);
+                if (Koef.Rows.Count == 0)
+                    return BodovyKoeficient;
                 string exc = Koef.Rows[0]["koeficient"].ToString().Replace(',', '.');
                 return exc;
             }

@@ -69,10 +69,10 @@ public class EnumListExtension : MarkupExtension {
 		}
 
 		// Format the strings.
-		foreach (object value in Enum.GetValues(_enumType))
+		foreach (object value in Enum.GetValues(actualEnumType))
 		{
 			string text = value.ToString();
-			object[] attributes = _enumType.GetField(text).GetCustomAttributes(typeof(DescriptionAttribute), false);
+			object[] attributes = actualEnumType.GetField(text).GetCustomAttributes(typeof(DescriptionAttribute), false);
 
 			if ((null != attributes) && (0 < attributes.Length)) {
 				// Use the description.
