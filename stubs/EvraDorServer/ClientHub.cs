@@ -1,5 +1,5 @@
 // A plain stand-in for the distributor's SignalR hub (activation always refused: it never sends an activation
-// key). It answers the client's HUB_Instance (src/Source/EvraDor/HUB/HUB_CLINT.cs) at /hub, the client's HUB_URL:
+// key). It answers the client's HUB_Instance (src/EvraDor/HUB/HUB_CLINT.cs) at /hub, the client's HUB_URL:
 // it refuses every activation and every Allowed (HUB__FOR_CLIENT__DisAllow), serves RequestData from the data
 // folder's files/<DATAID> in chunks, and acknowledges the orders, shared orders and "dovykryt" requests it receives.
 using System.Collections.Concurrent;
@@ -15,7 +15,7 @@ namespace EvraDorServer;
 /// </summary>
 public sealed class ClientHub(TableStore store, ILogger<ClientHub> log) : Hub
 {
-    /// <summary>The client's src/_HUB/HUB_Enums.cs values (they travel as numbers).</summary>
+    /// <summary>The client's src/MelriRex/HUB/HUB_Enums.cs values (they travel as numbers).</summary>
     public enum DataType_HUB_TO_CLI { SharedOrders = 5, SharedOrder = 4, CLIENTAPP_SETINGS = 3, DATAID = 2 }
     public enum BINARYDATA__CLI_TO_HUB { SharedOrder = 1, NewOrder = 2, QUAVITRO_Prodej = 10, QUAVITRO_Nakup = 11, QUAVITRO_Inventura = 12 }
 

@@ -6,8 +6,8 @@ using System.Xml.Linq;
 namespace EvraDorServer;
 
 /// <summary>
-/// The client's Param/Filter/Condition (src/LandaTor-Dalteto/Synchronizator/Param.cs:44-60,
-/// src/Synchronizator/Filter.cs:40-52, Condition.cs:58-77) write
+/// The client's Param/Filter/Condition (src/OS_LandaTor_Dalteto/Synchronizator/Param.cs:44-60,
+/// src/OS_LandaTor_Dalteto/Synchronizator/Filter.cs:40-52, Condition.cs:58-77) write
 /// <c>&lt;arguments&gt;&lt;argument attribute="col" comparator="=" value="v"/&gt;…&lt;argument attribute="OR"/&gt;…&lt;/arguments&gt;</c>:
 /// the conditions of one Filter are ANDed, and Filters are separated by an
 /// <c>attribute="OR"</c> argument. Comparators: = &lt;&gt; &lt; &gt; IN (Condition.GetOperator's).

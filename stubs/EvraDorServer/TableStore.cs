@@ -30,7 +30,7 @@ public sealed class TableStore(string folder)
 
     public static bool IsValidName(string table) => Regex.IsMatch(table, "^[A-Za-z0-9_]+$");
 
-    /// <summary>The client's DBBrarovelPrimaryKeyName (src/Generic/PogTableInfo.cs:883).</summary>
+    /// <summary>The client's DBBrarovelPrimaryKeyName (src/OS_LandaTor_Dalteto/Synchronizator/PogTableInfo.cs:883).</summary>
     public static string PrimaryKeyName(string table) => table == "sysfiles" ? "sysfilesId" : table + "id";
 
     public string PathOf(string table) => Path.Combine(Folder, table + ".xml");
@@ -99,7 +99,7 @@ public sealed class TableStore(string folder)
     }
 
     /// <summary>
-    /// Row hash: the client's Functions.DataRowToMD5 (src/Synchronizator/Functions.cs:11-31) applied to the
+    /// Row hash: the client's Functions.DataRowToMD5 (src/OS_LandaTor_Dalteto/Synchronizator/Functions.cs:11-31) applied to the
     /// row as served: "|" + value for every column element in order, MD5, lowercase hex (32 chars, fits the
     /// client's evidiomd5 varchar(32)). One deliberate difference: the text is UTF-8 encoded, where the
     /// client's StringToMD5 uses ASCII (every non-ASCII letter becomes '?', so an edit of "č" to "ř" would
