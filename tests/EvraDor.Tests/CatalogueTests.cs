@@ -23,15 +23,15 @@ namespace EvraDor.Tests
         /// <summary>Přidá řádky (sloupec → hodnota) do tabulky přes DB.WriteTable.</summary>
         static void Fill(PogTableInfo _pti, Microsoft.Data.Sqlite.SqliteConnection _cn, params Dictionary<string, object>[] _rows)
         {
-            _pti.DATA.XXXXDataTable = DB.ReadTable(_cn, _pti.TableName);
+            _pti.DATA.DataTable = DB.ReadTable(_cn, _pti.TableName);
             foreach (var row in _rows)
             {
-                DataRow dr = _pti.DATA.XXXXDataTable.NewRow();
+                DataRow dr = _pti.DATA.DataTable.NewRow();
                 foreach (var kvp in row)
                     dr[kvp.Key] = kvp.Value;
                 if (!row.ContainsKey("extid"))
                     dr["extid"] = _pti.TableName + "-" + dr["evidioid"]; // extid je v tabulce unikátní
-                _pti.DATA.XXXXDataTable.Rows.Add(dr);
+                _pti.DATA.DataTable.Rows.Add(dr);
             }
             DB.WriteTable(ValidatorMode.DATA, _cn, _pti);
         }

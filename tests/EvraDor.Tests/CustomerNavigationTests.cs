@@ -27,13 +27,13 @@ namespace EvraDor.Tests
             string[] names = columns.Split(',');
             foreach (object[] values in rows)
             {
-                DataRow row = pti.DATA.XXXXDataTable.NewRow();
+                DataRow row = pti.DATA.DataTable.NewRow();
                 for (int i = 0; i < names.Length; i++)
                     row[names[i]] = values[i];
-                pti.DATA.XXXXDataTable.Rows.Add(row);
+                pti.DATA.DataTable.Rows.Add(row);
             }
             Assert.True(DB.WriteTable(ValidatorMode.DATA, pti.DATA_Target, pti));
-            pti.DATA.XXXXDataTable.AcceptChanges();
+            pti.DATA.DataTable.AcceptChanges();
         }
 
         [Fact]

@@ -51,14 +51,14 @@ namespace EvraDor.Tests
         /// <summary>Zapíše řádek do DATA tabulky přes DB.WriteTable a vrátí ho tak, jak ho přečte DB.ReadTable.</summary>
         static DataRow WriteAndReadBack(PogTableInfo _pti, SqliteConnection _cn, Dictionary<string, object> _values)
         {
-            _pti.DATA.XXXXDataTable = DB.ReadTable(_cn, _pti.TableName);
-            DataRow dr = _pti.DATA.XXXXDataTable.NewRow();
+            _pti.DATA.DataTable = DB.ReadTable(_cn, _pti.TableName);
+            DataRow dr = _pti.DATA.DataTable.NewRow();
             foreach (var kvp in _values)
                 dr[kvp.Key] = kvp.Value;
-            _pti.DATA.XXXXDataTable.Rows.Add(dr);
+            _pti.DATA.DataTable.Rows.Add(dr);
             Assert.True(DB.WriteTable(ValidatorMode.DATA, _cn, _pti));
-            _pti.DATA.XXXXDataTable = DB.ReadTable(_cn, _pti.TableName);
-            return _pti.DATA.XXXXDataTable.Select("evidioid = '" + _values["evidioid"] + "'").Single();
+            _pti.DATA.DataTable = DB.ReadTable(_cn, _pti.TableName);
+            return _pti.DATA.DataTable.Select("evidioid = '" + _values["evidioid"] + "'").Single();
         }
 
         /// <summary>Smaže řádek přečtený WriteAndReadBack (DB.WriteTable maže řádky ve stavu Deleted).</summary>

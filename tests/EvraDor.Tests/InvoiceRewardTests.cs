@@ -39,7 +39,7 @@ namespace EvraDor.Tests
                 foreach (var kv in row) dr[kv.Key] = kv.Value;
                 tbl.Rows.Add(dr);
             }
-            pti.DATA.XXXXDataTable = tbl;
+            pti.DATA.DataTable = tbl;
             Assert.True(DB.WriteTable(ValidatorMode.DATA, cn, pti));
         }
 

@@ -46,12 +46,12 @@ namespace EvraDor.Tests
         {
             PogTableInfo pti = SG.ExistujiciTabulky[APP_TABLES.eis_vatcode];
             SqliteConnection pub = DB.DBSelector(DBType.PUBLIC_DATA);
-            pti.DATA.XXXXDataTable = DB.ReadTable(pub, pti.TableName);
+            pti.DATA.DataTable = DB.ReadTable(pub, pti.TableName);
             foreach (var (id, typ, procent) in new[] { ("7101", "1", "21"), ("7102", "0", "12") })
             {
-                DataRow dr = pti.DATA.XXXXDataTable.NewRow();
+                DataRow dr = pti.DATA.DataTable.NewRow();
                 (dr["evidioid"], dr["extid"], dr["name"], dr["percent"]) = (id, "DPH" + id, typ, procent);
-                pti.DATA.XXXXDataTable.Rows.Add(dr);
+                pti.DATA.DataTable.Rows.Add(dr);
             }
             Assert.True(DB.WriteTable(ValidatorMode.DATA, pub, pti));
             TestApp.AttachPublic();

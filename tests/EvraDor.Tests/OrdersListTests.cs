@@ -251,7 +251,7 @@ namespace EvraDor.Tests
                     r[c] = hodnoty.TryGetValue(c.ColumnName, out object v) ? v : c.DataType == typeof(string) ? "" : 0;
                 dt.Rows.Add(r);
             }
-            pti.DATA.XXXXDataTable = dt;
+            pti.DATA.DataTable = dt;
             Assert.True(DB.WriteTable(SE.ValidatorMode.DATA, cn, pti));
         }
 

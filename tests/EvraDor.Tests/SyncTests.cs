@@ -152,12 +152,12 @@ namespace EvraDor.Tests
             var cn = DB.DBSelector(table.DATA_Target);
             new SqliteCommand("DELETE FROM eis_unit; INSERT INTO eis_unit (eis_unitid, evidioid, extid) VALUES (1, '1', 'KS'), (2, '2', 'BAL'), (3, '3', 'L')", cn).ExecuteNonQuery();
             table.Datatable_DATA_Read();
-            foreach (DataRow dr in table.DATA.XXXXDataTable.Select("eis_unitid <> 2"))
+            foreach (DataRow dr in table.DATA.DataTable.Select("eis_unitid <> 2"))
                 dr.Delete();
 
             typeof(DBUniversal).GetMethod("DeleteTable", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { ValidatorMode.DATA, table });
 
-            Assert.Equal(new[] { "2" }, table.DATA.XXXXDataTable.Rows.Cast<DataRow>().Select(r => r["evidioid"].ToString()));
+            Assert.Equal(new[] { "2" }, table.DATA.DataTable.Rows.Cast<DataRow>().Select(r => r["evidioid"].ToString()));
             Assert.Equal(new Dictionary<string, string> { ["2"] = "BAL" }, LocalValues(table, "extid"));
         }
 

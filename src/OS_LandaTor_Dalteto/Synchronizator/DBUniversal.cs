@@ -34,7 +34,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             string sWhere = "";
             int iFormalNumber = 0;
 
-            foreach (DataRow drRow in pti.DATA.XXXXDataTable.Rows)
+            foreach (DataRow drRow in pti.DATA.DataTable.Rows)
                 if (drRow.RowState == DataRowState.Deleted)
                 {
                     iFormalNumber++;
@@ -53,7 +53,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
             foreach (KeyValuePair<int, DataRow> kvRow in dRowRemoved)
             {
-                pti.DATA.XXXXDataTable.Rows.Remove(kvRow.Value);
+                pti.DATA.DataTable.Rows.Remove(kvRow.Value);
             }
 
 

@@ -138,7 +138,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 ColumnInfos = new Dictionary<int, PogTableColumn>(),
                 ColumnNames = new Dictionary<string, int>(),
                 ColumnNamesCamel = new Dictionary<string, int>(),
-                XXXXDataTable = new DataTable(TableName)
+                DataTable = new DataTable(TableName)
             };
 
             SYNC = new POG_TableConfig()
@@ -146,7 +146,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 ColumnInfos = new Dictionary<int, PogTableColumn>(),
                 ColumnNames = new Dictionary<string, int>(),
                 ColumnNamesCamel = new Dictionary<string, int>(),
-                XXXXDataTable = new DataTable(TableName)
+                DataTable = new DataTable(TableName)
             }
             ;
 
@@ -171,12 +171,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public void Datatable_SYNC_Read()
         {            
-            SYNC.XXXXDataTable = DB.ReadTable(SYNC_Target, TableName);
+            SYNC.DataTable = DB.ReadTable(SYNC_Target, TableName);
         }
 
         public void Datatable_DATA_Read()
         {
-            DATA.XXXXDataTable = DB.ReadTable(DATA_Target, TableName);
+            DATA.DataTable = DB.ReadTable(DATA_Target, TableName);
         }
 
         public void Datatable_SYNC_Write()
@@ -192,7 +192,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         public void DBISMD5Actualize()
         {
             DBISMD5 = new Dictionary<string, string>();
-            foreach (DataRow dr in DATA.XXXXDataTable.Rows)
+            foreach (DataRow dr in DATA.DataTable.Rows)
             {
                 string sID = dr[DBISPrimaryKeyName()].ToString();
                 string sMD5 = Functions.DataRowToMD5(dr, DATA.ColumnNames);
@@ -223,7 +223,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         void DBDictionaryActualize_default(ref Dictionary<string, string> _destination, String _KeyString, String _ValueString)
         {
             _destination = new Dictionary<string, string>();
-            foreach (DataRow dr in SYNC.XXXXDataTable.Rows)
+            foreach (DataRow dr in SYNC.DataTable.Rows)
             {
                 string sID = dr[_KeyString].ToString();
                 string sMD5 = dr[_ValueString].ToString();
@@ -389,7 +389,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         public void DBBrarovelCreateActivityRowsFromLocalOrders(ref PogTableInfo _Activity, PogTableInfo _LocalSalesOrder, PogTableInfo _LocalSalesOrderLine)
         {
 
-            foreach (DataRow drLocalSalesorder in _LocalSalesOrder.DATA.XXXXDataTable.Rows)
+            foreach (DataRow drLocalSalesorder in _LocalSalesOrder.DATA.DataTable.Rows)
             {
                 // drSalesorder eis_salesorderlocalid
                 if (drLocalSalesorder["status"].ToString() == "0")
@@ -512,7 +512,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
                     sParam += "  </header>";
                     sParam += "  <lines>";
-                    foreach (DataRow drLocalSalesorderline in _LocalSalesOrderLine.DATA.XXXXDataTable.Rows)
+                    foreach (DataRow drLocalSalesorderline in _LocalSalesOrderLine.DATA.DataTable.Rows)
                     {
                         if (drLocalSalesorderline["eis_salesorderlocalid"].ToString() == vID)
                         {
@@ -598,7 +598,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             else
             {
 
-                if (Type.GetTypeCode(DATA.XXXXDataTable.Columns[_key].DataType) == TypeCode.Int64)
+                if (Type.GetTypeCode(DATA.DataTable.Columns[_key].DataType) == TypeCode.Int64)
                 {
                     string s1 = (string)_source[_key];
                     Decimal dOrig = Convert.ToDecimal(s1.Replace(",", "."), CultureInfo.InvariantCulture);
@@ -636,7 +636,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public void DBBrarovelCopyRowToDBIS(DataRow _source, string _sBrarovelID)
         {
-            DataRow target = DATA.XXXXDataTable.NewRow();
+            DataRow target = DATA.DataTable.NewRow();
 
             // jelikof je POG zpusob -> sloupce jsou cisla -> je nutne pouzit DATA.ColumnNames -> tedy jine serazeni
             foreach (var csd in DATA.ColumnNames)
@@ -656,16 +656,16 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     SetDataReference(ref target, ColumnName, _source, consEvidiotoIS);
                 }
             }
-            DATA.XXXXDataTable.Rows.Add(target);
+            DATA.DataTable.Rows.Add(target);
         }
 
         public string DBISGetRowMD5(string sISID)
         {
-            return (Functions.DataRowToMD5(DATA.XXXXDataTable.Select(DBISPrimaryKeyName() + " = '" + EscapeFilterValue(sISID) + "'")[0], DATA.ColumnNames));
+            return (Functions.DataRowToMD5(DATA.DataTable.Select(DBISPrimaryKeyName() + " = '" + EscapeFilterValue(sISID) + "'")[0], DATA.ColumnNames));
         }
         public string DBISGetFirstBrarovelIdFromStringColumn(string sColumn, string sValue)
         {
-            DataRow[] dr = DATA.XXXXDataTable.Select("`" + sColumn.ToLower() + "` = '" + EscapeFilterValue(sValue) + "'");
+            DataRow[] dr = DATA.DataTable.Select("`" + sColumn.ToLower() + "` = '" + EscapeFilterValue(sValue) + "'");
             if (dr.Count() > 0)
             {
                 return dr[0]["evidioid"].ToString();
@@ -676,7 +676,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         public void DBBrarovelUpdateRowToDBIS(DataRow _source, string _sBrarovelID, string sISID)
         {
             DateTime dt = DateTime.Now;
-            DataRow[] dra = DATA.XXXXDataTable.Select(DBISPrimaryKeyName() + " = '" + EscapeFilterValue(sISID) + "'");
+            DataRow[] dra = DATA.DataTable.Select(DBISPrimaryKeyName() + " = '" + EscapeFilterValue(sISID) + "'");
             var F_Time = (DateTime.Now - dt).Milliseconds.ToString();
             DataRow target = dra[0];
 
@@ -693,17 +693,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public void DBSyncDataTableAddRow(string _BrarovelID, string _BrarovelMD5, string IsID, string IsMD5)
         {
-            DataRow target = SYNC.XXXXDataTable.NewRow();
+            DataRow target = SYNC.DataTable.NewRow();
             target["evidioid"] = _BrarovelID;
             target["isid"] = IsID;
             target["evidiomd5"] = _BrarovelMD5;
             target["ismd5"] = IsMD5;
-            SYNC.XXXXDataTable.Rows.Add(target);
+            SYNC.DataTable.Rows.Add(target);
         }
 
         public void DBSyncDataTableEditRow(string _BrarovelID, string _BrarovelMD5, string IsID, string IsMD5)
         {
-            DataRow[] dra = SYNC.XXXXDataTable.Select("evidioid = '" + EscapeFilterValue(_BrarovelID) + "'");
+            DataRow[] dra = SYNC.DataTable.Select("evidioid = '" + EscapeFilterValue(_BrarovelID) + "'");
             DataRow target = dra[0];
 
             if (!target["isid"].Equals(IsID))

@@ -535,14 +535,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 Dictionary<int, PogTableColumn> PTC = new Dictionary<int, PogTableColumn>();
                 if (_DB == 2)
                 {
-                    dataTable = _pogtable.DATA.XXXXDataTable;
+                    dataTable = _pogtable.DATA.DataTable;
                     connectionColumnName = _pogtable.DBISPrimaryKeyName();
                     ColumnNames = _pogtable.DATA.ColumnNames;
                     PTC = _pogtable.DATA.ColumnInfos;
                 }
                 else
                 {
-                    dataTable = _pogtable.SYNC.XXXXDataTable;
+                    dataTable = _pogtable.SYNC.DataTable;
                     connectionColumnName = _pogtable.DBSyncPrimaryKeyName();
                     ColumnNames = _pogtable.SYNC.ColumnNames;
                     PTC = _pogtable.SYNC.ColumnInfos;

@@ -245,12 +245,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             // --- Prvni vycist sync z lokalni db a porovnat prumet do tabulky isz
             MessageDebug = sMessageDebugStart + " Čtení ID ze sync";
             _Table.Datatable_SYNC_Read();
-            int x = _Table.SYNC.XXXXDataTable.Rows.Count;
+            int x = _Table.SYNC.DataTable.Rows.Count;
 
             MessageDebug = sMessageDebugStart + " Čtení z IS";
             _Table.Datatable_DATA_Read();
 
-            int x2 = _Table.DATA.XXXXDataTable.Rows.Count;
+            int x2 = _Table.DATA.DataTable.Rows.Count;
 
             // --- aktulizovat SYNC na zaklade IS, protože IS muze být editována a tím udělána nekonzistence mezi tabulkami
             refreshIsTableFromSyncTable(ref _Table);
@@ -264,9 +264,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             // --- BOID Read Tables again
             _Table.Datatable_SYNC_Read();
             _Table.Datatable_SYNC_Read();
-            x = _Table.SYNC.XXXXDataTable.Rows.Count;
+            x = _Table.SYNC.DataTable.Rows.Count;
             _Table.Datatable_DATA_Read();
-            x2 = _Table.DATA.XXXXDataTable.Rows.Count;
+            x2 = _Table.DATA.DataTable.Rows.Count;
 
             // --- param ktery slouzi pro omezeni, ktere záznamy ci dokumenty bude stahovat z Evidia - v refreshsyncTableFromBrarovel se naplni
             parm = new Param();
@@ -276,7 +276,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             MessageDebug = sMessageDebugStart + " Zapis Sync";
             _Table.Datatable_SYNC_Write(); // aktualizovat ISDB
             _Table.Datatable_SYNC_Read();
-            x = _Table.SYNC.XXXXDataTable.Rows.Count;
+            x = _Table.SYNC.DataTable.Rows.Count;
 
 
             // ---
@@ -348,17 +348,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 }
 
 
-                int i1 = _Table.DATA.XXXXDataTable.Rows.Count;
+                int i1 = _Table.DATA.DataTable.Rows.Count;
 
                 // ---
-                DatTableRowCoundOld = _Table.DATA.XXXXDataTable.Rows.Count;
+                DatTableRowCoundOld = _Table.DATA.DataTable.Rows.Count;
                 _Table.Datatable_DATA_Write(); // tabulku dat, tak jak ji mam
 
-                int i2 = _Table.DATA.XXXXDataTable.Rows.Count;
+                int i2 = _Table.DATA.DataTable.Rows.Count;
 
                 _Table.Datatable_DATA_Read();
 
-                int i3 = _Table.DATA.XXXXDataTable.Rows.Count;
+                int i3 = _Table.DATA.DataTable.Rows.Count;
                 // ---
                 MessageDebug = sMessageDebugStart + " Aktualizace sync";
 
@@ -368,7 +368,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 MessageDebug = sMessageDebugStart + " Zápis sync";
                 _Table.Datatable_SYNC_Write(); // tabulku synkronizace ziskanou z evidia aktualizovanou na zaklade DATA
                 _Table.Datatable_SYNC_Read();
-                x = _Table.SYNC.XXXXDataTable.Rows.Count;
+                x = _Table.SYNC.DataTable.Rows.Count;
             }
         }
         
@@ -423,7 +423,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             _Table.DBISMD5Actualize();
             ztWK_MD5_IS = _Table.DBISMD5Copy();
             // ---
-            foreach (DataRow dr in _Table.SYNC.XXXXDataTable.Rows)
+            foreach (DataRow dr in _Table.SYNC.DataTable.Rows)
             {
                 // ---
                 if (dr.RowState != DataRowState.Deleted)
@@ -466,7 +466,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             _Table.DBISMD5Actualize();
             ztWK_MD5_IS = _Table.DBISMD5Copy();
 
-            foreach (DataRow dr in _Table.SYNC.XXXXDataTable.Rows)
+            foreach (DataRow dr in _Table.SYNC.DataTable.Rows)
             {
                 string sBrarovelId = dr["evidioid"].ToString();
                 if (!object.Equals(sBrarovelId, null)) {
@@ -518,7 +518,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             }
             if (ztWK_MD5_IS.Count > 0)
             {
-                foreach (DataRow dr in _Table.DATA.XXXXDataTable.Rows)
+                foreach (DataRow dr in _Table.DATA.DataTable.Rows)
                 {
                     // ---
                     string sIsKeyValue = dr[_Table.DBISPrimaryKeyName()].ToString();
@@ -535,12 +535,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         private static bool fillSyncTableFromISTable(ref PogTableInfo _Table, ref Param parm)
         {
             // --- měním náplň v sync z is
-            Progres2Max = _Table.DATA.XXXXDataTable.Rows.Count;
+            Progres2Max = _Table.DATA.DataTable.Rows.Count;
             Progres2 = 0;
 
             Dictionary<string, int> paramDic = parm.GetParmDictionary(0, 0);
             //--- aktualizovat jen ty co potřebuji
-            foreach (DataRow drISDBRow in _Table.DATA.XXXXDataTable.Rows)
+            foreach (DataRow drISDBRow in _Table.DATA.DataTable.Rows)
             {
                 Progres2++;
                 string sBrarovelID = drISDBRow[_Table.DBISBrarovelIdKeyName()].ToString();

@@ -248,13 +248,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             switch (_mode)
             {
                 case ValidatorMode.DATA:
-                    tbl = pti.DATA.XXXXDataTable;
+                    tbl = pti.DATA.DataTable;
                     primaryKeyName = pti.DATA.PrimaryKeyName();
                     columnNames = pti.DATA.ColumnNames;
                     columnInfos = pti.DATA.ColumnInfos;
                     break;
                 case ValidatorMode.SYNC:
-                    tbl = pti.SYNC.XXXXDataTable;
+                    tbl = pti.SYNC.DataTable;
                     primaryKeyName = pti.SYNC.PrimaryKeyName();
                     columnNames = pti.SYNC.ColumnNames;
                     columnInfos = pti.SYNC.ColumnInfos;

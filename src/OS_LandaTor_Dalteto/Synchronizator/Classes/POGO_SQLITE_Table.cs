@@ -18,7 +18,7 @@ public class PogTableColumn
 }
 public class POG_TableConfig
 {
-    public DataTable XXXXDataTable { get; set; }
+    public DataTable DataTable { get; set; }
 
     public Dictionary<string,int> ColumnNames { get; set; }
     public Dictionary<string, int> ColumnNamesCamel { get; set; }
