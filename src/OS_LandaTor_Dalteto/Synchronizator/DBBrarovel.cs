@@ -418,10 +418,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 newStream.Close();
                 HttpWebResponse response = (HttpWebResponse)myRequest.GetResponse();
 
-                Console.WriteLine(((HttpWebResponse)response).StatusCode);
-                Console.WriteLine(((HttpWebResponse)response).Server);
+                Console.WriteLine(response.StatusCode);
+                Console.WriteLine(response.Server);
 
-                sResult = new System.IO.StreamReader(((HttpWebResponse)response).GetResponseStream()).ReadToEnd();
+                sResult = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
             }
             catch (Exception exr)
             {

@@ -143,12 +143,12 @@ public static class PogFiles
 				if (iPosbracet > iPos8 && iPosbracet < iPos5 && iPosbracetclose > iPos5)
 					iPos5 = iPosbracetclose + 1;
 
-				string sType = ((System.String)sPogFilePartOne.Substring((iPos8), (iPos5 - iPos8))).Trim();
+				string sType = sPogFilePartOne.Substring((iPos8), (iPos5 - iPos8)).Trim();
 				string sTypeSize = "";
 				if (sType.Contains('('))
 				{
-					sTypeSize = ((System.String)sType.Substring(sType.IndexOf('('), sType.Length - sType.IndexOf('('))).Trim();
-					sType = ((System.String)sType.Substring(0, sType.IndexOf('('))).Trim();
+					sTypeSize = sType.Substring(sType.IndexOf('('), sType.Length - sType.IndexOf('(')).Trim();
+					sType = sType.Substring(0, sType.IndexOf('(')).Trim();
 				}
 				if (!(sType == "INT" || sType == "int" || sType == "TEXT" || sType == "TINYINT" || sType == "DATE" || sType == "DATETIME"))
 				{
@@ -212,7 +212,7 @@ public static class PogFiles
 				bool bObsahujeHasMany = saFileLines[i].Contains("HASMANY");
 				int iPos = saFileLines[i].IndexOf('"');
 				int iPos2 = saFileLines[i].IndexOf('"', (iPos + 1));
-				string sArx = ((System.String)saFileLines[i].Substring((iPos + 1), (iPos2 - iPos - 1)));
+				string sArx = saFileLines[i].Substring((iPos + 1), (iPos2 - iPos - 1));
 				if (bObsahujeHasMany == false)
 				{
 					if (POGColumnCamelNames.ContainsKey(sArx.ToLower()) == false)

@@ -593,7 +593,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         {
             if ((_BrarovelToConsttype != consEvidiotoBrarovel) && (_key == "content"))
             {
-                _destination[_key] = Convert.FromBase64String((string)(_source[_key].ToString()));
+                _destination[_key] = Convert.FromBase64String(_source[_key].ToString());
             }
             else
             {
@@ -606,7 +606,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         s1 = s1.Substring(0, s1.IndexOf(","));
 
 
-                    _destination[_key] = Convert.ToInt64((string)s1);
+                    _destination[_key] = Convert.ToInt64(s1);
 
 
                     if (dOrig != Convert.ToDecimal(_destination[_key]))
