@@ -33,8 +33,7 @@ namespace EvraDor
                 try
                 {
                     dbAdapter.Fill(dbDataSet);
-                    DataTable dtTable = dbDataSet.Tables[0];
-                    return dtTable;
+                    return dbDataSet.Tables[0];
                 }
                 catch (Exception)
                 {

@@ -118,11 +118,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     if (xCompression.InnerText == sCompression)
                     {
                         string sHex = xData.InnerText;
-                        string xx = System.Text.Encoding.UTF8.GetString(Functions.DecompressNEW(System.Convert.FromBase64String(sHex)));
+                        sXML = System.Text.Encoding.UTF8.GetString(Functions.DecompressNEW(System.Convert.FromBase64String(sHex)));
                         int l = sHex.Length;
 
-
-                        sXML = xx;
                     }
 
                     if (sXML.Length > 0)

@@ -321,8 +321,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             {
                 foreach (Group g in ma.Groups)
                 {
-                    string iId = g.Name;
-                    sReturnMask = sReturnMask.Replace(@"[" + iId.ToString() + @"]", g.Value);
+                    sReturnMask = sReturnMask.Replace(@"[" + g.Name + @"]", g.Value);
                 }
             }
             return sReturnMask;
@@ -343,15 +342,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
         public static byte[] DecompressNEW(byte[] bytes)
         {
-            byte[] backRes;
             using (MemoryStream msr = new MemoryStream())
             {
                 msr.Write(bytes, 0, bytes.Length);
                 using (GZipStream gzs = new GZipStream(msr, CompressionMode.Decompress, true))// leaveOpen: truw in .net 4
                 {
                     msr.Position = 0;
-                    backRes = DecompressNEWToByteArray(gzs);
-                    return backRes;
+                    return DecompressNEWToByteArray(gzs);
                 }
             }
         }

@@ -66,8 +66,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         // --- Pro usnadneni kodu
         public Dictionary<string,Int32> GetParmDictionary(Int32 Filter, Int32 Condition)
         {
-            Dictionary<string, Int32> ztWK_MD5_Parm = filters[Filter].GetParmDictionary(Condition);            
-            return ztWK_MD5_Parm;
+            return filters[Filter].GetParmDictionary(Condition);
         }
         // ---
         public bool isInCondition(Int32 Filter, Int32 Condition, string sValue)

@@ -107,9 +107,7 @@ public static class PogFiles
 		string sPogClassName = "class." + _pogtableinfo.TableName;
 		try
 		{
-			var tt = (byte[])_obj;
-
-			string sPogFile = System.Text.Encoding.UTF8.GetString(tt);
+			string sPogFile = System.Text.Encoding.UTF8.GetString((byte[])_obj);
 
 			var saPogLines = sPogFile.Split('*', System.StringSplitOptions.None);
 			saPogLines = saPogLines[1].Split('\n', System.StringSplitOptions.None);
@@ -181,8 +179,7 @@ public static class PogFiles
 						{
 							System.Collections.Generic.List<string> listColumnNames = new System.Collections.Generic.List<string>();
 							listColumnNames.Add(sTablePogColumn);
-							string s_nazev_indexu = sTablePogColumn;
-							_pogtableinfo.AddIndex(s_nazev_indexu, listColumnNames);
+							_pogtableinfo.AddIndex(sTablePogColumn, listColumnNames);
 						}
 					}
 				}

@@ -447,9 +447,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             // --- zápis nutných podmínek pro Brarovel, tj. Id nebo Brarovel, viz dbevidio.getevidio
             foreach (KeyValuePair<string, string> kvp in ztWK_MD5_Brarovel)
             {  
-                string sKey = kvp.Key;
                 string sValue = kvp.Value;
-                _param.AddCondition(0, 0, "d", 3, sKey);
+                _param.AddCondition(0, 0, "d", 3, kvp.Key);
             }
             //
             return ztWK_MD5_Brarovel.Count > 0;
