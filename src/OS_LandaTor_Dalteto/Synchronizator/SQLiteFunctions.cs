@@ -64,35 +64,35 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             try
             {
                 var cn = DB.DBSelector(dbType);
-                SqliteCommand cmd8 = cn.CreateCommand();
+                SqliteCommand cmdDbStatus = cn.CreateCommand();
                 string sSQL = "select dbstatus from " +
                                     "agb_osdatalocal " +
                                     "where agb_osdatalocalid = 1 and dbstatus = 1 and date( julianday(dbdate)) < date( julianday(date('now'))+15)";
-                cmd8.CommandText = sSQL;
-                SqliteDataReader Exec8 = cmd8.ExecuteReader();
-                if (!Exec8.Read())
+                cmdDbStatus.CommandText = sSQL;
+                SqliteDataReader rdrDbStatus = cmdDbStatus.ExecuteReader();
+                if (!rdrDbStatus.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 1";
                     return false;
                 }
 
-                SqliteCommand cmd9 = cn.CreateCommand();
+                SqliteCommand cmdUser = cn.CreateCommand();
                 sSQL = "select extid from eis_user where extid = $extid";
-                cmd9.CommandText = sSQL;
-                cmd9.Parameters.AddWithValue("$extid", sUserExtId ?? "");
-                SqliteDataReader Exec9 = cmd9.ExecuteReader();
-                if (!Exec9.Read())
+                cmdUser.CommandText = sSQL;
+                cmdUser.Parameters.AddWithValue("$extid", sUserExtId ?? "");
+                SqliteDataReader rdrUser = cmdUser.ExecuteReader();
+                if (!rdrUser.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 2";
                     return false;
                 }
 
-                SqliteCommand cmd10 = cn.CreateCommand();
+                SqliteCommand cmdCustomer = cn.CreateCommand();
                 sSQL = "select extid from eis_customer where extid = $extid;";
-                cmd10.CommandText = sSQL;
-                cmd10.Parameters.AddWithValue("$extid", sCustomerExtId ?? "");
-                SqliteDataReader Exec10 = cmd10.ExecuteReader();
-                if (!Exec10.Read())
+                cmdCustomer.CommandText = sSQL;
+                cmdCustomer.Parameters.AddWithValue("$extid", sCustomerExtId ?? "");
+                SqliteDataReader rdrCustomer = cmdCustomer.ExecuteReader();
+                if (!rdrCustomer.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 3";
                     return false;
@@ -133,13 +133,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 var cn = DB.DBSelector(dbType);
 
                 sSQL = "SELECT * FROM sqlite_master WHERE type = 'table';";
-                SqliteCommand cmd3 = new SqliteCommand(sSQL, cn);
-                SqliteDataReader Exec3 = cmd3.ExecuteReader();
+                SqliteCommand cmd = new SqliteCommand(sSQL, cn);
+                SqliteDataReader rdr = cmd.ExecuteReader();
                 Dictionary<string, int> TablesInternal = new Dictionary<string, int>();
 
-                while (Exec3.Read())
+                while (rdr.Read())
                 {
-                    string tableName = Exec3["name"].ToString().Trim();
+                    string tableName = rdr["name"].ToString().Trim();
                     if (!(_tables.ContainsKey(tableName) || tableName == "sqlite_sequence" || tableName == "eis_salesorderlinelocal" || tableName == "agb_osdatalocal" || tableName == "eis_salesorderlocal"))
                     {
                         if (!TablesInternal.ContainsKey(tableName))
@@ -152,13 +152,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         }
                     }
                 }
-                Exec3.Close();
+                rdr.Close();
                 foreach (string sTable in TablesInternal.Keys)
                 {
                     result++;
                     sSQL = "DROP TABLE `" + sTable + "`;";
-                    cmd3.CommandText = sSQL;
-                    cmd3.ExecuteNonQuery();
+                    cmd.CommandText = sSQL;
+                    cmd.ExecuteNonQuery();
                 }
 
             }
@@ -193,8 +193,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     " PRIMARY KEY);";
             }
 
-            SqliteCommand cmd6 = new SqliteCommand(SQL, cn);
-            cmd6.ExecuteNonQuery();
+            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+            cmd.ExecuteNonQuery();
             ExistingColumns = new Dictionary<string, string>();
             ExistingColumns.Add(_TablePrimaryColumnName, _TablePrimaryColumnDataType);
             return result;
@@ -206,14 +206,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator
           string _tableName)
         {
             SQL = "pragma table_info('" + _tableName + "')";
-            SqliteCommand cmd4 = new SqliteCommand(SQL, cn);
-            SqliteDataReader Exec4 = cmd4.ExecuteReader();
+            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+            SqliteDataReader rdr = cmd.ExecuteReader();
             Dictionary<string, string> ExistingColumns = new Dictionary<string, string>();
-            while (Exec4.Read())
+            while (rdr.Read())
             {
-                string name = Exec4["name"].ToString().Trim();
+                string name = rdr["name"].ToString().Trim();
 
-                string type = Exec4["type"].ToString().Trim();
+                string type = rdr["type"].ToString().Trim();
                 if (!ExistingColumns.ContainsKey(name))
                 {
                     ExistingColumns.Add(name, type);
@@ -223,7 +223,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     ErrorCodes.RaiseExeption(-8, "");
                 }
             }
-            Exec4.Close();
+            rdr.Close();
             return ExistingColumns;
         }
 
@@ -308,8 +308,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 {
                     result++;
                     SQL = "ALTER TABLE `" + _tableInfo.TableName + "` ADD `" + _ColumnName + "` " + _columndatatype + ";";
-                    SqliteCommand cmd6 = new SqliteCommand(SQL, cn);
-                    cmd6.ExecuteNonQuery();
+                    SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                    cmd.ExecuteNonQuery();
                 }
             }
             return result;
@@ -326,13 +326,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             SQL = "SELECT name FROM sqlite_master WHERE type='table' AND name='" + _tableName + "'";
             bool bTableExist = false;
 
-            SqliteCommand cmd5 = new SqliteCommand(SQL, cn);
-            SqliteDataReader Exec5 = cmd5.ExecuteReader();
-            if (Exec5.Read())
+            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+            SqliteDataReader rdr = cmd.ExecuteReader();
+            if (rdr.Read())
             {
                 bTableExist = true;
             }
-            Exec5.Close();
+            rdr.Close();
             if (!bTableExist)
             {
                 result++;
@@ -344,8 +344,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 {
                     SQL = "CREATE TABLE `" + _tableName + "` ( `" + _TablePrimaryColumnName + "` " + _TablePrimaryColumnDataType + " PRIMARY KEY);";
                 }
-                cmd5.CommandText = SQL;
-                cmd5.ExecuteNonQuery();
+                cmd.CommandText = SQL;
+                cmd.ExecuteNonQuery();
             }
             return result;
         }
@@ -386,8 +386,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     try
                     {
                         SQL = "create unique index index" + _tableInfo.TableName + "evidioid on " + _tableInfo.TableName + " (evidioid);";
-                        SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                        cmd7.ExecuteNonQuery();
+                        SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                        cmd.ExecuteNonQuery();
                     }
                     catch
                     {
@@ -396,8 +396,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     try
                     {
                         SQL = "create unique index index" + _tableInfo.TableName + "isid on " + _tableInfo.TableName + " (isid);";
-                        SqliteCommand cmd8 = new SqliteCommand(SQL, cn);
-                        cmd8.ExecuteNonQuery();
+                        SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                        cmd.ExecuteNonQuery();
                     }
                     catch
                     {
@@ -410,8 +410,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     try
                     {
                         SQL = "create unique index index" + _tableInfo.TableName + "id on " + _tableInfo.TableName + " (" + _tableInfo.TableName + "id);";
-                        SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                        cmd7.ExecuteNonQuery();
+                        SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                        cmd.ExecuteNonQuery();
                     }
                     catch
                     {
@@ -420,8 +420,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     try
                     {
                         SQL = "create unique index index" + _tableInfo.TableName + "evidioid on " + _tableInfo.TableName + " (evidioid);";
-                        SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                        cmd7.ExecuteNonQuery();
+                        SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                        cmd.ExecuteNonQuery();
                     }
                     catch
                     {
@@ -430,8 +430,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     try
                     {
                         SQL = "create unique index index" + _tableInfo.TableName + "extid on " + _tableInfo.TableName + " (extid);";
-                        SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                        cmd7.ExecuteNonQuery();
+                        SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                        cmd.ExecuteNonQuery();
                     }
                     catch
                     {
@@ -442,8 +442,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         try
                         {
                             SQL = "create index index" + _tableInfo.TableName + "eis_productid on " + _tableInfo.TableName + " (eis_productid);";
-                            SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                            cmd7.ExecuteNonQuery();
+                            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                            cmd.ExecuteNonQuery();
                         }
                         catch
                         {
@@ -454,8 +454,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         try
                         {
                             SQL = "create index index" + _tableInfo.TableName + "productextid on " + _tableInfo.TableName + " (productextid);";
-                            SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                            cmd7.ExecuteNonQuery();
+                            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                            cmd.ExecuteNonQuery();
                         }
                         catch
                         {
@@ -463,8 +463,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         try
                         {
                             SQL = "create index index" + _tableInfo.TableName + "mothercustomerextid on " + _tableInfo.TableName + " (mothercustomerextid);";
-                            SqliteCommand cmd7 = new SqliteCommand(SQL, cn);
-                            cmd7.ExecuteNonQuery();
+                            SqliteCommand cmd = new SqliteCommand(SQL, cn);
+                            cmd.ExecuteNonQuery();
                         }
                         catch (System.Exception)
                         {
@@ -490,13 +490,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             try
             {
                 var cn = DB.DBSelector(_mode, pti);
-                string sSQL4 = "DELETE FROM '" + pti.TableName + "' WHERE `" + pti.DBISPrimaryKeyName() + "` IN " + sIn;
+                string sSQL = "DELETE FROM '" + pti.TableName + "' WHERE `" + pti.DBISPrimaryKeyName() + "` IN " + sIn;
                 string s =
                 System.Configuration.ConfigurationManager.AppSettings["SQLiteSynchronous"];
                 if (Equals(s, null)) { s = "0"; }
                 string sPragma = "PRAGMA synchronous = " + s + ";";
-                SqliteCommand cmd4 = new SqliteCommand(sSQL4, cn);
-                cmd4.ExecuteNonQuery();
+                SqliteCommand cmd = new SqliteCommand(sSQL, cn);
+                cmd.ExecuteNonQuery();
             }
             catch (Exception)
             {
@@ -560,9 +560,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 StringBuilder sbU = new StringBuilder();
                 StringBuilder sbDO = new StringBuilder();
                 sbDO.Append("DELETE FROM `" + _pogtable.TableName + "` where `" + connectionColumnName + "` in (");
-                bool idis = true;
-                bool insert = true;
-                bool update = true;
+                bool noDelete = true;
+                bool noInsert = true;
+                bool noUpdate = true;
                 foreach (DataRow dr in dataTable.Rows)
                 {
                     if (dr.RowState == DataRowState.Added)
@@ -602,7 +602,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                             }
                         }
                         sbI.Append(");");
-                        insert = false;
+                        noInsert = false;
                     }
                     else if (dr.RowState == DataRowState.Deleted)
                     {
@@ -611,11 +611,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         if (!ids.ContainsKey(d))
                         {
                             ids.Add(d, 0);
-                            if (!idis)
+                            if (!noDelete)
                             {
                                 sbDO.Append(",");
                             }
-                            idis = false;
+                            noDelete = false;
                             sbDO.Append(d);
                         }
                     }
@@ -646,7 +646,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                             string dfname = PTC[ColumnNames[connectionColumnName]].ColumnDataType.ToLower();
                             sbU.Append(DB.ColumnSQLStringbyDataType(dfname, dr, connectionColumnName, DataRowVersion.Original, ref SQLiteByteStoreKeyValue));
                             sbU.Append(";");
-                            update = false;
+                            noUpdate = false;
                         }
                     }
                 }
@@ -661,44 +661,44 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 string sqlDo = "";
                 string sqlI = "";
                 string sqlU = "";
-                if (!idis)
+                if (!noDelete)
                 {
                     sqlDo = sbDO.ToString();
                 }
-                if (!insert)
+                if (!noInsert)
                 {
                     sqlI = sPragma + sbI.ToString();
                 }
-                if (!update)
+                if (!noUpdate)
                 {
                     sqlU = sPragma + sbU.ToString();
                 }
-                SqliteCommand cmd6 = cn.CreateCommand();
+                SqliteCommand cmd = cn.CreateCommand();
                 if (sqlDo.Length > 0)
                 {
-                    cmd6.CommandText = sqlDo;
-                    cmd6.ExecuteNonQuery();
-                    cmd6 = cn.CreateCommand();
+                    cmd.CommandText = sqlDo;
+                    cmd.ExecuteNonQuery();
+                    cmd = cn.CreateCommand();
                 }
 
                 if (sqlI.Length > 0)
                 {
-                    cmd6.CommandText = sqlI;
+                    cmd.CommandText = sqlI;
                     foreach (var pair in SQLiteByteStore)
                     {
-                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
+                        cmd.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
                     }
-                    cmd6.ExecuteNonQuery();
-                    cmd6 = cn.CreateCommand();
+                    cmd.ExecuteNonQuery();
+                    cmd = cn.CreateCommand();
                 }
                 if (sqlU.Length > 0)
                 {
-                    cmd6.CommandText = sqlU;
+                    cmd.CommandText = sqlU;
                     foreach (var pair in SQLiteByteStoreKeyValue)
                     {
-                        cmd6.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
+                        cmd.Parameters.Add(pair.Key, SqliteType.Blob).Value = pair.Value;
                     }
-                    cmd6.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (System.Exception e)
