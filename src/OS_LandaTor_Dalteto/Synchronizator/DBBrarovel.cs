@@ -117,9 +117,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     sXML = Functions.DecodeBase64(xData.InnerText);
                     if (xCompression.InnerText == sCompression)
                     {
-                        string sHex = xData.InnerText;
-                        sXML = System.Text.Encoding.UTF8.GetString(Functions.DecompressNEW(System.Convert.FromBase64String(sHex)));
-                        int l = sHex.Length;
+                        string sBase64 = xData.InnerText;
+                        sXML = System.Text.Encoding.UTF8.GetString(Functions.DecompressNEW(System.Convert.FromBase64String(sBase64)));
+                        int l = sBase64.Length;
 
                     }
 

@@ -369,7 +369,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         private static byte[] CompressNEW_ToByteArray(Stream stream)
         {
             long iIdx = 0;
-            System.Collections.Generic.List<byte> excelBytes = new System.Collections.Generic.List<byte>();
+            System.Collections.Generic.List<byte> lBytes = new System.Collections.Generic.List<byte>();
             try
             {
                 byte[] chunk = new byte[128 * 1024];
@@ -379,20 +379,20 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     iIdx = iIdx + iLength;
                     for (int i = 0; i < iLength; i++)
                     {
-                        excelBytes.Add(chunk[i]);
+                        lBytes.Add(chunk[i]);
                     }
                 }
             }
             catch { return null; /*compression didnt work*/ }
 
-            return excelBytes.ToArray();
+            return lBytes.ToArray();
 
         }
 
         private static byte[] DecompressNEWToByteArray(Stream stream)
         {
             long iIdx = 0;
-            System.Collections.Generic.List<byte> excelBytes = new System.Collections.Generic.List<byte>();
+            System.Collections.Generic.List<byte> lBytes = new System.Collections.Generic.List<byte>();
             try
             {
                 byte[] chunk = new byte[128 * 1024];
@@ -402,13 +402,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     iIdx = iIdx + iLength;
                     for (int i = 0; i < iLength; i++)
                     {
-                        excelBytes.Add(chunk[i]);
+                        lBytes.Add(chunk[i]);
                     }
                 }
             }
             catch { return null; /*compression didnt work*/ }
 
-            return excelBytes.ToArray();
+            return lBytes.ToArray();
 
         }
     }

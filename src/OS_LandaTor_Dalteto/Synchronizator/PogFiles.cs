@@ -8,7 +8,7 @@ public static class PogFiles
 	/// RES  - resource obsahující soubory - nastavení tabulek
 	/// </summary>
 	private static System.Resources.ResourceSet resourceSet;
-	private static bool bInitDode = false;
+	private static bool bInitDone = false;
 	private static int iCount = 0;
 
 	/// <summary>
@@ -24,7 +24,7 @@ public static class PogFiles
 		{
 			iCount++;
 		}
-		bInitDode = true;
+		bInitDone = true;
 	}
 
 	public static void GetTableType(string _tableName)
@@ -134,14 +134,14 @@ public static class PogFiles
 				string sTableDobColumn = "";
 
 				int iColumnNumber = (i - 4);
-				int iPos8 = sPogFilePartOne.IndexOf(' ');
-				int iPos5 = sPogFilePartOne.IndexOf(' ', (iPos8 + 1));
-				int iPosbracet = sPogFilePartOne.IndexOf('(', (iPos8 + 1));
-				int iPosbracetclose = sPogFilePartOne.IndexOf(')', (iPos8 + 1));
-				if (iPosbracet > iPos8 && iPosbracet < iPos5 && iPosbracetclose > iPos5)
-					iPos5 = iPosbracetclose + 1;
+				int iPosTypeStart = sPogFilePartOne.IndexOf(' ');
+				int iPosTypeEnd = sPogFilePartOne.IndexOf(' ', (iPosTypeStart + 1));
+				int iPosbracet = sPogFilePartOne.IndexOf('(', (iPosTypeStart + 1));
+				int iPosbracetclose = sPogFilePartOne.IndexOf(')', (iPosTypeStart + 1));
+				if (iPosbracet > iPosTypeStart && iPosbracet < iPosTypeEnd && iPosbracetclose > iPosTypeEnd)
+					iPosTypeEnd = iPosbracetclose + 1;
 
-				string sType = sPogFilePartOne.Substring((iPos8), (iPos5 - iPos8)).Trim();
+				string sType = sPogFilePartOne.Substring((iPosTypeStart), (iPosTypeEnd - iPosTypeStart)).Trim();
 				string sTypeSize = "";
 				if (sType.Contains('('))
 				{
@@ -209,12 +209,12 @@ public static class PogFiles
 				bool bObsahujeHasMany = saFileLines[i].Contains("HASMANY");
 				int iPos = saFileLines[i].IndexOf('"');
 				int iPos2 = saFileLines[i].IndexOf('"', (iPos + 1));
-				string sArx = saFileLines[i].Substring((iPos + 1), (iPos2 - iPos - 1));
+				string sColumnCamel = saFileLines[i].Substring((iPos + 1), (iPos2 - iPos - 1));
 				if (bObsahujeHasMany == false)
 				{
-					if (POGColumnCamelNames.ContainsKey(sArx.ToLower()) == false)
+					if (POGColumnCamelNames.ContainsKey(sColumnCamel.ToLower()) == false)
 					{
-						POGColumnCamelNames.Add(sArx.ToLower(), sArx); //uzbudtné
+						POGColumnCamelNames.Add(sColumnCamel.ToLower(), sColumnCamel); //uzbudtné
 					}
 					else
 					{

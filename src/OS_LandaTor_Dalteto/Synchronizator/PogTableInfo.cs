@@ -353,9 +353,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             {
                 DataRow target = DBBrarovelDataTable.NewRow();
 
-                foreach (var csd in DBBrarovelColumnNames)
+                foreach (var kvpColumn in DBBrarovelColumnNames)
                 {
-                    string ColumnName = csd.Key;
+                    string ColumnName = kvpColumn.Key;
                     if (ColumnName == DBISBrarovelIdKeyName())
                     {
                         SetDataReference(ref target, ColumnName, drBrarovelData[DBBrarovelPrimaryKeyName()].ToString());
@@ -639,9 +639,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             DataRow target = DATA.DataTable.NewRow();
 
             // jelikof je POG zpusob -> sloupce jsou cisla -> je nutne pouzit DATA.ColumnNames -> tedy jine serazeni
-            foreach (var csd in DATA.ColumnNames)
+            foreach (var kvpColumn in DATA.ColumnNames)
             {
-                string ColumnName = csd.Key;
+                string ColumnName = kvpColumn.Key;
                 if (ColumnName == DBBrarovelPrimaryKeyName())
                 {
                     target[ColumnName] = _sBrarovelID;
@@ -681,9 +681,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             DataRow target = dra[0];
 
             // jelikof je POG zpusob -> sloupce jsou cisla -> je nutne pouzit DATA.ColumnNames -> tedy jine serazeni
-            foreach (var csd in DATA.ColumnNames)
+            foreach (var kvpColumn in DATA.ColumnNames)
             {
-                string ColumnName = csd.Key;
+                string ColumnName = kvpColumn.Key;
                 if (ColumnName != DBISPrimaryKeyName() && ColumnName != DBISBrarovelIdKeyName() && (!(target[ColumnName].Equals(_source[ColumnName]))))
                 {
                     target[ColumnName] = _source[ColumnName];
@@ -764,7 +764,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
              
              
              */
-            DataRow tmp = DBBrarovelDataTable.NewRow();
+            DataRow drNewRow = DBBrarovelDataTable.NewRow();
 
 
             foreach (KeyValuePair<string, int> kvpValuePair in SYNC.ColumnNames)
@@ -787,7 +787,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                                         string s = _items[i].FirstChild.InnerText;
                                         try
                                         {
-                                            tmp[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = EvraDor.Synchronizator.Classes.SGU.formatDateTime(s).ToString();
+                                            drNewRow[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = EvraDor.Synchronizator.Classes.SGU.formatDateTime(s).ToString();
                                         }
                                         catch (Exception e)
                                         {
@@ -796,11 +796,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                                     }
                                     else if (DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnDataType == "DECIMAL")
                                     {
-                                        tmp[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = _items[i].FirstChild.InnerText.Replace('.', ',');
+                                        drNewRow[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = _items[i].FirstChild.InnerText.Replace('.', ',');
                                     }
                                     else
                                     {
-                                        tmp[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = _items[i].FirstChild.InnerText;
+                                        drNewRow[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = _items[i].FirstChild.InnerText;
                                     }
 
                                 }
@@ -811,7 +811,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                             }
                             else
                             {
-                                tmp[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = "";
+                                drNewRow[DBBrarovelColumnInfos[DBBrarovelColumnNamesCamel[_items[i].Name]].ColumnName] = "";
                             }
 
                         }
@@ -828,9 +828,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 }
 
             }
-            DBBrarovelDataTable.Rows.Add(tmp);
+            DBBrarovelDataTable.Rows.Add(drNewRow);
 
-            return tmp;
+            return drNewRow;
         }
         public XmlElement CreateXmlElementFromDataRow(ref XmlDocument xmldoc, DataRow _datarow)
         {

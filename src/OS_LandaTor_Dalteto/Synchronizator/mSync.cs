@@ -245,12 +245,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             // --- Prvni vycist sync z lokalni db a porovnat prumet do tabulky isz
             MessageDebug = sMessageDebugStart + " Čtení ID ze sync";
             _Table.Datatable_SYNC_Read();
-            int x = _Table.SYNC.DataTable.Rows.Count;
+            int iSyncRowCount = _Table.SYNC.DataTable.Rows.Count;
 
             MessageDebug = sMessageDebugStart + " Čtení z IS";
             _Table.Datatable_DATA_Read();
 
-            int x2 = _Table.DATA.DataTable.Rows.Count;
+            int iDataRowCount = _Table.DATA.DataTable.Rows.Count;
 
             // --- aktulizovat SYNC na zaklade IS, protože IS muze být editována a tím udělána nekonzistence mezi tabulkami
             refreshIsTableFromSyncTable(ref _Table);
@@ -264,19 +264,19 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             // --- BOID Read Tables again
             _Table.Datatable_SYNC_Read();
             _Table.Datatable_SYNC_Read();
-            x = _Table.SYNC.DataTable.Rows.Count;
+            iSyncRowCount = _Table.SYNC.DataTable.Rows.Count;
             _Table.Datatable_DATA_Read();
-            x2 = _Table.DATA.DataTable.Rows.Count;
+            iDataRowCount = _Table.DATA.DataTable.Rows.Count;
 
             // --- param ktery slouzi pro omezeni, ktere záznamy ci dokumenty bude stahovat z Evidia - v refreshsyncTableFromBrarovel se naplni
             parm = new Param();
             MessageDebug = sMessageDebugStart + " Test zda se bude aktualizovat";
-            bool dgo = refreshSyncTableFromBrarovel(ref _Table, ref parm);
+            bool bUpdate = refreshSyncTableFromBrarovel(ref _Table, ref parm);
             // ---
             MessageDebug = sMessageDebugStart + " Zapis Sync";
             _Table.Datatable_SYNC_Write(); // aktualizovat ISDB
             _Table.Datatable_SYNC_Read();
-            x = _Table.SYNC.DataTable.Rows.Count;
+            iSyncRowCount = _Table.SYNC.DataTable.Rows.Count;
 
 
             // ---
@@ -288,7 +288,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 parm = new Param();
             }
             // ---
-            if (dgo)
+            if (bUpdate)
             {
                 int DatTableRowCoundOld;
                 // ---
@@ -368,7 +368,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 MessageDebug = sMessageDebugStart + " Zápis sync";
                 _Table.Datatable_SYNC_Write(); // tabulku synkronizace ziskanou z evidia aktualizovanou na zaklade DATA
                 _Table.Datatable_SYNC_Read();
-                x = _Table.SYNC.DataTable.Rows.Count;
+                iSyncRowCount = _Table.SYNC.DataTable.Rows.Count;
             }
         }
         
@@ -597,15 +597,15 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         string sMD5Brarovel = ztWK_MD5_Brarovel[sBrarovelID];
                         // ---
                         string sISID = "";
-                        Int32 intASDF = 1;  // 1 - přidat, 0 - aktualizat
+                        Int32 iAddOrUpdate = 1;  // 1 - přidat, 0 - aktualizat
                         //
                         if (_Table.DBBrarovelIDToISID.ContainsKey(sBrarovelID))
                         {
                             sISID = _Table.DBBrarovelIDToISID[sBrarovelID];
-                            intASDF = 0;
+                            iAddOrUpdate = 0;
                         }
                         // ---
-                        if (intASDF == 1)
+                        if (iAddOrUpdate == 1)
                         {
                             _Table.DBBrarovelCopyRowToDBIS(drBrarovelDBRow, sBrarovelID);
                         }
