@@ -88,52 +88,52 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     string sCustGroupSpecific = DI.VM_APP.ID_CustomerGroupBody.ToString();
                     string sCustGroupB2B = DI.VM_APP.ID_CustomerGroup.ToString();
                     // --- Podminka platnosti ceniku - sklady:3-Body,2-KC
-                    param.AddCondition(iCondition++, 0, "eis_warehouseid", 0, csCurrencyKodProAkcniCeny);
+                    param.AddCondition(iCondition++, 0, "eis_warehouseid", Condition.ColumnEQUAL, csCurrencyKodProAkcniCeny);
                     // --- Podminka v závislosti na apikaci, pracovnim kontextu
-                    param.AddCondition(iCondition++, 0, "eis_customergroupid", 0, sCustGroupSpecific );
-                    param.AddCondition(iCondition++, 0, "eis_customergroupid", 0, sCustGroupB2B);
+                    param.AddCondition(iCondition++, 0, "eis_customergroupid", Condition.ColumnEQUAL, sCustGroupSpecific );
+                    param.AddCondition(iCondition++, 0, "eis_customergroupid", Condition.ColumnEQUAL, sCustGroupB2B);
                     if (DI.VM_APP.ID_eis_customerP1Group > 0)
-                        {  param.AddCondition(iCondition++, 0, "eis_customergroupid", 0, DI.VM_APP.ID_eis_customerP1Group.ToString() );}
+                        {  param.AddCondition(iCondition++, 0, "eis_customergroupid", Condition.ColumnEQUAL, DI.VM_APP.ID_eis_customerP1Group.ToString() );}
                     if (DI.VM_APP.ID_eis_customerP2Group > 0)
-                        {  param.AddCondition(iCondition++, 0, "eis_customergroupid", 0, DI.VM_APP.ID_eis_customerP2Group.ToString() ); }
-                    param.AddCondition(iCondition++, 0, "eis_companyid", 0, sCustGroupMatka); // Top company ID
+                        {  param.AddCondition(iCondition++, 0, "eis_customergroupid", Condition.ColumnEQUAL, DI.VM_APP.ID_eis_customerP2Group.ToString() ); }
+                    param.AddCondition(iCondition++, 0, "eis_companyid", Condition.ColumnEQUAL, sCustGroupMatka); // Top company ID
                     break;
                 case APP_TABLES.eis_termofdelivery:
                     // --- Podminka platnosti - vytahnout jen ty pro daný kontext- eshop
-                    param.AddCondition(0, 0, "eis_eshopid", 0, "1");
+                    param.AddCondition(0, 0, "eis_eshopid", Condition.ColumnEQUAL, "1");
                     break;
                 case APP_TABLES.eis_eshop:
                     // --- Podminka platnosti - vytahnout jen ty pro daný kontext - eshop
-                    param.AddCondition(0, 0, "Name",0, "OS");
+                    param.AddCondition(0, 0, "Name",Condition.ColumnEQUAL, "OS");
                     break;
                 case APP_TABLES.eis_customer:
                     // --- Podminka platnosti - vytahnout jen ty co na mne odkazuji , (uživatel zákazníka) 
                     if (!DI.VM_APP.isLandatorUser)
                     {
                         string sExtId = DI.VM_APP.ActivatedUser.EXTID_eis_customer;
-                        param.AddCondition(0, 0, "extid", 0, sExtId);
-                        param.AddCondition(1, 0, "company", 0, sExtId );
+                        param.AddCondition(0, 0, "extid", Condition.ColumnEQUAL, sExtId);
+                        param.AddCondition(1, 0, "company", Condition.ColumnEQUAL, sExtId );
                     }                    
                     break;
                 case APP_TABLES.agb_vrnbodovesety:
                     sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
-                    param.AddCondition(0, 0, "customerextid", 0, sValue);
+                    param.AddCondition(0, 0, "customerextid", Condition.ColumnEQUAL, sValue);
                     break;
                 case APP_TABLES.eis_salesorder:
                     sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
-                    param.AddCondition(0, 0, "cus_department", 0, sValue);
-                    param.AddCondition(1, 0, "cus_company", 0, sValue);
+                    param.AddCondition(0, 0, "cus_department", Condition.ColumnEQUAL, sValue);
+                    param.AddCondition(1, 0, "cus_company", Condition.ColumnEQUAL, sValue);
                     break;
                 case APP_TABLES.eis_salesorderline:
                     sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     //---
-                    param.AddCondition(0, 0, "varchar01", 0, sValue);
-                    param.AddCondition(1, 0, "unit", 0, sValue); // pro historii
+                    param.AddCondition(0, 0, "varchar01", Condition.ColumnEQUAL, sValue);
+                    param.AddCondition(1, 0, "unit", Condition.ColumnEQUAL, sValue); // pro historii
                     break;
                 case APP_TABLES.eis_salesinvoice:
                     sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
-                    param.AddCondition(0, 0, "cus_department", 0, sValue);
-                    param.AddCondition(1, 0, "cus_company", 0, sValue); // pro historii
+                    param.AddCondition(0, 0, "cus_department", Condition.ColumnEQUAL, sValue);
+                    param.AddCondition(1, 0, "cus_company", Condition.ColumnEQUAL, sValue); // pro historii
                     break;
                 case APP_TABLES.eis_contact:
                 case APP_TABLES.eis_user:
@@ -141,7 +141,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     if (!DI.VM_APP.isLandatorUser)
                     {                        
                         string sExtId = DI.VM_APP.ActivatedUser.EXTID_eis_user;
-                        param.AddCondition(0, 0, "extid", 0, sExtId);                        
+                        param.AddCondition(0, 0, "extid", Condition.ColumnEQUAL, sExtId);                        
                     }
                     break;
                 case APP_TABLES.agb_vrndealer:                    
@@ -151,14 +151,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     {
                         if(DI.VM_APP.AdminOblast.Length > 0)
                         {
-                            param.AddCondition(0, 0, "kod", 0, DI.VM_APP.AdminOblast);
+                            param.AddCondition(0, 0, "kod", Condition.ColumnEQUAL, DI.VM_APP.AdminOblast);
                         }
                     }
                     else
                     {
                         // --- neagmin pouze jeho dealera (dealer zakaznika nebo jeho matky)
-                        param.AddCondition(0, 0, "customerextid", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
-                        param.AddCondition(1, 0, "customerextid", 0, DI.VM_APP.ActivatedUser.EXTID_Customer_Matka);
+                        param.AddCondition(0, 0, "customerextid", Condition.ColumnEQUAL, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                        param.AddCondition(1, 0, "customerextid", Condition.ColumnEQUAL, DI.VM_APP.ActivatedUser.EXTID_Customer_Matka);
                     }
                     break;
                 case APP_TABLES.agb_vrnbodovycenik:
@@ -168,27 +168,27 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     {
                         sValue = DI.VM_APP.EXTID_eis_customer;
                     }
-                    param.AddCondition(0, 0, "mothercustomerextid", 0, sValue);
+                    param.AddCondition(0, 0, "mothercustomerextid", Condition.ColumnEQUAL, sValue);
                     break;
                 case APP_TABLES.sysfiles:
                     if (DI.VM_APP.isLandatorUser)
                     {
                         iCondition = 0;
                         // --- stazeni i ksnihovake nastavenni
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnmain");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "image");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "napoveda");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnmain");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "image");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "napoveda");
                         // --- stahnout i bordel
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bntop");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bntopfill");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomfill");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottommiddle");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomright");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomleft");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnadvert");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bntop");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bntopfill");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomfill");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottommiddle");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomright");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomleft");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnadvert");
                         // panely podminek
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "panelimage" );
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "panelrtf");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "panelimage" );
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "panelrtf");
                         
                     }
                     else
@@ -197,26 +197,26 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         iCondition = 0;
                         // --- stazeni vlastní faktury   
                         if( DI.VM_APP.isActivated && EvraDor.Synchronizator.Classes.SG.OS_Konfigurace.GetPDFInvoice){
-                            param.AddCondition(iCondition++, 0, "attr_name", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                            param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                         }
                         // --- stazeni i ksnihovake nastavenni
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnmain");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "image");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnmain");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "image");
                         if (EvraDor.Synchronizator.Classes.SG.OS_Konfigurace.GetImage) { 
-                            param.AddCondition(iCondition++, 0, "attr_name", 0, "soubor");
+                            param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "soubor");
                         }                       
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "napoveda");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "napoveda");
                         // --- stahnout i bordel
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bntop");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bntopfill");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomfill");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottommiddle");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomright");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnbottomleft");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "bnadvert");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bntop");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bntopfill");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomfill");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottommiddle");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomright");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnbottomleft");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "bnadvert");
                         // panely podminek
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "panelimage");
-                        param.AddCondition(iCondition++, 0, "attr_name", 0, "panelrtf");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "panelimage");
+                        param.AddCondition(iCondition++, 0, "attr_name", Condition.ColumnEQUAL, "panelrtf");
                     }
                     break;
                 case APP_TABLES.agb_vrnpohyb:
@@ -224,13 +224,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     iCondition = 0;
                     if (DI.VM_APP.isLandatorUser)
                     {
-                        param.AddCondition(iCondition++, 0, "zakaznikosobaid", 0, DI.VM_APP.SelectedUser.EXTID_eis_customer);
+                        param.AddCondition(iCondition++, 0, "zakaznikosobaid", Condition.ColumnEQUAL, DI.VM_APP.SelectedUser.EXTID_eis_customer);
                     }
                     else
                     {
-                        param.AddCondition(iCondition++, 0, "zakaznikosobaid", 0, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                        param.AddCondition(iCondition++, 0, "zakaznikosobaid", Condition.ColumnEQUAL, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     }
-                    param.AddCondition(iCondition++, 0, "zakaznikfirmaid", 0, DI.VM_APP.EXTID_eis_customer );                                        
+                    param.AddCondition(iCondition++, 0, "zakaznikfirmaid", Condition.ColumnEQUAL, DI.VM_APP.EXTID_eis_customer );                                        
                     break;
                 case APP_TABLES.agb_vrnproductstatusimage:
                     break;                
@@ -321,7 +321,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         // ---
                         string sEvidiId = parm.GetConditionValue(0, 0, i); // Natažení IDečka pro daný soubor (záznam)       
                         Param prm = new Param();
-                        prm.AddCondition(0, 0, "id", 0, sEvidiId);
+                        prm.AddCondition(0, 0, "id", Condition.ColumnEQUAL, sEvidiId);
                         PogTableInfo prmTable = _Table.DBBrarovelGenerateBrarovelCopyObject();
                         string sValueError = "";
                         DBBrarovel.getBrarovelTableData(prmTable, prm, ref sValueError);
@@ -448,7 +448,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             foreach (KeyValuePair<string, string> kvp in ztWK_MD5_Brarovel)
             {  
                 string sValue = kvp.Value;
-                _param.AddCondition(0, 0, "d", 3, kvp.Key);
+                _param.AddCondition(0, 0, "d", Condition.ColumnIN, kvp.Key);
             }
             //
             return ztWK_MD5_Brarovel.Count > 0;
