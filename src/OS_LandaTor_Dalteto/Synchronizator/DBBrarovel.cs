@@ -258,7 +258,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             bool bRecordsRestore = true;
             bool bTryNextPerpage = true;
             int iPerpage = MaxRowsInPack;
-            int iFunction = 0;
+            int iFunction = getBrarovelTableFunctionGetList;
 
             while ((!bConnectingSuccessfullyDone) && (iTryToConnect <= MaxRetryToSend))
             {

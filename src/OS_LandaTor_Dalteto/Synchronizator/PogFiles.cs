@@ -89,10 +89,10 @@ public static class PogFiles
 	{
 		// každá pog tabulka musí o4obsahovat id, isid, md5, ismd5
 		// Sloupec počeví jiz existuje v databázi. POGFileInitParameters je funkce, která přidává sloupce, které nejdou zjistit v databázi
-		_pogtableinfo.AddColumn("evidioid", "evidioid", 0, "varchar", "(32)", 1);
-		_pogtableinfo.AddColumn("isid", "isid", 1, "varchar", "(255)", 1);
-		_pogtableinfo.AddColumn("evidiomd5", "evidiomd5", 2, "varchar", "(32)", 1);
-		_pogtableinfo.AddColumn("ismd5", "ismd5", 3, "varchar", "(32)", 1);
+		_pogtableinfo.AddColumn("evidioid", "evidioid", 0, "varchar", "(32)", mSync.constiDBSync);
+		_pogtableinfo.AddColumn("isid", "isid", 1, "varchar", "(255)", mSync.constiDBSync);
+		_pogtableinfo.AddColumn("evidiomd5", "evidiomd5", 2, "varchar", "(32)", mSync.constiDBSync);
+		_pogtableinfo.AddColumn("ismd5", "ismd5", 3, "varchar", "(32)", mSync.constiDBSync);
 	}
 
 	/// <summary>
@@ -171,7 +171,7 @@ public static class PogFiles
 				string sPogColumnCamel = POGFileGetTableParameters_GetCamelNametoColumn(sTablePogColumn, POGNamesCamel);
 				_pogtableinfo.AddColumn(sPogColumnCamel, sTablePogColumn, iColumnNumber, sType, sTypeSize, _DBType);
 
-				if (_DBType.Equals(2) && sTablePogColumn.Length > 4)
+				if (_DBType.Equals(mSync.constiDBIS) && sTablePogColumn.Length > 4)
 				{
 					if (sTablePogColumn.Substring(2, 1) == "_" || sTablePogColumn.Substring(3, 1) == "_")
 					{

@@ -1013,7 +1013,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     break;
             }
 
-            if (_Type == 0)
+            if (_Type == mSync.constiDBBrarovel)
             {
                 DataColumn dcColumn = new DataColumn(_ColumnName, typ);
                 if (!this.DBBrarovelDataTable.Columns.Contains(_ColumnName))
@@ -1029,13 +1029,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             Dictionary<string, int> dCN = new Dictionary<string, int>();
             Dictionary<string, int> dCNC = new Dictionary<string, int>();
             Dictionary<int, PogTableColumn> dCI = new Dictionary<int, PogTableColumn>();
-            if (_Type == 0)
+            if (_Type == mSync.constiDBBrarovel)
             {
                 dCN = this.DBBrarovelColumnNames;
                 dCNC = this.DBBrarovelColumnNamesCamel;
                 dCI = this.DBBrarovelColumnInfos;
             }
-            else if (_Type == 2)
+            else if (_Type == mSync.constiDBIS)
             {
                 dCN = this.DATA.ColumnNames;
                 dCNC = this.DATA.ColumnNamesCamel;

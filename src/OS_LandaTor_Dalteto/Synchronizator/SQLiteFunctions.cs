@@ -240,7 +240,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
             Dictionary<int, PogTableColumn> colinfo = new Dictionary<int, PogTableColumn>();
             Dictionary<string, int> colnames = new Dictionary<string, int>();
-            if (_DB == 1)
+            if (_DB == mSync.constiDBSync)
             {
                 colinfo = _tableInfo.SYNC.ColumnInfos;
                 colnames = _tableInfo.SYNC.ColumnNames;
@@ -281,7 +281,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             }
             if (columnsDataNotSame)
             {
-                if (_DB == 1)
+                if (_DB == mSync.constiDBSync)
                 {
                     SQLiteValidateTable_DropAndCreateTable(
                                  cn, ref SQL,
@@ -357,7 +357,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             try
             {
                 var cn = DB.DBSelector(dbType);
-                if (_DB == 1)
+                if (_DB == mSync.constiDBSync)
                 {
                     result += SQLiteValidateTable_CreteTableIFNotExist(
                          cn,
@@ -381,7 +381,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                      _tableInfo,
                      _DB);
                 #region indexovane sloupce
-                if (_DB == 1)
+                if (_DB == mSync.constiDBSync)
                 {
                     try
                     {
@@ -404,7 +404,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         Debugger.Break();
                     }
                 }
-                else if (_DB == 2)
+                else if (_DB == mSync.constiDBIS)
                 {
 
                     try
@@ -533,7 +533,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 string connectionColumnName = "";
                 Dictionary<string, int> ColumnNames = new Dictionary<string, int>();
                 Dictionary<int, PogTableColumn> PTC = new Dictionary<int, PogTableColumn>();
-                if (_DB == 2)
+                if (_DB == mSync.constiDBIS)
                 {
                     dataTable = _pogtable.DATA.DataTable;
                     connectionColumnName = _pogtable.DBISPrimaryKeyName();
@@ -573,7 +573,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         bool first = true;
                         foreach (KeyValuePair<string, int> cols in ColumnNames)
                         {
-                            if (!((cols.Key == connectionColumnName) && (_DB == 2)))
+                            if (!((cols.Key == connectionColumnName) && (_DB == mSync.constiDBIS)))
                             {
                                 if (!first)
                                 {
@@ -590,7 +590,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         first = true;
                         foreach (KeyValuePair<string, int> cols in ColumnNames)
                         {
-                            if (!((cols.Key == connectionColumnName) && (_DB == 2)))
+                            if (!((cols.Key == connectionColumnName) && (_DB == mSync.constiDBIS)))
                             {
                                 if (!first)
                                 {

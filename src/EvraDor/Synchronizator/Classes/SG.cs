@@ -150,9 +150,9 @@ namespace EvraDor.Synchronizator.Classes
                     if (!ExistujiciTabulky.ContainsKey(tempInfo.Table))
                     {
                         ExistujiciTabulky.Add(tempInfo.Table, tempInfo);
-                        PogFiles.POGFileGetTableParameters(tempInfo, 2, resource);
+                        PogFiles.POGFileGetTableParameters(tempInfo, mSync.constiDBIS, resource);
 
-                        PogFiles.POGFileGetTableParameters(tempInfo, 0, resource);
+                        PogFiles.POGFileGetTableParameters(tempInfo, mSync.constiDBBrarovel, resource);
                         PogFiles.POGFileInitParameters(tempInfo);
                     }
                 }
