@@ -69,16 +69,16 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             //Pokud v databazi neexistuje tabulka
 
             SQL = "SELECT name FROM sqlite_master WHERE type='table' AND name='" + pti.TableName + "'";
-            bool NotExists_TABLE = false;
+            bool Exists_TABLE = false;
             SqliteCommand cmd = new SqliteCommand(SQL, _dbCon);
             DbDataReader dr = cmd.ExecuteReader();
             if (dr.Read())
             {
-                NotExists_TABLE = true;
+                Exists_TABLE = true;
             }
             dr.Close();
 
-            if (!NotExists_TABLE)
+            if (!Exists_TABLE)
             {
                 debugvalue++;
                 switch (colDatatype)
@@ -619,13 +619,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                             //OBRAZEK KATEGORIE
                             if (!Equals(dr[dbcnKat_Description], null))
                             {
-                                string? CatalogAsIES = dr[dbcnKat_Description].ToString();
-                                if (!Equals(CatalogAsIES, null) && CatalogAsIES.Length > 0)
+                                string? BannerDataID = dr[dbcnKat_Description].ToString();
+                                if (!Equals(BannerDataID, null) && BannerDataID.Length > 0)
                                 {
                                     bool b;
                                     U.DATA_ID_TO_FilePath(
                                         ObjectType.Category_Banner, 
-                                        CatalogAsIES, 
+                                        BannerDataID, 
                                         out b, 
                                         out BannerPath);
                                 }
