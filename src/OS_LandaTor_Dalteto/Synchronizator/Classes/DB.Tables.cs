@@ -109,18 +109,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         #region vytvoř jeden typ uzivatele
         public static ObservableCollection<OSApp_Account> GetAccountsNonAdmin(
-             DBType pRIVATE_DATA
-            , OSAccountRightType uSER_Prava
+             DBType dbType
+            , OSAccountRightType RightType
             , string adminOblast)
         {
-            var dt = getNonAdminUsers(pRIVATE_DATA
-                , uSER_Prava
+            var dt = getNonAdminUsers(dbType
+                , RightType
                 , adminOblast);
             var ret = new ObservableCollection<OSApp_Account>();
             foreach (DataRow xrow in dt.Rows)
             {
-                var item = CreateOSAPP_Account(xrow);
-                ret.Add(item);
+                ret.Add(CreateOSAPP_Account(xrow));
             }
             return ret;
         }
@@ -212,7 +211,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         #endregion
 
 
-        public static bool UpdateLocalOrder0x(M.eis_salesorder _order, DBType dbType)
+        public static bool UpdateLocalOrder(M.eis_salesorder _order, DBType dbType)
         {
             dbExecute(dbType, new string[]{
                 "UPDATE ", T_eis_salesorderlocal,
@@ -234,13 +233,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         }
         public static bool WriteTable(ValidatorMode _mode, SYNC_DBTarget dbTarget, PogTableInfo pti)
         {
-            SqliteConnection cn = DBSelector(dbTarget);
-            return WriteTable(_mode, cn, pti);
+            return WriteTable(_mode, DBSelector(dbTarget), pti);
         }
         public static bool WriteTable(ValidatorMode _mode, DATA_DBTarget dbTarget, PogTableInfo pti)
         {
-            SqliteConnection cn = DBSelector(dbTarget);
-            return WriteTable(_mode, cn, pti);
+            return WriteTable(_mode, DBSelector(dbTarget), pti);
         }
         public static bool WriteTable(ValidatorMode _mode, SqliteConnection cn, PogTableInfo pti)
         {
@@ -272,9 +269,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 StringBuilder cUPDSt_end = new StringBuilder();
                 StringBuilder cINSSt_end = new StringBuilder();
                 cDELSt_end.Append("DELETE FROM `" + pti.TableName + "` where `" + primaryKeyName + "` in (");
-                bool bHaveAnyDELETEDRow = true;
-                bool bHaveAnyINSERTEDRow = true;
-                bool bHaveAnyUPDATEDRow = true;
+                bool bNoDELETEDRow = true;
+                bool bNoINSERTEDRow = true;
+                bool bNoUPDATEDRow = true;
                 var batch_limit = 100;
                 var batch_current = 0;
 
@@ -340,7 +337,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         cINSSt_end.Append(");");
 
-                        bHaveAnyINSERTEDRow = false;
+                        bNoINSERTEDRow = false;
                         continue;
                     }
 
@@ -351,8 +348,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         if (!deltaRowsStartedInsDel.ContainsKey(id))
                         {
                             deltaRowsStartedInsDel.Add(id, 0);
-                            if (!bHaveAnyDELETEDRow) cDELSt_end.Append(",");
-                            bHaveAnyDELETEDRow = false;
+                            if (!bNoDELETEDRow) cDELSt_end.Append(",");
+                            bNoDELETEDRow = false;
                             if (id == "null" || long.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out _))
                             {
                                 cDELSt_end.Append(id);
@@ -396,7 +393,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         }
 
                         cUPDSt_end.Append(";");
-                        bHaveAnyUPDATEDRow = false;
+                        bNoUPDATEDRow = false;
                         continue;
                     }
 
@@ -425,17 +422,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 var cUPDSt = "";
 
 
-                if (bHaveAnyDELETEDRow == false)
+                if (bNoDELETEDRow == false)
                 {
                     cDELSt = cDELSt_end.ToString();
                 }
 
-                if (bHaveAnyINSERTEDRow == false)
+                if (bNoINSERTEDRow == false)
                 {
                     cINSSt = sql + cINSSt_end.ToString();
                 }
 
-                if (bHaveAnyUPDATEDRow == false)
+                if (bNoUPDATEDRow == false)
                 {
                     cUPDSt = sql + cUPDSt_end.ToString();
                 }
@@ -778,8 +775,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 var cmd_origTB = new SqliteCommand("SELECT * FROM '" + sTableName + "'", cn);
                 try
                 {
-                    var dt_orig = GetTable(cmd_origTB);
-                    return dt_orig;
+                    return GetTable(cmd_origTB);
                 }
                 catch (System.Exception exc)
                 {
