@@ -264,8 +264,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 if (vm_eis_product_image_rew_id.Length == 0) { vm_eis_product_image_rew_exists = false; }
                                 if (vm_eis_product_image_rew_exists)
                                 {
-                                    VM_Reward x1 = vm_reward1;
-                                    HUB.APP_DOWNLOADER.AddRequest(vm_eis_product_image_rew_id, ObjectType.Reward, x1);
+                                    HUB.APP_DOWNLOADER.AddRequest(vm_eis_product_image_rew_id, ObjectType.Reward, vm_reward1);
                                 }
                             }
                         }
@@ -298,10 +297,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                     if (roz.Count() > 2)
                                     {
-                                        var roz1 = roz[2].Split(':');
-                                        if (roz1.Count() > 1)
+                                        var rozDopravaZdarma = roz[2].Split(':');
+                                        if (rozDopravaZdarma.Count() > 1)
                                         {
-                                            if (roz1[1].Trim() == "0")
+                                            if (rozDopravaZdarma[1].Trim() == "0")
                                             {
                                                 vm_eis_product_dopravazdarma = false;
                                             }
@@ -310,10 +309,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                     if (roz.Count() > 4)
                                     {
-                                        var roz5 = roz[4].Split(':');
-                                        if (roz5.Count() > 1)
+                                        var rozLimitedAmount = roz[4].Split(':');
+                                        if (rozLimitedAmount.Count() > 1)
                                         {
-                                            if (roz5[1].Trim() == "1")
+                                            if (rozLimitedAmount[1].Trim() == "1")
                                             {
                                                 limited_amount_prediction = true;
                                             }
@@ -330,10 +329,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                     if (roz.Count() > 3)
                                     {
-                                        var roz3 = roz[3].Split(':');
-                                        if (roz3.Count() > 1)
+                                        var rozDopravaZdarma = roz[3].Split(':');
+                                        if (rozDopravaZdarma.Count() > 1)
                                         {
-                                            if (roz3[1].Trim() == "0")
+                                            if (rozDopravaZdarma[1].Trim() == "0")
                                             {
                                                 vm_eis_product_dopravazdarma = false;
                                             }
@@ -342,10 +341,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                     if (roz.Count() > 4)
                                     {
-                                        var roz5 = roz[4].Split(':');
-                                        if (roz5.Count() > 1)
+                                        var rozLimitedAmount = roz[4].Split(':');
+                                        if (rozLimitedAmount.Count() > 1)
                                         {
-                                            if (roz5[1].Trim() == "1")
+                                            if (rozLimitedAmount[1].Trim() == "1")
                                             {
                                                 limited_amount_prediction = true;
                                             }
@@ -490,24 +489,24 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                     {
                                         if (PripravkyData[vm_eis_product_abo_pripravek_zkraceny_nazev].UcinneLatky.Count > 0)
                                         {
-                                            string dd = "";
+                                            string sUcinneLatky = "";
                                             foreach (var kvpUL in PripravkyData[vm_eis_product_abo_pripravek_zkraceny_nazev].UcinneLatky)
                                             {
-                                                if (dd.Length > 0)
+                                                if (sUcinneLatky.Length > 0)
                                                 {
-                                                    dd += ", ";
+                                                    sUcinneLatky += ", ";
                                                 }
 
                                                 if (kvpUL.Value.Length > 0)
                                                 {
-                                                    dd += UcinneLatkyTNO[kvpUL.Key] + " - " + kvpUL.Value;
+                                                    sUcinneLatky += UcinneLatkyTNO[kvpUL.Key] + " - " + kvpUL.Value;
                                                 }
                                                 else
                                                 {
-                                                    dd += UcinneLatkyTNO[kvpUL.Key];
+                                                    sUcinneLatky += UcinneLatkyTNO[kvpUL.Key];
                                                 }
                                             }
-                                            DI.DI.VM_APP.addDescriptionUcinneLatky(eis_product_PriprevakID, dd);
+                                            DI.DI.VM_APP.addDescriptionUcinneLatky(eis_product_PriprevakID, sUcinneLatky);
                                         }
                                     }
 
@@ -515,19 +514,19 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
 
                                 // Použitelnost aplikační bity
-                                IEnumerable<int> euhlasa = StringToIntList(vm_eis_product_pouziti);
-                                vm_eis_product_ProductFilterFlags.Set(13, euhlasa.Contains(1));
-                                vm_eis_product_ProductFilterFlags.Set(14, euhlasa.Contains(2));
-                                vm_eis_product_ProductFilterFlags.Set(15, euhlasa.Contains(3));
-                                vm_eis_product_ProductFilterFlags.Set(16, euhlasa.Contains(4));
-                                vm_eis_product_ProductFilterFlags.Set(17, euhlasa.Contains(5));
-                                vm_eis_product_ProductFilterFlags.Set(18, euhlasa.Contains(6));
-                                vm_eis_product_ProductFilterFlags.Set(19, euhlasa.Contains(7));
-                                vm_eis_product_ProductFilterFlags.Set(20, euhlasa.Contains(8));
-                                vm_eis_product_ProductFilterFlags.Set(21, euhlasa.Contains(9));
-                                vm_eis_product_ProductFilterFlags.Set(22, euhlasa.Contains(10));
-                                vm_eis_product_ProductFilterFlags.Set(23, euhlasa.Contains(11));
-                                vm_eis_product_ProductFilterFlags.Set(24, euhlasa.Contains(12));
+                                IEnumerable<int> mesicePouziti = StringToIntList(vm_eis_product_pouziti);
+                                vm_eis_product_ProductFilterFlags.Set(13, mesicePouziti.Contains(1));
+                                vm_eis_product_ProductFilterFlags.Set(14, mesicePouziti.Contains(2));
+                                vm_eis_product_ProductFilterFlags.Set(15, mesicePouziti.Contains(3));
+                                vm_eis_product_ProductFilterFlags.Set(16, mesicePouziti.Contains(4));
+                                vm_eis_product_ProductFilterFlags.Set(17, mesicePouziti.Contains(5));
+                                vm_eis_product_ProductFilterFlags.Set(18, mesicePouziti.Contains(6));
+                                vm_eis_product_ProductFilterFlags.Set(19, mesicePouziti.Contains(7));
+                                vm_eis_product_ProductFilterFlags.Set(20, mesicePouziti.Contains(8));
+                                vm_eis_product_ProductFilterFlags.Set(21, mesicePouziti.Contains(9));
+                                vm_eis_product_ProductFilterFlags.Set(22, mesicePouziti.Contains(10));
+                                vm_eis_product_ProductFilterFlags.Set(23, mesicePouziti.Contains(11));
+                                vm_eis_product_ProductFilterFlags.Set(24, mesicePouziti.Contains(12));
 
 
 
@@ -556,20 +555,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                     var crkRow = celldata[2].Split(',');
                                     for (int ij = 1; ij < crkRow.Length; ij++)
                                     {
-                                        var val1 = crkRow[ij];
-                                        predictions[ij - 1, 2] = System.Convert.ToInt32(val1);
+                                        predictions[ij - 1, 2] = System.Convert.ToInt32(crkRow[ij]);
                                     }
                                     crkRow = celldata[3].Split(',');
                                     for (int ij = 1; ij < crkRow.Length; ij++)
                                     {
-                                        var val1 = crkRow[ij];
-                                        predictions[ij - 1, 1] = System.Convert.ToInt32(val1);
+                                        predictions[ij - 1, 1] = System.Convert.ToInt32(crkRow[ij]);
                                     }
                                     crkRow = celldata[4].Split(',');
                                     for (int ij = 1; ij < crkRow.Length; ij++)
                                     {
-                                        var val1 = crkRow[ij];
-                                        predictions[ij - 1, 0] = System.Convert.ToInt32(val1);
+                                        predictions[ij - 1, 0] = System.Convert.ToInt32(crkRow[ij]);
                                     }
                                 }
 
@@ -706,7 +702,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 return null;
             }
 
-            var v = (byte[])sysFilesTable.Rows[((int)x)][dbcnFiles_Content];
+            var v = (byte[])sysFilesTable.Rows[x][dbcnFiles_Content];
 
             if (v == null)
             {
