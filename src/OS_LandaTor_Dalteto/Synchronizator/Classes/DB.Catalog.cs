@@ -348,8 +348,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
             query = concatStr(query, " WHERE ", T_eis_product, ".", dbcnProd_IdComp, " = ", idCompany.ToString());
 
-            DataTable result = dbGetDataTable(dbType, query);
-            return result;
+            return dbGetDataTable(dbType, query);
         }
 
         public static DataTable getProducts(DBType dbType, string searchString, bool filtrovatKategorie,
@@ -523,8 +522,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             else
                 query = concatStr(query, " ORDER BY ", T_eis_product, ".", edbi(dbcnProd_Nazev), " ASC");
 
-            DataTable result = dbGetDataTable(dbType, query);
-            return result;
+            return dbGetDataTable(dbType, query);
         }
 
         private static string getKoeficient(DBType dbType)
@@ -536,8 +534,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 DataTable Koef = dbGetDataTable(dbType, commandText);
                 if (Koef.Rows.Count == 0)
                     return BodovyKoeficient;
-                string exc = Koef.Rows[0]["koeficient"].ToString().Replace(',', '.');
-                return exc;
+                return Koef.Rows[0]["koeficient"].ToString().Replace(',', '.');
             }
             else
             {

@@ -61,8 +61,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 eis_salesorder salesOrder = new eis_salesorder();
 
                 // -------------- Delivery information START --------------
-                var x = Convert.ToInt32((long)row[C_ID_TermOfDelivery]);
-                switch (x)
+                switch (Convert.ToInt32((long)row[C_ID_TermOfDelivery]))
                 {
                     case 2:
                         salesOrder.Delivery = MelriRex.HUB.SalesOrderDelivery.Spedice;
@@ -228,13 +227,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         break;
                 }
 
-                var tmpdtmC = DateTime.Parse(row[C_as_masterstatedate].ToString());
-                salesOrder.MasteStateDate = tmpdtmC;
+                salesOrder.MasteStateDate = DateTime.Parse(row[C_as_masterstatedate].ToString());
 
                 if (salesOrder.SlaveState != EvraDor.E.SalesOrderSlaveStatus.NONE)
                 {
-                    var tmpdtmAS = DateTime.Parse(row[C_as_slavestatedate].ToString());
-                    salesOrder.SlaveStateDate = tmpdtmAS;
+                    salesOrder.SlaveStateDate = DateTime.Parse(row[C_as_slavestatedate].ToString());
                 }
 
                 salesOrder.VoucherNr = row[C_eis_salesorder_VoucherNr].ToString();

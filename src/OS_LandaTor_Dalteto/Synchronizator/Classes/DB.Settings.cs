@@ -551,8 +551,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         public static byte[] getProductImageByteArray(SE.DBType dbType, string selectedProdId)
         {
-            string sql1 = "SELECT content FROM sysfiles WHERE objectname = 'eis_product' AND objectid = '" + (selectedProdId ?? "").Replace("'", "''") + "'";
-            return dbGetByteArray(dbType, sql1);
+            return dbGetByteArray(dbType, "SELECT content FROM sysfiles WHERE objectname = 'eis_product' AND objectid = '" + (selectedProdId ?? "").Replace("'", "''") + "'");
         }
 
         public static System.Drawing.Image getGuiIconImageFromDb(string iconId)
@@ -587,8 +586,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             byte[] bPHOTO = sysFilesTable.Rows[i][dbcnFiles_Content] as byte[];
             if (bPHOTO == null)
                 return null;
-            var img = System.Drawing.Image.FromStream(new System.IO.MemoryStream(bPHOTO), true);
-            return img;
+            return System.Drawing.Image.FromStream(new System.IO.MemoryStream(bPHOTO), true);
         }
         public static string getFileType(string objectname, string objectid, string objectattribute)
         {

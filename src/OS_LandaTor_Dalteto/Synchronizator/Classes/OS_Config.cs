@@ -182,7 +182,6 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         /// <returns></returns>
         public string GetApplicationRoot()
         {
-             var str = AppContext.BaseDirectory;
             if (this.ApplicationRoot.Length > 0)
             {
                 return this.ApplicationRoot;
