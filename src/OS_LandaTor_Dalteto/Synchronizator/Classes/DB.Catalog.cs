@@ -122,7 +122,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         continue;
                 }
                 if (!result.ContainsKey(productID))
-                    result.Add(productID, new BitArray(64));
+                    result.Add(productID, new BitArray(G.C.FilterBitArraySize));
                 result[productID].Set(position, true);
             }
             return result;

@@ -440,8 +440,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
 
 
-                                BitArray vm_eis_product_ProductCategoriesFlags = ProdToCatBtiArray.ContainsKey(eis_productid_osapp) ? ProdToCatBtiArray[eis_productid_osapp] : new BitArray(256);
-                                BitArray vm_eis_product_ProductFilterFlags = Statuses.ContainsKey(eis_productid_osapp) ? Statuses[eis_productid_osapp] : new BitArray(64);
+                                BitArray vm_eis_product_ProductCategoriesFlags = ProdToCatBtiArray.ContainsKey(eis_productid_osapp) ? ProdToCatBtiArray[eis_productid_osapp] : new BitArray(C.CategoryBitArraySize);
+                                BitArray vm_eis_product_ProductFilterFlags = Statuses.ContainsKey(eis_productid_osapp) ? Statuses[eis_productid_osapp] : new BitArray(C.FilterBitArraySize);
                                 if (vm_eis_product_vyprodej)
                                 {
                                     vm_eis_product_ProductCategoriesFlags.Set(DI.DI.VM_APP.CategoryVyprodejBit, true);
@@ -449,7 +449,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                 if (vm_eis_product_vyprodej)
                                 {
-                                    vm_eis_product_ProductFilterFlags.Set(50, true);
+                                    vm_eis_product_ProductFilterFlags.Set((int)FilterBits.B50_vyprodej, true);
                                 }
 
 

@@ -63,8 +63,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     " left outer join eis_product p on l.eis_productid = p.evidioid",
                     ";");
 
-                var recentDate = DateTime.Now.AddDays(-14).Date;
-                var preStockDate = DateTime.Now.AddDays(-365).Date;
+                var recentDate = DateTime.Now.AddDays(-G.C.HistorieNevykrytehoZbozi_TYP_BEZNA_OBJEDNAVKA_pocetDni).Date;
+                var preStockDate = DateTime.Now.AddDays(-G.C.HistorieNevykrytehoZbozi_TYP_PREDZASOBENI_pocetDni).Date;
 
                 var lines = new ObservableCollection<eis_salesorderline>();
                 foreach (DataRow row in dt.Rows)
@@ -89,7 +89,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         }
                         catch
                         {
-                            o_line.SazbaDesetiny = 210;
+                            o_line.SazbaDesetiny = G.C.iDPHNaDesetiny;
                         }
                     }
 
