@@ -102,8 +102,8 @@ namespace EvraDor.Synchronizator.Models
         private bool _DopravaZdarma = true;
         private bool _isProdejeTabulkaActive = false;
         private int _eis_productid;
-        private BitArray _ProductFilterFlags = new BitArray(64);
-        public BitArray ProductCategoriesFlags = new BitArray(256);
+        private BitArray _ProductFilterFlags = new BitArray(C.FilterBitArraySize);
+        public BitArray ProductCategoriesFlags = new BitArray(C.CategoryBitArraySize);
 
         private int _Package = 1;
 
@@ -456,7 +456,7 @@ namespace EvraDor.Synchronizator.Models
             VM_IconList tmpRet = new VM_IconList();
             tmpRet.Icons = new System.Collections.Generic.List<VM_IconList_Item>();
 
-            for (int i = 0; i < 64; i++)
+            for (int i = 0; i < C.FilterBitArraySize; i++)
             {
                 if (!C.FilterBitToVMIcon.ContainsKey((FilterBits)i))
                     continue;
