@@ -220,8 +220,7 @@ namespace EvraDor.Synchronizator.Models
         {
             get
             {
-                var tmpCategoryBit = EvraDor.DI.DI.VM_APP.CategoryVyprodejBit;
-                return ProductCategoriesFlags[tmpCategoryBit];
+                return ProductCategoriesFlags[EvraDor.DI.DI.VM_APP.CategoryVyprodejBit];
             }
         }
         public int ABO_PripravekID
@@ -777,9 +776,9 @@ namespace EvraDor.Synchronizator.Models
         /// </summary>
         public decimal TotalPrice
         {
-            get { return setTotalPrice(); }
+            get { return getTotalPrice(); }
         }
-        private decimal setTotalPrice()
+        private decimal getTotalPrice()
         {
 
             switch (DI.DI.VM_APP.TERMIN_SELECTED)
@@ -806,9 +805,9 @@ namespace EvraDor.Synchronizator.Models
         /// </summary>
         public decimal TotalPriceDisc
         {
-            get { return setTotalPriceDisc(); }
+            get { return getTotalPriceDisc(); }
         }
-        private decimal setTotalPriceDisc()
+        private decimal getTotalPriceDisc()
         {
             switch (DI.DI.VM_APP.TERMIN_SELECTED)
             {
