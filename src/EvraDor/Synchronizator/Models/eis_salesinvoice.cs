@@ -52,21 +52,21 @@ namespace EvraDor.Synchronizator.Models
 
         public eis_salesinvoice()
         {
-            OpenWebPageCommand = new PRITENIX.RelayCommand(new Action(async () => await _OpenWebPageCommand()));
+            OpenWebPageCommand = new PRITENIX.RelayCommand(async () => await _OpenWebPageCommand());
         }
 
         public ICommand OpenWebPageCommand
         {
-            get => _OpenWebPageCommand1;
+            get => _OpenWebPage;
             set
             {
-                if (object.Equals(_OpenWebPageCommand1, value)) return;
-                _OpenWebPageCommand1 = value;
+                if (object.Equals(_OpenWebPage, value)) return;
+                _OpenWebPage = value;
                 OnPropertyChanged();
             }
         }
 
-        ICommand _OpenWebPageCommand1;
+        ICommand _OpenWebPage;
 
         private async Task _OpenWebPageCommand()
         {
@@ -82,9 +82,9 @@ namespace EvraDor.Synchronizator.Models
         #region Invoice data
         public SalesInvoiceStatus Status
         {
-            get => SalesInvoiceStatusSetter();
+            get => getStatus();
         }
-        private SalesInvoiceStatus SalesInvoiceStatusSetter()
+        private SalesInvoiceStatus getStatus()
         {
             if (Paid == true)
             {
@@ -449,9 +449,9 @@ namespace EvraDor.Synchronizator.Models
 
         public int DaysToPay
         {
-            get => SalesInvoiceDaysToPaySetter();
+            get => getDaysToPay();
         }
-        private int SalesInvoiceDaysToPaySetter()
+        private int getDaysToPay()
         {
             if (Status == SalesInvoiceStatus.Unpaid || Status == SalesInvoiceStatus.UnpaidLate)
             {
