@@ -100,8 +100,7 @@ namespace EvraDor.Synchronizator.Models
             get => _lines;
             set
             {
-                object oldValue = _lines;
-                if (object.Equals(oldValue, value)) return;
+                if (object.Equals(_lines, value)) return;
                 _lines = value;
                 OnPropertyChanged(nameof(Lines));
             }
@@ -113,8 +112,7 @@ namespace EvraDor.Synchronizator.Models
             get => command_Edit;
             set
             {
-                object oldValue = command_Edit;
-                if (object.Equals(oldValue, value)) return;
+                if (object.Equals(command_Edit, value)) return;
                 command_Edit = value;
                 OnPropertyChanged(nameof(Edit));
             }
@@ -126,8 +124,7 @@ namespace EvraDor.Synchronizator.Models
             get => command_Delete;
             set
             {
-                object oldValue = command_Delete;
-                if (object.Equals(oldValue, value)) return;
+                if (object.Equals(command_Delete, value)) return;
                 command_Delete = value;
                 OnPropertyChanged(nameof(Delete));
             }
@@ -139,8 +136,7 @@ namespace EvraDor.Synchronizator.Models
             get => command_Send;
             set
             {
-                object oldValue = command_Send;
-                if (object.Equals(oldValue, value)) return;
+                if (object.Equals(command_Send, value)) return;
                 command_Send = value;
                 OnPropertyChanged(nameof(Send));
             }
@@ -153,8 +149,7 @@ namespace EvraDor.Synchronizator.Models
 
             set
             {
-                object oldValue = command_SetOrderSelected;
-                if (oldValue?.Equals(value) ?? value is null) return;
+                if (command_SetOrderSelected?.Equals(value) ?? value is null) return;
                 command_SetOrderSelected = value;
                 OnPropertyChanged(nameof(COMMAND_SetOrderSelected));
             }
@@ -166,8 +161,7 @@ namespace EvraDor.Synchronizator.Models
             get => command_eis_salesorder__GetPDF;
             set
             {
-                object oldValue = command_eis_salesorder__GetPDF;
-                if (oldValue?.Equals(value) ?? value is null)
+                if (command_eis_salesorder__GetPDF?.Equals(value) ?? value is null)
                     return;
                 command_eis_salesorder__GetPDF = value;
                 OnPropertyChanged(nameof(COMMAND_eis_salesorder__GetPDF));
@@ -180,8 +174,7 @@ namespace EvraDor.Synchronizator.Models
             get => command_Repeat;
             set
             {
-                object oldValue = command_Repeat;
-                if (oldValue?.Equals(value) ?? value is null) return;
+                if (command_Repeat?.Equals(value) ?? value is null) return;
                 command_Repeat = value;
                 OnPropertyChanged(nameof(Command_Repeat));
             }
