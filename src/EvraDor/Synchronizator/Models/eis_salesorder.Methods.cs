@@ -66,10 +66,10 @@ namespace EvraDor.Synchronizator.Models
             {
                 try
                 {
-                    string filename2 = "objednavka";
+                    string filename = "objednavka";
                     if (errcounter > 0)
-                        filename2 += errcounter;
-                    ExecuteFile.TryOpenFile(filename2, "pdf", arr);
+                        filename += errcounter;
+                    ExecuteFile.TryOpenFile(filename, "pdf", arr);
                     isok = true;
                 }
                 catch (Exception err)
