@@ -453,7 +453,7 @@ public class eis_salesorderline : VM_base
         var sVoucherNr = line.Kod;
         if (sVoucherNr.Length > 0)
         {
-            var VM_product = DI.DI.VM_APP.AllProducts.FirstOrDefault(VM_product => VM_product.VoucherNr == sVoucherNr);
+            var VM_product = DI.DI.VM_APP.AllProducts.FirstOrDefault(x => x.VoucherNr == sVoucherNr);
             if (!Equals(VM_product, null))
             {
                 VM_product.ChangeOrderQtyByUser(VM_product.OrderQty + line.Vlozit);
