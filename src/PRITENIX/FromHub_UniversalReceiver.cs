@@ -16,7 +16,7 @@ namespace PRITENIX
         private int ChunksCounter { get; set; }
 
 
-        public ChunkReceiverReturnValue RaceiveChunkWithActiob(int iPart, bool bLast, byte[] data, string sMD5, string dataID, System.Action<string, string> akce)
+        public ChunkReceiverReturnValue ReceiveChunkWithAction(int iPart, bool bLast, byte[] data, string sMD5, string dataID, System.Action<string, string> akce)
         {
             if (bLast) LastIndex = iPart;
 

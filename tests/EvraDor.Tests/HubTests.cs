@@ -24,7 +24,7 @@ namespace EvraDor.Tests
         {
             var prijimac = new FromHub_UniversalReceiver();
             var prijato = new List<string>();
-            Func<int, bool, byte[], string, ChunkReceiverReturnValue> prijmi = (part, last, c, md5) => prijimac.RaceiveChunkWithActiob(part, last, c, md5, "id", (id, json) => prijato.Add(json));
+            Func<int, bool, byte[], string, ChunkReceiverReturnValue> prijmi = (part, last, c, md5) => prijimac.ReceiveChunkWithAction(part, last, c, md5, "id", (id, json) => prijato.Add(json));
 
             string kratka = "{\"ORDERS\":[]}";
             byte[] zip1 = U.Zip(kratka);

@@ -9,9 +9,9 @@ namespace EvraDor.HUB
     /// </summary>
     public class ClientAppSettingsReceiver : FromHub_UniversalReceiver
     {
-        public ChunkReceiverReturnValue ReceiveChunkx(int part, bool Last, byte[] data, string MD5)
+        public ChunkReceiverReturnValue ReceiveChunk(int part, bool Last, byte[] data, string MD5)
         {
-            return RaceiveChunkWithActiob(part, Last, data, MD5, "", (dataID, message) => { });
+            return ReceiveChunkWithAction(part, Last, data, MD5, "", (dataID, message) => { });
         }
     }
 }

@@ -496,7 +496,7 @@ namespace EvraDor.HUB
         /// <summary>
         /// Jedna sdílená objednávka (DataType_HUB_TO_CLI.SharedOrder, gzip(JSON Transport_SHARED_ORDER)):
         /// uplatní se stejně jako seznam (VM_APP.Apply_SharedOrders) na vlákně UI. Potvrzení HUBu posílá Zpracuj_SHARED_ORDER,
-        /// jen když se uplatnění povede (výjimka zachycená v RaceiveChunkWithActiob = bez potvrzení, HUB pošle znovu).
+        /// jen když se uplatnění povede (výjimka zachycená v ReceiveChunkWithAction = bez potvrzení, HUB pošle znovu).
         /// </summary>
         public void Zpracuj_SHARED_ORDER_JSON(string dataID, string JsonData)
         {
@@ -511,12 +511,12 @@ namespace EvraDor.HUB
 
         public void Zpracuj_SHARED_ORDERS(string dataID, int part, bool Last, byte[] data, string MD5,Action<string,string> ZpracujJSONData )
         {
-            HUB_CONNECTION.UniversalReceiver.RaceiveChunkWithActiob(part, Last, data, MD5, dataID, ZpracujJSONData);
+            HUB_CONNECTION.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData);
         }
 
         public void Zpracuj_SHARED_ORDER(string dataID, int part, bool Last, byte[] data, string MD5, Action<string, string> ZpracujJSONData)
         {
-            if (HUB_CONNECTION.UniversalReceiver.RaceiveChunkWithActiob(part, Last, data, MD5, dataID, ZpracujJSONData) == ChunkReceiverReturnValue.Done)
+            if (HUB_CONNECTION.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData) == ChunkReceiverReturnValue.Done)
             {
                 System.Threading.Tasks.Task.Run(() =>
                 {
@@ -529,7 +529,7 @@ namespace EvraDor.HUB
 
         public void Zpracuj_APP_SETTINGS(string dataID, int part, bool Last, byte[] data, string MD5)
         {
-            if (HUB_CONNECTION.ClientAppSettingsReceiver.ReceiveChunkx(part, Last, data, MD5) == ChunkReceiverReturnValue.Done)
+            if (HUB_CONNECTION.ClientAppSettingsReceiver.ReceiveChunk(part, Last, data, MD5) == ChunkReceiverReturnValue.Done)
             {
                 System.Threading.Tasks.Task.Run(() =>
                 {

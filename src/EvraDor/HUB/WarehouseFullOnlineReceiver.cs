@@ -14,7 +14,7 @@ namespace EvraDor.HUB
     {
         public ChunkReceiverReturnValue ReceiveChunk(int part, bool Last, byte[] data, string MD5)
         {
-            return RaceiveChunkWithActiob(part, Last, data, MD5, "", (dataID, json) => _ = HUB.APP_HUB.HUB__FOR_CLIENT__UpdateWarehouse(JsonConvert.DeserializeObject<TransportIntervals>(json)));
+            return ReceiveChunkWithAction(part, Last, data, MD5, "", (dataID, json) => _ = HUB.APP_HUB.HUB__FOR_CLIENT__UpdateWarehouse(JsonConvert.DeserializeObject<TransportIntervals>(json)));
         }
     }
 }
