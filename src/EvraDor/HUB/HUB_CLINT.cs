@@ -18,7 +18,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using HUB_CONNECTION = EvraDor.HUB.HUB;
 
 namespace EvraDor.HUB
 {
@@ -76,7 +75,7 @@ namespace EvraDor.HUB
             _TIMER_RECONNECT.Interval = new TimeSpan(0, 0, 0, 5);
             _TIMER_RECONNECT.Tick += (sender, e) =>
             {
-                HUB_CONNECTION.APP_HUB.HUB_Reconnect();
+                HUB.APP_HUB.HUB_Reconnect();
             };
 
             _connection.Closed += async (error) =>
@@ -120,7 +119,7 @@ namespace EvraDor.HUB
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                HUB_CONNECTION.APP_HUB.CLIENT__FOR_HUB__ConnectAsClient(SecurityNew.GetActiveGuid(), DI.DI.VM_APP.USERCODE, SecurityNew.GetAppId());
+                HUB.APP_HUB.CLIENT__FOR_HUB__ConnectAsClient(SecurityNew.GetActiveGuid(), DI.DI.VM_APP.USERCODE, SecurityNew.GetAppId());
             });
 
 
@@ -140,7 +139,7 @@ namespace EvraDor.HUB
         #region RECIVE_METHODS__HUJ_2_CLI
         public async System.Threading.Tasks.Task HUB__FOR_CLIENT__UpdateWarehouseBinary(int part, bool Last, byte[] data, string MD5)
         {
-            HUB_CONNECTION.WarehouseFullOnlineReceiver.ReceiveChunk(part, Last, data, MD5);
+            HUB.WarehouseFullOnlineReceiver.ReceiveChunk(part, Last, data, MD5);
         }
 
         public async System.Threading.Tasks.Task HUB__FOR_CLIENT__Dovykryt_Ok(string lineID)
@@ -247,7 +246,7 @@ namespace EvraDor.HUB
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    HUB_CONNECTION.APP_HUB.CLIENT__FOR_HUB__RequestData(SecurityNew.GetActiveGuid(), send);
+                    HUB.APP_HUB.CLIENT__FOR_HUB__RequestData(SecurityNew.GetActiveGuid(), send);
                 });
             }
         }
@@ -313,7 +312,7 @@ namespace EvraDor.HUB
 
             });
          }
-        async System.Threading.Tasks.Task DoIt(TransportIntervals tis)
+        async System.Threading.Tasks.Task ApplyOrQueueTis(TransportIntervals tis)
         {
             if (DI.DI.VM_APP.Tis.Items.Count > 0)
             {
@@ -365,13 +364,13 @@ namespace EvraDor.HUB
         {
             System.Threading.Tasks.Task.Run(() =>
             {
-                return DoIt(tis);
+                return ApplyOrQueueTis(tis);
             });
 
         }
         public async System.Threading.Tasks.Task HUB__FOR_CLIENT__UpdatearehouseBinary(int part, bool Last, byte[] data, string MD5)
         {
-            HUB_CONNECTION.WarehouseFullOnlineReceiver.ReceiveChunk(part, Last, data, MD5);
+            HUB.WarehouseFullOnlineReceiver.ReceiveChunk(part, Last, data, MD5);
         }
 
 
@@ -426,9 +425,9 @@ namespace EvraDor.HUB
 
         }
 
-        public void CallWithLock(object myloc, string dataID, int part, bool Last, byte[] data, string MD5, Action<string, int, bool, byte[], string> ZpracujChunk)
+        public void CallWithLock(object myLock, string dataID, int part, bool Last, byte[] data, string MD5, Action<string, int, bool, byte[], string> ZpracujChunk)
         {
-            if (Monitor.TryEnter(myloc, 5000))
+            if (Monitor.TryEnter(myLock, 5000))
             {
                 try
                 {
@@ -436,14 +435,14 @@ namespace EvraDor.HUB
                 }
                 finally
                 {
-                    Monitor.Exit(myloc);
+                    Monitor.Exit(myLock);
                 }
             }
         }
 
-        public void CallWithLockUniversal(object myloc, string dataID, int part, bool Last, byte[] data, string MD5, Action<string, int, bool, byte[], string, Action<string, string>> ZpracujChunk, Action<string, string> ZpracujJSONData)
+        public void CallWithLockUniversal(object myLock, string dataID, int part, bool Last, byte[] data, string MD5, Action<string, int, bool, byte[], string, Action<string, string>> ZpracujChunk, Action<string, string> ZpracujJSONData)
         {
-            if (Monitor.TryEnter(myloc, 5000))
+            if (Monitor.TryEnter(myLock, 5000))
             {
                 try
                 {
@@ -451,14 +450,14 @@ namespace EvraDor.HUB
                 }
                 finally
                 {
-                    Monitor.Exit(myloc);
+                    Monitor.Exit(myLock);
                 }
             }
         }
 
-        public void CallWithLock2(object myloc, string dataID, int part, bool Last, byte[] data, string MD5, string MD5Loc, Action<string, int, bool, byte[], string, string> ZpracujChunk2)
+        public void CallWithLock2(object myLock, string dataID, int part, bool Last, byte[] data, string MD5, string MD5Loc, Action<string, int, bool, byte[], string, string> ZpracujChunk2)
         {
-            if (Monitor.TryEnter(myloc, 5000))
+            if (Monitor.TryEnter(myLock, 5000))
             {
                 try
                 {
@@ -466,7 +465,7 @@ namespace EvraDor.HUB
                 }
                 finally
                 {
-                    Monitor.Exit(myloc);
+                    Monitor.Exit(myLock);
                 }
             }
         }
@@ -474,17 +473,17 @@ namespace EvraDor.HUB
 
         public void Zpracuj_SHARED_ORDERS_JSON(string dataID, string JsonData)
         {
-            var SharedOrderss = JsonConvert.DeserializeObject<Transport_SHARED_ORDERS>(JsonData);
+            var SharedOrders = JsonConvert.DeserializeObject<Transport_SHARED_ORDERS>(JsonData);
 
             Application.Current.Dispatcher.Invoke(async () =>
             {
                 try
                 {
-                    DI.DI.VM_APP.PRIJATO_SharedOrders = SharedOrderss;
+                    DI.DI.VM_APP.PRIJATO_SharedOrders = SharedOrders;
                     DI.DI.VM_APP.Apply_SharedOrders();
                     System.Threading.Tasks.Task.Run(() =>
                     {
-                        HUB_CONNECTION.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.SharedOrders);
+                        HUB.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.SharedOrders);
                     });
                 }
                 catch (Exception e)
@@ -511,16 +510,16 @@ namespace EvraDor.HUB
 
         public void Zpracuj_SHARED_ORDERS(string dataID, int part, bool Last, byte[] data, string MD5,Action<string,string> ZpracujJSONData )
         {
-            HUB_CONNECTION.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData);
+            HUB.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData);
         }
 
         public void Zpracuj_SHARED_ORDER(string dataID, int part, bool Last, byte[] data, string MD5, Action<string, string> ZpracujJSONData)
         {
-            if (HUB_CONNECTION.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData) == ChunkReceiverReturnValue.Done)
+            if (HUB.UniversalReceiver.ReceiveChunkWithAction(part, Last, data, MD5, dataID, ZpracujJSONData) == ChunkReceiverReturnValue.Done)
             {
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    HUB_CONNECTION.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.SharedOrder);
+                    HUB.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.SharedOrder);
                 });
             }
         }
@@ -529,36 +528,32 @@ namespace EvraDor.HUB
 
         public void Zpracuj_APP_SETTINGS(string dataID, int part, bool Last, byte[] data, string MD5)
         {
-            if (HUB_CONNECTION.ClientAppSettingsReceiver.ReceiveChunk(part, Last, data, MD5) == ChunkReceiverReturnValue.Done)
+            if (HUB.ClientAppSettingsReceiver.ReceiveChunk(part, Last, data, MD5) == ChunkReceiverReturnValue.Done)
             {
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    HUB_CONNECTION.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.CLIENTAPP_SETINGS);
+                    HUB.APP_HUB.CLIENT__FOR_HUB__SendBinaryData_OK(dataID, DataType_HUB_TO_CLI.CLIENTAPP_SETINGS);
                 });
             }
 
         }
-        public void Zpracuj_DATAID(string _dataID, int _part, bool _Last, byte[] _data, string _MD5)
+        public void Zpracuj_DATAID(string dataID, int part, bool Last, byte[] data, string _MD5)
         {
-            byte[] data = _data;
-            string dataID = _dataID;
-            int part = _part;
-            bool Last = _Last; ;
-            HUB_CONNECTION.APP_DOWNLOADER.ReceiveDataIDChunk(dataID, part, Last, data);
-            if (HUB_CONNECTION.APP_DOWNLOADER.isDone(dataID))
+            HUB.APP_DOWNLOADER.ReceiveDataIDChunk(dataID, part, Last, data);
+            if (HUB.APP_DOWNLOADER.isDone(dataID))
             {
                 string appDataDir = EvraDor.Synchronizator.Classes.SG.OS_Konfigurace.getAppDataDirectory();
-                string start = System.IO.Path.Combine(appDataDir, dataID);
-                if (!IsInsideDirectory(appDataDir, start))
+                string destFile = System.IO.Path.Combine(appDataDir, dataID);
+                if (!IsInsideDirectory(appDataDir, destFile))
                 {
                     return;
                 }
-                string destDir = Path.GetDirectoryName(start);
+                string destDir = Path.GetDirectoryName(destFile);
                 if (!Directory.Exists(destDir))
                 {
                     Directory.CreateDirectory(destDir);
                 }
-                HUB_CONNECTION.APP_DOWNLOADER.StoreAndRemove_DataID(dataID, start, _MD5);
+                HUB.APP_DOWNLOADER.StoreAndRemove_DataID(dataID, destFile, _MD5);
             }
         }
 
@@ -574,27 +569,23 @@ namespace EvraDor.HUB
         }
 
 
-        public void Zpracuj_DATAID2(string xdataID, int _part, bool _Last, byte[] xdata, string MD5, string MD5Loc)
+        public void Zpracuj_DATAID2(string dataID, int part, bool Last, byte[] data, string MD5, string MD5Loc)
         {
-            string dataID = xdataID;
-            byte[] data = xdata;
-            int part = _part;
-            bool Last = _Last; ;
-            HUB_CONNECTION.APP_DOWNLOADER.ReceiveDataIDChunk(dataID, part, Last, data);
-            if (HUB_CONNECTION.APP_DOWNLOADER.isDone(dataID))
+            HUB.APP_DOWNLOADER.ReceiveDataIDChunk(dataID, part, Last, data);
+            if (HUB.APP_DOWNLOADER.isDone(dataID))
             {
                 string appDataDir = EvraDor.Synchronizator.Classes.SG.OS_Konfigurace.getAppDataDirectory();
-                string start = System.IO.Path.Combine(appDataDir, dataID);
-                if (!IsInsideDirectory(appDataDir, start))
+                string destFile = System.IO.Path.Combine(appDataDir, dataID);
+                if (!IsInsideDirectory(appDataDir, destFile))
                 {
                     return;
                 }
-                string destDir = Path.GetDirectoryName(start);
+                string destDir = Path.GetDirectoryName(destFile);
                 if (!Directory.Exists(destDir))
                 {
                     Directory.CreateDirectory(destDir);
                 }
-                HUB_CONNECTION.APP_DOWNLOADER.StoreAndRemove_DataID(dataID, start, MD5);
+                HUB.APP_DOWNLOADER.StoreAndRemove_DataID(dataID, destFile, MD5);
 
             }
         }
