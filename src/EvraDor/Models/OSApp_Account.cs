@@ -60,7 +60,7 @@ namespace EvraDor.Models
         {
             get
             {
-                if (this.shift == -1)
+                if (this.shift == UndefinedDaysShift)
                 {
                     this.parseTransitConfigOneTimeOnly();
                 }
@@ -68,7 +68,7 @@ namespace EvraDor.Models
                 {
                     return getDateByDeliveryDays();
                 }
-                return getDdateShift(true, this.shift);
+                return getDdateShift(b13H_Shift, this.shift);
             }
         }
 
@@ -76,22 +76,22 @@ namespace EvraDor.Models
         {
             get
             {
-                if (this.shift == -1)
+                if (this.shift == UndefinedDaysShift)
                 {
                     this.parseTransitConfigOneTimeOnly();
                 }
-                return getDdateShift(true, this.shift);
+                return getDdateShift(b13H_Shift, this.shift);
             }
         }
         public System.DateTime getCUSTOMER_DeliveryDate_VLASTNI
         {
             get
             {
-                if (this.shift == -1)
+                if (this.shift == UndefinedDaysShift)
                 {
                     this.parseTransitConfigOneTimeOnly();
                 }
-                return getDdateShift(false, 1);
+                return getDdateShift(bNO13H_Shift, 1);
             }
         }
         string deliveryDaysListString;
