@@ -24,9 +24,9 @@ namespace EvraDor.Models
                 if (index >= ObrazkyChorob[ABO_PripravekID].Values.Count) index = 0;
                 if (this.ObrazkyChorob[ABO_PripravekID].Values.Count > index) return this.ObrazkyChorob[ABO_PripravekID].Values[index].ImagePath;
             }
-            bool fromPostProduction;
+            bool exists;
             string path;
-            G.U.DATA_ID_TO_FilePath(E.ObjectType.StaticZDROJ, OS_LandaTor_Dalteto.G.C.DATAID_LANDATOR_OS_SORTIMENT_DARKY_ZELENA_KULATEROHY, out fromPostProduction, out path);
+            G.U.DATA_ID_TO_FilePath(E.ObjectType.StaticZDROJ, OS_LandaTor_Dalteto.G.C.DATAID_LANDATOR_OS_SORTIMENT_DARKY_ZELENA_KULATEROHY, out exists, out path);
             return path;
         }
         public String GET_GalleryImagePath2(int ABO_PripravekID, int index)
@@ -45,9 +45,9 @@ namespace EvraDor.Models
                     if (this.ObrazkyChorob[ABO_PripravekID].Values.Count > index) return this.ObrazkyChorob[ABO_PripravekID].Values[index].ImagePath;
                 }
             }
-            bool fromPostProduction;
+            bool exists;
             string path;
-            G.U.DATA_ID_TO_FilePath(E.ObjectType.StaticZDROJ, OS_LandaTor_Dalteto.G.C.DATAID_LANDATOR_OS_SORTIMENT_PORADNA_ZELENA_KULATE_ROHY, out fromPostProduction, out path);
+            G.U.DATA_ID_TO_FilePath(E.ObjectType.StaticZDROJ, OS_LandaTor_Dalteto.G.C.DATAID_LANDATOR_OS_SORTIMENT_PORADNA_ZELENA_KULATE_ROHY, out exists, out path);
             return path;
         }
 

@@ -22,8 +22,8 @@ public static class ExecuteFile
         var results = new Dictionary<string, string>();
         var ResultsNext = new Dictionary<int, Dictionary<string, string>>();
 
-        OrdersPDF iPar = new();
-        var document = iPar.start(orderd);
+        OrdersPDF ordersPdf = new();
+        var document = ordersPdf.start(orderd);
         // Initialize renderer and output device
         document.UseCmykColor = true;
         var pdfRenderer = new PdfDocumentRenderer(true);
@@ -81,17 +81,17 @@ public static class ExecuteFile
     {
         try
         {
-            var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
-            if (!File.Exists(sNewDir))
+            var sNewFilePath = FileNameAndDirectory(DATAID_Soubor, filetype);
+            if (!File.Exists(sNewFilePath))
             {
-                var doc2Shart = Application.GetResourceStream(new Uri("pack://application:,,,/AppData/" + new FileInfo(DATAID_Soubor).Name));
+                var resourceInfo = Application.GetResourceStream(new Uri("pack://application:,,,/AppData/" + new FileInfo(DATAID_Soubor).Name));
                 // ... Write it to a byte string.
-                var array = ReadFully(doc2Shart.Stream);
+                var array = ReadFully(resourceInfo.Stream);
 
-                File.WriteAllBytes(sNewDir, array);
+                File.WriteAllBytes(sNewFilePath, array);
             }
 
-            OpenBrowser(sNewDir);
+            OpenBrowser(sNewFilePath);
         }
         catch
         {
@@ -102,17 +102,17 @@ public static class ExecuteFile
     {
         try
         {
-            var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
-            if (!File.Exists(sNewDir))
+            var sNewFilePath = FileNameAndDirectory(DATAID_Soubor, filetype);
+            if (!File.Exists(sNewFilePath))
             {
-                var doc2Shart = Application.GetResourceStream(new Uri(DATAID_Soubor));
+                var resourceInfo = Application.GetResourceStream(new Uri(DATAID_Soubor));
                 // ... Write it to a byte string.
-                var array = ReadFully(doc2Shart.Stream);
+                var array = ReadFully(resourceInfo.Stream);
 
-                File.WriteAllBytes(sNewDir, array);
+                File.WriteAllBytes(sNewFilePath, array);
             }
 
-            return sNewDir;
+            return sNewFilePath;
         }
         catch
         {
@@ -156,8 +156,7 @@ public static class ExecuteFile
                 break;
         }
 
-        string sNewDir = Path.Combine(sLocalDirectory, sNewFile);
-        return sNewDir;
+        return Path.Combine(sLocalDirectory, sNewFile);
     }
 
 
@@ -168,12 +167,12 @@ public static class ExecuteFile
             {
                 if (File.Exists(DATAID_Soubor))
                 {
-                    var sNewDir = FileNameAndDirectory(DATAID_Soubor, filetype);
+                    var sNewFilePath = FileNameAndDirectory(DATAID_Soubor, filetype);
 
-                    if (!File.Exists(sNewDir))
-                        File.Copy(DATAID_Soubor, sNewDir);
+                    if (!File.Exists(sNewFilePath))
+                        File.Copy(DATAID_Soubor, sNewFilePath);
 
-                    OpenBrowser(sNewDir);
+                    OpenBrowser(sNewFilePath);
                 }
             }
             catch (Exception exc)
