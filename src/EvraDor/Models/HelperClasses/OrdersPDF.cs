@@ -136,12 +136,12 @@ namespace EvraDor.Models.HelperClasses
             row.Cells[2].AddParagraph();
             row.Cells[2].AddParagraph();
             row.Cells[2].AddParagraph();
-            Paragraph paragraph7 = row.Cells[2].AddParagraph();
-            paragraph7.Format.Alignment = ParagraphAlignment.Right;
+            Paragraph paragraphPages = row.Cells[2].AddParagraph();
+            paragraphPages.Format.Alignment = ParagraphAlignment.Right;
 
-            paragraph7.AddPageField();
-            paragraph7.AddText("/");
-            paragraph7.AddNumPagesField();
+            paragraphPages.AddPageField();
+            paragraphPages.AddText("/");
+            paragraphPages.AddNumPagesField();
         }
 
         void PAGE_HEADER(Section section)
@@ -166,63 +166,63 @@ namespace EvraDor.Models.HelperClasses
         void ORDER_HEADER(Section section, eis_salesorder order)
         {
             // NAZEV OBJEDNAVKY
-            Paragraph paragraph5 = section.AddParagraph();
-            paragraph5.AddText("Objednávka č. " + order.VoucherNr);
-            paragraph5.Format.Alignment = ParagraphAlignment.Center;
-            paragraph5.Format.Font.Size = 16;
-            paragraph5.Format.Font.Bold = true;
+            Paragraph paragraphTitle = section.AddParagraph();
+            paragraphTitle.AddText("Objednávka č. " + order.VoucherNr);
+            paragraphTitle.Format.Alignment = ParagraphAlignment.Center;
+            paragraphTitle.Format.Font.Size = 16;
+            paragraphTitle.Format.Font.Bold = true;
 
-            Paragraph paragraph7 = section.AddParagraph();
+            Paragraph paragraphThanks = section.AddParagraph();
 
 
-            paragraph7.Format.SpaceBefore = Unit.FromCentimeter(0.25);
-            paragraph7.Format.Font.Size = 10;
-            paragraph7.AddText("Děkujeme Vám za objednávku a zasíláme její přehled.");
+            paragraphThanks.Format.SpaceBefore = Unit.FromCentimeter(0.25);
+            paragraphThanks.Format.Font.Size = 10;
+            paragraphThanks.AddText("Děkujeme Vám za objednávku a zasíláme její přehled.");
 
-            paragraph7.Format.Alignment = ParagraphAlignment.Center;
-            paragraph7.Format.SpaceAfter = 15;
+            paragraphThanks.Format.Alignment = ParagraphAlignment.Center;
+            paragraphThanks.Format.SpaceAfter = 15;
         }
 
         void ORDER_ADDRESS_DELIVERY(Section section, eis_salesorder order, bool bDarek)
         {
-            Paragraph paragraph8 = section.AddParagraph();
-            paragraph8.Format.Font.Size = 10;
-            paragraph8.Format.Font.Bold = true;
-            paragraph8.AddText("Dodací adresa:");
+            Paragraph paragraphCaption = section.AddParagraph();
+            paragraphCaption.Format.Font.Size = 10;
+            paragraphCaption.Format.Font.Bold = true;
+            paragraphCaption.AddText("Dodací adresa:");
 
-            paragraph8.Format.Alignment = ParagraphAlignment.Left;
+            paragraphCaption.Format.Alignment = ParagraphAlignment.Left;
 
             // NAZEV SPOLECNOSTI
-            Paragraph paragraph11 = section.AddParagraph();
-            paragraph11.Format.Font.Size = 10;
-            paragraph11.Format.Font.Bold = true;
-            paragraph11.AddText(order.Name);
-            paragraph11.Format.Alignment = ParagraphAlignment.Left;
+            Paragraph paragraphName = section.AddParagraph();
+            paragraphName.Format.Font.Size = 10;
+            paragraphName.Format.Font.Bold = true;
+            paragraphName.AddText(order.Name);
+            paragraphName.Format.Alignment = ParagraphAlignment.Left;
 
             // DODACI ULICE
-            Paragraph paragraph12 = section.AddParagraph();
-            paragraph12.Format.Font.Size = 10;
-            paragraph12.AddText(order.Street);
-            paragraph12.Format.Alignment = ParagraphAlignment.Left;
+            Paragraph paragraphStreet = section.AddParagraph();
+            paragraphStreet.Format.Font.Size = 10;
+            paragraphStreet.AddText(order.Street);
+            paragraphStreet.Format.Alignment = ParagraphAlignment.Left;
 
             //DODACI MESTO
-            Paragraph paragraph13 = section.AddParagraph();
-            paragraph13.Format.Font.Size = 10;
-            paragraph13.AddText(order.Zipcode + " " + order.City);
-            paragraph13.Format.Alignment = ParagraphAlignment.Left;
-            paragraph13.Format.SpaceAfter = 15;
+            Paragraph paragraphCity = section.AddParagraph();
+            paragraphCity.Format.Font.Size = 10;
+            paragraphCity.AddText(order.Zipcode + " " + order.City);
+            paragraphCity.Format.Alignment = ParagraphAlignment.Left;
+            paragraphCity.Format.SpaceAfter = 15;
         }
 
         void ORDER_ITEMS_HEADER(Section section, eis_salesorder order, bool bDarek)
         {
             // INFO O ZBOZI
-            Paragraph paragraph9 = section.AddParagraph();
-            paragraph9.Format.Font.Size = 10;
-            paragraph9.AddText("Přehled objednávky:");
-            paragraph9.Format.Alignment = ParagraphAlignment.Left;
-            paragraph9.Format.SpaceBefore = Unit.FromCentimeter(0.25);
-            paragraph9.Format.Font.Bold = true;
-            paragraph9.Format.SpaceAfter = Unit.FromCentimeter(0.25);
+            Paragraph paragraphCaption = section.AddParagraph();
+            paragraphCaption.Format.Font.Size = 10;
+            paragraphCaption.AddText("Přehled objednávky:");
+            paragraphCaption.Format.Alignment = ParagraphAlignment.Left;
+            paragraphCaption.Format.SpaceBefore = Unit.FromCentimeter(0.25);
+            paragraphCaption.Format.Font.Bold = true;
+            paragraphCaption.Format.SpaceAfter = Unit.FromCentimeter(0.25);
 
             TABLE_OrderItems = section.AddTable();
             TABLE_OrderItems.Format.Font.Size = 9;
@@ -317,26 +317,26 @@ namespace EvraDor.Models.HelperClasses
                     break;
             }
 
-            Table table6 = section.AddTable();
-            table6.AddColumn("11.8cm").Format.Alignment = ParagraphAlignment.Left;
-            table6.AddColumn("8cm").Format.Alignment = ParagraphAlignment.Center;
-            Row row7 = table6.AddRow();
-            row7.Cells[0].AddParagraph();
-            row7.Cells[1].AddParagraph("");
-            Row row9 = table6.AddRow();
-            Paragraph paragraph15 = row9.Cells[0].AddParagraph();
-            Paragraph paragraph16 = row9.Cells[1].AddParagraph("");
-            paragraph15.Format.Font.Size = 10;
-            paragraph15.AddFormattedText("Datum vystavení: ", TextFormat.Bold);
+            Table table = section.AddTable();
+            table.AddColumn("11.8cm").Format.Alignment = ParagraphAlignment.Left;
+            table.AddColumn("8cm").Format.Alignment = ParagraphAlignment.Center;
+            Row rowSpace = table.AddRow();
+            rowSpace.Cells[0].AddParagraph();
+            rowSpace.Cells[1].AddParagraph("");
+            Row row = table.AddRow();
+            Paragraph paragraphDate = row.Cells[0].AddParagraph();
+            Paragraph paragraphDelivery = row.Cells[1].AddParagraph("");
+            paragraphDate.Format.Font.Size = 10;
+            paragraphDate.AddFormattedText("Datum vystavení: ", TextFormat.Bold);
             string dateCreated = order.DateCreated.ToString("d.MMMM yyy");
-            paragraph15.AddText(dateCreated);
-            paragraph15.Format.Alignment = ParagraphAlignment.Left;
+            paragraphDate.AddText(dateCreated);
+            paragraphDate.Format.Alignment = ParagraphAlignment.Left;
             if (!bDarek)
             {
-                paragraph16.Format.Font.Size = 10;
-                paragraph16.AddFormattedText("Způsob dopravy: ", TextFormat.Bold);
-                paragraph16.AddText(delivery);
-                paragraph16.Format.Alignment = ParagraphAlignment.Left;
+                paragraphDelivery.Format.Font.Size = 10;
+                paragraphDelivery.AddFormattedText("Způsob dopravy: ", TextFormat.Bold);
+                paragraphDelivery.AddText(delivery);
+                paragraphDelivery.Format.Alignment = ParagraphAlignment.Left;
             }
         }
 
