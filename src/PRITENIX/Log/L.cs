@@ -5,7 +5,7 @@ namespace PRITENIX.Log
     public record LogEntry
     {
         public string Function { get; init; } = "";
-        public string Tread { get; init; } = "";
+        public string Thread { get; init; } = "";
         public DateTime Start { get; init; } = DateTime.Now;
         public TimeSpan Time { get; init; } = TimeSpan.Zero;
         public string Message { get; init; }
@@ -36,13 +36,11 @@ namespace PRITENIX.Log
         }
         private static string filenamewithcustompath(int KeepFileNumber)
         {
-            string sPath = Path.Combine(CFG_LOG_FILEPATH, CFG_LOG_FILE_NAME + "." + KeepFileNumber.ToString("D3"));
-            return sPath;
+            return Path.Combine(CFG_LOG_FILEPATH, CFG_LOG_FILE_NAME + "." + KeepFileNumber.ToString("D3"));
         }
         private static string filenamewithcustompath()
         {
-            string sPath = Path.Combine(CFG_LOG_FILEPATH, CFG_LOG_FILE_NAME + "." + CFG_LOG_FILE_EXT);
-            return sPath;
+            return Path.Combine(CFG_LOG_FILEPATH, CFG_LOG_FILE_NAME + "." + CFG_LOG_FILE_EXT);
         }
 
         [Obsolete]
