@@ -21,38 +21,35 @@ namespace PRITENIX.ReturnValues
         {
             return (Result == ResultEnum__OK_Error.ERROR || OkObject == null);
         }
-        public async Task<ReturnValue_Property__OK_Error<T>> ExecuteIfErrorOrNullAsync(Func<string, Task> onErrorAsync, string sTmp)
+        public async Task<ReturnValue_Property__OK_Error<T>> ExecuteIfErrorOrNullAsync(Func<string, Task> onErrorAsync, string sMessage)
         {
             try
             {
                 if (IsErrorOrNull())
                 {
-                    await onErrorAsync(sTmp);
+                    await onErrorAsync(sMessage);
 
-                    var value = new ReturnValue_Property__OK_Error<T>
+                    return new ReturnValue_Property__OK_Error<T>
                     {
                         Result = ResultEnum__OK_Error.ERROR,
-                        Message = sTmp
+                        Message = sMessage
                     };
-                    return value;
                 }
                 else
                 {
-                    var value = new ReturnValue_Property__OK_Error<T>
+                    return new ReturnValue_Property__OK_Error<T>
                     {
                         Result = ResultEnum__OK_Error.OK,
                     };
-                    return value;
                 }
             }
-            catch (Exception exTmp)
+            catch (Exception ex)
             {
-                var value = new ReturnValue_Property__OK_Error<T>
+                return new ReturnValue_Property__OK_Error<T>
                 {
                     Result = ResultEnum__OK_Error.ERROR,
-                    Message = exTmp.Message
+                    Message = ex.Message
                 };
-                return value;
             }
         }
 
