@@ -5,7 +5,7 @@ using System;
 namespace EvraDor.HUB
 {
     /// <summary>
-    /// Držák spojení s HUBem, stahovače souborů a přijímačů zpráv od HUBu (global::HUB, EvraDor.HUB.HUB).
+    /// Držák spojení s HUBem, stahovače souborů a přijímačů zpráv od HUBu (EvraDor.HUB.HUB).
     /// Každá instance vzniká až při prvním použití; spojení otevírá start aplikace voláním APP_HUB.HUB_Start()
     /// (na vlákně UI, protože HUB_Instance si vytváří DispatcherTimer).
     /// </summary>
