@@ -337,20 +337,20 @@ namespace EvraDor.HUB
             {
                 foreach (var receivedItem in tis.Items)
                 {
-                    VM_eis_product fpa = DI.DI.VM_APP.AllProducts.FirstOrDefault(VM_product => VM_product.eis_productid == receivedItem.ID_Product);
-                    if (!object.Equals(fpa, null))
+                    VM_eis_product product = DI.DI.VM_APP.AllProducts.FirstOrDefault(VM_product => VM_product.eis_productid == receivedItem.ID_Product);
+                    if (!object.Equals(product, null))
                     {
                         if (DI.DI.VM_APP.Warehouse_Kod == "KES")
                         {
-                            fpa.WarehouseQtyMin = receivedItem.Quantity_KES_Min;
-                            fpa.WarehouseQtyMax = receivedItem.Quantity_KES_Max;
-                            fpa.WarehouseInfoText = receivedItem.Info_KES;
+                            product.WarehouseQtyMin = receivedItem.Quantity_KES_Min;
+                            product.WarehouseQtyMax = receivedItem.Quantity_KES_Max;
+                            product.WarehouseInfoText = receivedItem.Info_KES;
                         }
                         else if (DI.DI.VM_APP.Warehouse_Kod == "RPS")
                         {
-                            fpa.WarehouseQtyMin = receivedItem.Quantity_RPS_Min;
-                            fpa.WarehouseQtyMax = receivedItem.Quantity_RPS_Max;
-                            fpa.WarehouseInfoText = receivedItem.Info_RPS;
+                            product.WarehouseQtyMin = receivedItem.Quantity_RPS_Min;
+                            product.WarehouseQtyMax = receivedItem.Quantity_RPS_Max;
+                            product.WarehouseInfoText = receivedItem.Info_RPS;
                         }
                     }
                 }
