@@ -483,18 +483,18 @@ namespace EvraDor.ViewModels
         #endregion
 
         #region CategorySelected
-        private VM_CategoryList_base _mCategorySelectedyVar;
+        private VM_CategoryList_base _CategorySelected;
         public VM_CategoryList_base CategorySelected
         {
             get
             {
-                return _mCategorySelectedyVar;
+                return _CategorySelected;
             }
             set
             {
-                if (object.Equals(_mCategorySelectedyVar, value))
+                if (object.Equals(_CategorySelected, value))
                     return;
-                _mCategorySelectedyVar = value;
+                _CategorySelected = value;
                 OnPropertyChanged("CategorySelected");
                 if (!object.Equals(CategorySelected, null))
                 {
@@ -510,7 +510,7 @@ namespace EvraDor.ViewModels
         internal void setCategorySelectedLVL0or1(int iCategoryID)
         {
             VM_CategoryList_base SelectedLVL1 = new VM_CategoryList_base();
-            VM_CategoryList_base SelectedLVL2 = new VM_CategoryList_base();
+            VM_CategoryList_base SelectedLVL0 = new VM_CategoryList_base();
             CategorySelected = null;
             foreach (VM_CategoryList_base i0 in Categories)
             {
@@ -528,7 +528,7 @@ namespace EvraDor.ViewModels
                     if (i1.id == iCategoryID)//kandidát 
                     {
                         SelectedLVL1 = i1;
-                        SelectedLVL2 = i0;
+                        SelectedLVL0 = i0;
                     }
                 }
 
@@ -539,13 +539,13 @@ namespace EvraDor.ViewModels
                 if (i0.id == iCategoryID)//kandidát 
                 {
                     SelectedLVL1 = i0;
-                    SelectedLVL2 = i0;
+                    SelectedLVL0 = i0;
 
                 }
 
             }
-            SelectedLVL2.IsExpanded = true;
-            SelectedLVL2.IsSelected = true;
+            SelectedLVL0.IsExpanded = true;
+            SelectedLVL0.IsSelected = true;
             SelectedLVL1.IsExpanded = true;
             SelectedLVL1.IsSelected = true;
             CategorySelected = SelectedLVL1;
@@ -554,7 +554,7 @@ namespace EvraDor.ViewModels
         internal void setCategorySelectedLVL1(int iCategoryID, out string CategoryName)
         {
             VM_CategoryList_base SelectedLVL1 = new VM_CategoryList_base();
-            VM_CategoryList_base SelectedLVL2 = new VM_CategoryList_base();
+            VM_CategoryList_base SelectedLVL0 = new VM_CategoryList_base();
             CategorySelected = null;
             foreach (VM_CategoryList_base i0 in Categories)
             {
@@ -572,7 +572,7 @@ namespace EvraDor.ViewModels
                     if (i1.id == iCategoryID)//kandidát 
                     {
                         SelectedLVL1 = i1;
-                        SelectedLVL2 = i0;
+                        SelectedLVL0 = i0;
                     }
                 }
 
@@ -581,8 +581,8 @@ namespace EvraDor.ViewModels
                 i0.IsSelected = false;
                 i0.IsExpanded = false;
             }
-            SelectedLVL2.IsExpanded = true;
-            SelectedLVL2.IsSelected = true;
+            SelectedLVL0.IsExpanded = true;
+            SelectedLVL0.IsSelected = true;
             SelectedLVL1.IsExpanded = true;
             SelectedLVL1.IsSelected = true;
             CategorySelected = SelectedLVL1;
@@ -607,93 +607,93 @@ namespace EvraDor.ViewModels
 
                 if (!Object.Equals(Products, null))
                 {
-                    Predicate<object> fultext = (i01) =>
+                    Predicate<object> fultext = (item) =>
                                                 {
                                                     return true;
                                                 };
-                    Predicate<object> category = (i02) =>
+                    Predicate<object> category = (item) =>
                     {
                         return true;
                     };
-                    Predicate<object> FilterBit00 = (i03) =>
+                    Predicate<object> FilterBit00 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit01 = (i04) =>
+                    Predicate<object> FilterBit01 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit02 = (i05) =>
+                    Predicate<object> FilterBit02 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit03 = (i06) =>
+                    Predicate<object> FilterBit03 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit04 = (i07) =>
+                    Predicate<object> FilterBit04 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit05 = (i08) =>
+                    Predicate<object> FilterBit05 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit06 = (i09) =>
+                    Predicate<object> FilterBit06 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit07 = (i10) =>
+                    Predicate<object> FilterBit07 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit08 = (i11) =>
+                    Predicate<object> FilterBit08 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit09 = (i12) =>
+                    Predicate<object> FilterBit09 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit10 = (i13) =>
+                    Predicate<object> FilterBit10 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit11 = (i14) =>
+                    Predicate<object> FilterBit11 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit12 = (i15) =>
+                    Predicate<object> FilterBit12 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit50 = (i16) =>
+                    Predicate<object> FilterBit50 = (item) =>
                                                     {
                                                         return true;
                                                     };
-                    Predicate<object> FilterBit53 = (i17) =>
+                    Predicate<object> FilterBit53 = (item) =>
                                                     {
                                                         return true;
                                                     };
 
                     if (!Object.Equals(Filter_Fulltext, null))
                     {
-                        fultext = (i20) =>
+                        fultext = (item) =>
                                 {
-                                    return ((i20 as Synchronizator.Models.VM_eis_product).Name.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
-                                    || ((i20 as Synchronizator.Models.VM_eis_product).VoucherNr.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
-                                    || ((i20 as Synchronizator.Models.VM_eis_product).BarCode.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
-                                    || ((i20 as Synchronizator.Models.VM_eis_product).getDescription_UcinnaLatka.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
-                                    || ((i20 as Synchronizator.Models.VM_eis_product).getDescription_PopisPouziti.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
-                                    || ((i20 as Synchronizator.Models.VM_eis_product).getDescription.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase));
+                                    return ((item as Synchronizator.Models.VM_eis_product).Name.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
+                                    || ((item as Synchronizator.Models.VM_eis_product).VoucherNr.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
+                                    || ((item as Synchronizator.Models.VM_eis_product).BarCode.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
+                                    || ((item as Synchronizator.Models.VM_eis_product).getDescription_UcinnaLatka.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
+                                    || ((item as Synchronizator.Models.VM_eis_product).getDescription_PopisPouziti.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase))
+                                    || ((item as Synchronizator.Models.VM_eis_product).getDescription.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase));
                                 };
                     }
 
                     if (Filter_CategoryId > 0)
                     {
-                        category = (i21) =>
+                        category = (item) =>
                                 {
-                                    return ((i21 as Synchronizator.Models.VM_eis_product).ProductCategoriesFlags[CategoryBit]);
+                                    return ((item as Synchronizator.Models.VM_eis_product).ProductCategoriesFlags[CategoryBit]);
                                 };
                     }
 
