@@ -335,11 +335,11 @@ namespace EvraDor.ViewModels
 				}
 
 				DB.getSalesOrderLinesInfo(SE.DBType.PRIVATE_DATA, "table", 1);
-				ObservableCollection<eis_salesorder> o = DI.DI.VM_APP.LocalOrders;
-		        List<eis_salesorder> O = ServerSideOrders.Values.ToList();
+				ObservableCollection<eis_salesorder> localOrders = DI.DI.VM_APP.LocalOrders;
+		        List<eis_salesorder> orders = ServerSideOrders.Values.ToList();
 
 		        #region Přidání lokálních objednávek
-		        foreach (eis_salesorder item in o)
+		        foreach (eis_salesorder item in localOrders)
 				{
 					#region Lokální objednávky, které ještě nejsou na MS
 					if (ServerSideOrders.Values
@@ -350,8 +350,8 @@ namespace EvraDor.ViewModels
 						item.SalesOrderMasterVykrytiStatus = E.SalesOrderMasterVykrytiStatus.OcekavaZpracovani;
 						item.GlobalId = -(int)item.LocalId;
 
-						decimal bytotalamountvat = (decimal)0;
-						decimal byTotalAmount = (decimal)0;
+						decimal bytotalamountvat = 0;
+						decimal byTotalAmount = 0;
 
 						item.LoadDataFromJSON();
 						foreach (KeyValuePair<string, int> line in item.LocalLines)
@@ -387,11 +387,11 @@ namespace EvraDor.ViewModels
 									}
 
 
-									int stdvkod = DI.DI.VM_APP.getDesetinyDPH(VM_product.ID_VatCode);
+									int desetinyDPH = DI.DI.VM_APP.getDesetinyDPH(VM_product.ID_VatCode);
 
-									c.SazbaDesetiny = stdvkod;
-									c.TotalPriceVat = (decimal)((decimal)c.Quantity * c.UnitPrice * (1 + (System.Convert.ToDecimal(stdvkod) / 1000)));
-									byTotalAmount += (decimal)((decimal)c.Quantity * c.UnitPrice);
+									c.SazbaDesetiny = desetinyDPH;
+									c.TotalPriceVat = (decimal)c.Quantity * c.UnitPrice * (1 + (System.Convert.ToDecimal(desetinyDPH) / 1000));
+									byTotalAmount += (decimal)c.Quantity * c.UnitPrice;
 									bytotalamountvat += c.TotalPriceVat;
 									
 									c.Name = VM_product.Name;
@@ -412,7 +412,7 @@ namespace EvraDor.ViewModels
 						item.TotalAmountVat = bytotalamountvat;
 						item.TotalAmount = byTotalAmount;
 						item.MasteStateDate = item.DateCreated;
-						O.Add(item);
+						orders.Add(item);
 					}
 					#endregion
 					#region Lokální objednáky, které již na MS jsou
@@ -443,7 +443,7 @@ namespace EvraDor.ViewModels
 					using ApplicationDBContext localdb = new();
 					DI.DI.VM_APP.LocalOrders = new ObservableCollection<eis_salesorder>(localdb.LocalSalesOrders.Where(s => s.LocalId > 9).ToList());
 				}
-				ObservableCollection<eis_salesorder>? RefreshedCollection = new ObservableCollection<eis_salesorder>(O
+				ObservableCollection<eis_salesorder>? RefreshedCollection = new ObservableCollection<eis_salesorder>(orders
 					.Where(y =>
 					{ return (y.Status != E.SalesOrderStatus.MoneyS5_Deleted); })
                     .OrderByDescending(o => o.DateCreated)
@@ -453,10 +453,10 @@ namespace EvraDor.ViewModels
 
 				if (!Equals(LastOrder, null))
 				{
-					eis_salesorder? i = RefreshedCollection.Where(x => x.LocalId == LastOrder.LocalId).FirstOrDefault();
-					if (!Equals(i, null))
+					eis_salesorder? order = RefreshedCollection.Where(x => x.LocalId == LastOrder.LocalId).FirstOrDefault();
+					if (!Equals(order, null))
 					{
-						Order_Selected = i;
+						Order_Selected = order;
 					}
 					LastOrder = null;
 				}
