@@ -68,11 +68,11 @@ namespace EvraDor.ViewModels
         {
             try
             {
-                ObservableCollection<eis_salesinvoice> _Invoices = DB.getSalesInvoices(DBType.PRIVATE_DATA);
-                Invoices = new ListCollectionView(_Invoices);
-                if (_Invoices.Count > 0)
+                ObservableCollection<eis_salesinvoice> salesInvoices = DB.getSalesInvoices(DBType.PRIVATE_DATA);
+                Invoices = new ListCollectionView(salesInvoices);
+                if (salesInvoices.Count > 0)
                 {
-                    Invoice_Selected = _Invoices.ElementAt(0);
+                    Invoice_Selected = salesInvoices.ElementAt(0);
                 }
 
             }

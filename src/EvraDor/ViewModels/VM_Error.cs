@@ -35,16 +35,16 @@ namespace EvraDor.ViewModels
         private void RestartOrReset(bool bReset)
         {
             DI.DI.VM_APP.m.ReleaseMutex();
-            ProcessStartInfo sexe = new ProcessStartInfo();
-            sexe.Arguments = "/C choice /C Y /N /D Y /T 1 & START \"\" \"" + Environment.ProcessPath + "\"";
-            sexe.WindowStyle = ProcessWindowStyle.Hidden;
-            sexe.CreateNoWindow = true;
-            sexe.FileName = "cmd.exe";
+            ProcessStartInfo startInfo = new ProcessStartInfo();
+            startInfo.Arguments = "/C choice /C Y /N /D Y /T 1 & START \"\" \"" + Environment.ProcessPath + "\"";
+            startInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            startInfo.CreateNoWindow = true;
+            startInfo.FileName = "cmd.exe";
             if(bReset)
             {
-                sexe.Arguments += " -resetdatabases";
+                startInfo.Arguments += " -resetdatabases";
             }
-            Process.Start(sexe);
+            Process.Start(startInfo);
 
             Process.GetCurrentProcess().Kill();
         }
