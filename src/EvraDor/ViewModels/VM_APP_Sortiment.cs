@@ -987,8 +987,7 @@ namespace EvraDor.ViewModels
         private string GetYearText(int yearshift)
         {
             int year = DateTime.Today.Year - yearshift;
-            string retval = year.ToString();
-            return retval;
+            return year.ToString();
         }
         #endregion
         public override async Task Dev1CommandAsync()

@@ -90,9 +90,6 @@ namespace EvraDor.ViewModels
 
         public void OpenCustomer()
         {
-            // CONFIG customer configuration
-            bool a = this.CompanyName == "Greenfield";
-
             EvraDor.DI.DI.VM_APP.GoToPage(ApplicationPage.Info, new VM_Info(), 0);
 
 

@@ -14,11 +14,6 @@ namespace EvraDor.ViewModels
         public static DVM_NavigationList Instance { get { return new DVM_NavigationList(); } }
         public DVM_NavigationList()
         {
-            var adgc = C.ABO_Color_BASE_DARKGREEN;
-            var algc = C.ABO_Color_BASE_LIGHTGREEN;
-            var awc = C.ABO_Color_White;
-            var aarc = C.ABO_Color_BASE_RED;
-
             Items = C.VM_Navigation_KonfiguraceMenu.Items;
         }
     }
@@ -52,7 +47,7 @@ namespace EvraDor.ViewModels
         public DVM_NavigationList_Item()
         {
             this.TargetPage = ApplicationPage.APP_Sortiment;
-            var Icon = new ViewModels.VM_IconList_Item()
+            VM_Icon = new ViewModels.VM_IconList_Item()
             {
                 IconColor = C.ABO_LightGreen,
                 IconColorDuo = System.Windows.Media.Color.FromRgb(0, 0, 0),
@@ -61,7 +56,6 @@ namespace EvraDor.ViewModels
                 IconSize = 20,
                 IconPadding = 3,
             };
-            VM_Icon = Icon;
 
 
             TextName = "Sortiment";

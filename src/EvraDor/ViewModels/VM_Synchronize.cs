@@ -411,8 +411,7 @@ public class VM_Synchronize : VM_base {
     }
     private void checkTable(PogTableInfo _Table, ref string MessageProgres) {
 
-        Param _param = new Param();
-        DBBrarovel.getBrarovelTableIDs(_Table, _param, ref MessageProgres);
+        DBBrarovel.getBrarovelTableIDs(_Table, new Param(), ref MessageProgres);
     }
 
 
