@@ -77,7 +77,7 @@ namespace EvraDor.ViewModels
                                     || ((VM_eis_product)item).getDescription.ComplexContains(Filter_Fulltext, StringComparison.CurrentCultureIgnoreCase)
                             );
                 }
-                G.U.setfilterType(true, 11, ref FilterBit11);
+                G.U.setfilterType(true, (int)E.FilterBits.B11_vkosiku, ref FilterBit11);
             
                     prPRODUKTY_filtr= f=> { return fultext(f) && FilterBit00(f) && FilterBit01(f) && FilterBit02(f) && FilterBit03(f) && FilterBit04(f) && FilterBit05(f) && FilterBit06(f) && FilterBit07(f) && FilterBit08(f) && FilterBit09(f) && FilterBit10(f) && FilterBit11(f) && FilterBit12(f); };
                 

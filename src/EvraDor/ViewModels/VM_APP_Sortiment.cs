@@ -697,21 +697,21 @@ namespace EvraDor.ViewModels
                                 };
                     }
 
-                    G.U.setfilterType(Filter00.Enabled, 0, ref FilterBit00);
-                    G.U.setfilterType(Filter01.Enabled, 1, ref FilterBit01);
-                    G.U.setfilterType(Filter02.Enabled, 2, ref FilterBit02);
-                    G.U.setfilterType(Filter03.Enabled, 3, ref FilterBit03);
-                    G.U.setfilterType(Filter04.Enabled, 4, ref FilterBit04);
-                    G.U.setfilterType(Filter05.Enabled, 5, ref FilterBit05);
-                    G.U.setfilterType(Filter06.Enabled, 6, ref FilterBit06);
-                    G.U.setfilterType(Filter07.Enabled, 7, ref FilterBit07);
-                    G.U.setfilterType(Filter08.Enabled, 8, ref FilterBit08);
-                    G.U.setfilterType(Filter09.Enabled, 9, ref FilterBit09);
-                    G.U.setfilterType(Filter10.Enabled, 10, ref FilterBit10);
-                    G.U.setfilterType(Filter11.Enabled, 11, ref FilterBit11);
-                    G.U.setfilterType(Filter12.Enabled, 12, ref FilterBit12);
-                    G.U.setfilterType(Filter_Vyprodej.Enabled, 50, ref FilterBit50);
-                    G.U.setfilterType(Filter_Top20.Enabled, 53, ref FilterBit53);
+                    G.U.setfilterType(Filter00.Enabled, (int)E.FilterBits.B00_cenova_akce, ref FilterBit00);
+                    G.U.setfilterType(Filter01.Enabled, (int)E.FilterBits.B01, ref FilterBit01);
+                    G.U.setfilterType(Filter02.Enabled, (int)E.FilterBits.B02, ref FilterBit02);
+                    G.U.setfilterType(Filter03.Enabled, (int)E.FilterBits.B03, ref FilterBit03);
+                    G.U.setfilterType(Filter04.Enabled, (int)E.FilterBits.B04, ref FilterBit04);
+                    G.U.setfilterType(Filter05.Enabled, (int)E.FilterBits.B05_podpora_tisk, ref FilterBit05);
+                    G.U.setfilterType(Filter06.Enabled, (int)E.FilterBits.B06_podpora_tv, ref FilterBit06);
+                    G.U.setfilterType(Filter07.Enabled, (int)E.FilterBits.B07_bezprodavace, ref FilterBit07);
+                    G.U.setfilterType(Filter08.Enabled, (int)E.FilterBits.B08_chemicky, ref FilterBit08);
+                    G.U.setfilterType(Filter09.Enabled, (int)E.FilterBits.B09_Prirodni, ref FilterBit09);
+                    G.U.setfilterType(Filter10.Enabled, (int)E.FilterBits.B10, ref FilterBit10);
+                    G.U.setfilterType(Filter11.Enabled, (int)E.FilterBits.B11_vkosiku, ref FilterBit11);
+                    G.U.setfilterType(Filter12.Enabled, (int)E.FilterBits.B12_skladem, ref FilterBit12);
+                    G.U.setfilterType(Filter_Vyprodej.Enabled, (int)E.FilterBits.B50_vyprodej, ref FilterBit50);
+                    G.U.setfilterType(Filter_Top20.Enabled, (int)E.FilterBits.B53_TOP20, ref FilterBit53);
 
                     Predicate<object> AllFiltersTogether = (f) => fultext(f) && category(f) && FilterBit00(f) && FilterBit01(f) && FilterBit02(f) && FilterBit03(f) && FilterBit04(f) && FilterBit05(f) && FilterBit06(f) && FilterBit07(f) && FilterBit08(f) && FilterBit09(f) && FilterBit10(f) && FilterBit11(f) && FilterBit50(f) && FilterBit53(f) && FilterBit12(f);
 
