@@ -1,7 +1,6 @@
 using EvraDor.E;
 using OS_LandaTor_Dalteto.G;
-using MyDefaultColors = OS_LandaTor_Dalteto.G.C;
-using MyMethods = PRITENIX.U;
+using PRITENIX;
 using System;
 using System.Collections;
 using System.Globalization;
@@ -82,12 +81,12 @@ namespace EvraDor
 
                 if (((bool)value) == false)
                 {
-                    return MyDefaultColors.MMU_Brush_GreyLight;
+                    return C.MMU_Brush_GreyLight;
 
                 }
                 else 
                 {
-                    return MyDefaultColors.ABO_BRUSH_BASE_DARKGREEN;
+                    return C.ABO_BRUSH_BASE_DARKGREEN;
 
                 }
             }
@@ -96,12 +95,12 @@ namespace EvraDor
 
                 if (((bool)value) == false)
                 {
-                    return MyDefaultColors.ABO_BRUSH_BASE_DARKGREEN;
+                    return C.ABO_BRUSH_BASE_DARKGREEN;
 
                 }
                 else 
                 {
-                    return MyDefaultColors.MMU_Brush_GreyLight;
+                    return C.MMU_Brush_GreyLight;
                 }
             
             
@@ -125,26 +124,26 @@ namespace EvraDor
             switch ((CategoryStyle)value)
             {
                 case CategoryStyle.L1_vyprodej_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_RED);
+                    return new SolidColorBrush(C.ABO_Color_BASE_RED);
                 case CategoryStyle.L1_Top_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_ORANGE);
+                    return new SolidColorBrush(C.ABO_Color_BASE_ORANGE);
 
                 case CategoryStyle.L1_Top:
                 case CategoryStyle.L1_vyprodej:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromAkceLight);
+                    return new SolidColorBrush(C.ABO_StromAkceLight);
 
                 case CategoryStyle.L1_Reg_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_DARKGREEN);
+                    return new SolidColorBrush(C.ABO_Color_BASE_DARKGREEN);
                 case CategoryStyle.L1_Reg:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromLight);
+                    return new SolidColorBrush(C.ABO_StromLight);
                 case CategoryStyle.L2:
                     return new SolidColorBrush(Colors.White);
                 case CategoryStyle.L2_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_LightPink);
+                    return new SolidColorBrush(C.ABO_LightPink);
                 case CategoryStyle.L3:
                     return new SolidColorBrush(Colors.White);
                 case CategoryStyle.L3_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_LightPink);
+                    return new SolidColorBrush(C.ABO_LightPink);
 
 
                 default:
@@ -171,22 +170,22 @@ namespace EvraDor
             {
                 case CategoryStyle.L1_Top_selected:
                 case CategoryStyle.L1_vyprodej_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromAkceDark);
+                    return new SolidColorBrush(C.ABO_StromAkceDark);
                 case CategoryStyle.L1_Top:
                 case CategoryStyle.L1_vyprodej:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromAkceLight);
+                    return new SolidColorBrush(C.ABO_StromAkceLight);
                 case CategoryStyle.L1_Reg_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromDark);
+                    return new SolidColorBrush(C.ABO_StromDark);
                 case CategoryStyle.L1_Reg:
-                    return new SolidColorBrush(MyDefaultColors.ABO_StromLight);
+                    return new SolidColorBrush(C.ABO_StromLight);
                 case CategoryStyle.L2:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_LIGHTYELLOW);
+                    return new SolidColorBrush(C.ABO_Color_BASE_LIGHTYELLOW);
                 case CategoryStyle.L2_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_DARKGREEN);
+                    return new SolidColorBrush(C.ABO_Color_BASE_DARKGREEN);
                 case CategoryStyle.L3:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_LIGHTYELLOW);
+                    return new SolidColorBrush(C.ABO_Color_BASE_LIGHTYELLOW);
                 case CategoryStyle.L3_selected:
-                    return new SolidColorBrush(MyDefaultColors.ABO_Color_BASE_DARKGREEN);
+                    return new SolidColorBrush(C.ABO_Color_BASE_DARKGREEN);
 
                 default:
                     return new SolidColorBrush(Colors.Red);
@@ -252,24 +251,24 @@ namespace EvraDor
                 case CategoryStyle.L1_Top_selected:
                 case CategoryStyle.L1_vyprodej_selected:
                 case CategoryStyle.L1_Reg_selected:
-                    return MyDefaultColors.ABO_Brush_White;
+                    return C.ABO_Brush_White;
                 case CategoryStyle.L1_Top:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
                 case CategoryStyle.L1_vyprodej:
-                    return MyDefaultColors.ABO_BRUSH_BASE_RED;
+                    return C.ABO_BRUSH_BASE_RED;
                 case CategoryStyle.L1_Reg:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
                 case CategoryStyle.L2:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
                 case CategoryStyle.L2_selected:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
                 case CategoryStyle.L3:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
                 case CategoryStyle.L3_selected:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
 
                 default:
-                    return MyDefaultColors.ABO_Brush_Black;
+                    return C.ABO_Brush_Black;
 
             }
         }
@@ -477,37 +476,37 @@ namespace EvraDor
             string strResult ="";
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == default(FilterBits))
-            { if (bits[0]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B00_cenova_akce]); } }
+            { if (bits[0]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B00_cenova_akce]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B01)
-            { if (bits[1]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B01]); } }
+            { if (bits[1]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B01]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B02)
-            { if (bits[2]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B02]); } }
+            { if (bits[2]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B02]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B03)
-            { if (bits[3]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B03]); } }
+            { if (bits[3]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B03]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B04)
-            { if (bits[4]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B04]); } }
+            { if (bits[4]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B04]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B05_podpora_tisk)
-            { if (bits[5]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B05_podpora_tisk]); } }
+            { if (bits[5]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B05_podpora_tisk]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B06_podpora_tv)
-            { if (bits[6]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B06_podpora_tv]); } }
+            { if (bits[6]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B06_podpora_tv]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B07_bezprodavace)
-            { if (bits[7]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B07_bezprodavace]); } }
+            { if (bits[7]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B07_bezprodavace]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B08_chemicky)
-            { if (bits[8]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B08_chemicky]); } }
+            { if (bits[8]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B08_chemicky]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B09_Prirodni)
-            { if (bits[9]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B09_Prirodni]); } }
+            { if (bits[9]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B09_Prirodni]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B10)
-            { if (bits[10]) { strResult += MyMethods.AsHexString(MyDefaultColors.FilterBitToIcon[FilterBits.B10]); } }
+            { if (bits[10]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B10]); } }
 
             return strResult;
         }
