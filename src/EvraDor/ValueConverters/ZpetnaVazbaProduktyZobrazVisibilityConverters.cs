@@ -31,7 +31,7 @@ namespace EvraDor
             E.Sortiment_Mode parametrSortiment = (E.Sortiment_Mode)parameter;
             switch (term)
             {
-                case E.Sortiment_Terminy.ZADNY:
+                case E.Sortiment_Terminy.STANDART:
                     switch (parametrSortiment)
                     {
                         case E.Sortiment_Mode.STANDART:
@@ -40,8 +40,8 @@ namespace EvraDor
                         default:
                             return System.Windows.Visibility.Collapsed;
                     }
-                case E.Sortiment_Terminy.T1:
-                case E.Sortiment_Terminy.T2:
+                case E.Sortiment_Terminy.TERMIN1:
+                case E.Sortiment_Terminy.TERMIN2:
                 default:
                     switch (parametrSortiment)
                     {
