@@ -13,9 +13,9 @@ namespace EvraDor
             {
                 MSIX_UpdateState vstupni_Hodnota = (MSIX_UpdateState)value;
 
-                MSIX_UpdateState byte_Hodnota = (MSIX_UpdateState)parameter;
+                MSIX_UpdateState parametr_Hodnota = (MSIX_UpdateState)parameter;
 
-                if (vstupni_Hodnota == byte_Hodnota)
+                if (vstupni_Hodnota == parametr_Hodnota)
                 {
                     return Visibility.Visible;
                 }
