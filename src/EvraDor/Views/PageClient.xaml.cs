@@ -1,6 +1,5 @@
 using EvraDor.ViewModels;
 using System.Windows;
-using W = System.Windows;
 
 namespace EvraDor
 {
