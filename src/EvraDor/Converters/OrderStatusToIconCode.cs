@@ -16,7 +16,7 @@ namespace EvraDor
             }
 
 
-            return GU.AsHexString(OS_LandaTor_Dalteto.G.C.SalesOrderStatusToIcon[(SalesOrderStatus)value]);
+            return PRITENIX.U.AsHexString(OS_LandaTor_Dalteto.G.C.SalesOrderStatusToIcon[(SalesOrderStatus)value]);
         }
 
         public override object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -29,7 +29,6 @@ namespace EvraDor.DI
 
         static VM_APP_Order _VM_APP_ORDER_SINGLETON;
         public static VM_APP_Order VM_APP_ORDER_SINGLETON => _VM_APP_ORDER_SINGLETON ??= new VM_APP_Order();
-        public static VM_APP_Order VM_APP_Order_Instance => VM_APP_ORDER_SINGLETON;
 
         static VM_APP_Contacts _VM_APP_CONTACTS_SINGLETON;
         public static VM_APP_Contacts VM_APP_CONTACTS_SINGLETON => _VM_APP_CONTACTS_SINGLETON ??= new VM_APP_Contacts();

@@ -117,9 +117,6 @@ namespace EvraDor.E
         STANDART,
         TERMIN1,
         TERMIN2,
-        ZADNY = STANDART,
-        T1 = TERMIN1,
-        T2 = TERMIN2,
     }
     public enum StavPolozkyObjednavky
     {

@@ -35,11 +35,6 @@ namespace EvraDor.G
             filter = item => previous(item) && ((VM_eis_product)item).ProductFilterFlags[iBit];
         }
 
-        /// <summary>
-        /// Slug textu (klíč účinné látky, typu aplikace): malá písmena bez diakritiky, oddělená "-".
-        /// </summary>
-        public static string GenerateSlug(string text) => OS_LandaTor_Dalteto.G.GU.GenerateSlug2(text);
-
         #region AppCenter
         // App Center (analytika) tu není k dispozici (žádný balíček): události se nikam neposílají, jen se zapíší do logu.
 

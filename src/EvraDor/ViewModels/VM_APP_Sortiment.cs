@@ -829,7 +829,7 @@ namespace EvraDor.ViewModels
             {
                 if (Product_Selected.LandatorWebID > 0)
                 {
-                    string url_slug = OS_LandaTor_Dalteto.G.GU.GenerateSlug2(Product_Selected.Name);
+                    string url_slug = OS_LandaTor_Dalteto.G.GU.GenerateSlug(Product_Selected.Name);
                     Models.HelperClasses.ExecuteFile.OpenBrowser("https://www.eshop.example/" + url_slug + "/" + Product_Selected.LandatorWebID.ToString());
                     G.U.AppCenterEvent_User_Customer_Hour_END_USER_ONLY("MARKER KLIK TLAČÍTKO Na web");
                     return;
@@ -1057,8 +1057,8 @@ namespace EvraDor.ViewModels
             ObservableCollection<Synchronizator.Models.VM_eis_product> ocPRODUKTY = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.getProducts(Synchronizator.Classes.SE.DBType.PRIVATE_DATA, ProdToCategories, Statuses, Prices, PZboziToNastaveni);
             DI.DI.VM_APP.AllProducts = ocPRODUKTY;
             Products = new ListCollectionView(DI.DI.VM_APP.AllProducts);
-            DI.DI.VM_APP_Order_Instance.Products = new ListCollectionView(DI.DI.VM_APP.AllProducts);
-            DI.DI.VM_APP_Order_Instance.setFilter();
+            DI.DI.VM_APP_ORDER_SINGLETON.Products = new ListCollectionView(DI.DI.VM_APP.AllProducts);
+            DI.DI.VM_APP_ORDER_SINGLETON.setFilter();
         }
 
         private Dictionary<int, BitArray> addParents(Dictionary<int, List<int>> ProdToCategories, Dictionary<int, List<int>> CatToCategories)

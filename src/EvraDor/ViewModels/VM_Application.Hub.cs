@@ -218,7 +218,7 @@ namespace EvraDor.ViewModels
 
         /// <summary>
         /// Spustí (jen jednou) opakovaný časovač, který žádá HUB o soubory z fronty stahovače
-        /// (APP_DOWNLOADER.ReQuesrTick). bTickNow: požádat hned; jinak až po intervalu, aby se
+        /// (APP_DOWNLOADER.RequestTick). bTickNow: požádat hned; jinak až po intervalu, aby se
         /// žádosti přidané během načítání dat (AddRequest) sešly do jedné dávky.
         /// </summary>
         public void StartTimerForDownload(bool bTickNow)
@@ -227,7 +227,7 @@ namespace EvraDor.ViewModels
             {
                 if (_TimerForDownload == null)
                 {
-                    _TimerForDownload = new System.Threading.Timer(_ => EvraDor.HUB.HUB.APP_DOWNLOADER.ReQuesrTick(), null, bTickNow ? 0 : ciDownloadTick_ms, ciDownloadTick_ms);
+                    _TimerForDownload = new System.Threading.Timer(_ => EvraDor.HUB.HUB.APP_DOWNLOADER.RequestTick(), null, bTickNow ? 0 : ciDownloadTick_ms, ciDownloadTick_ms);
                 }
                 else if (bTickNow)
                 {

@@ -1,4 +1,3 @@
-using PRITENIX;
 using System;
 using System.Globalization;
 using System.Text;
@@ -7,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace OS_LandaTor_Dalteto.G
 {
     /// <summary>
-    /// Obecné pomocné funkce: výplňový text, slug, datum ze serveru, kód ikony.
+    /// Obecné pomocné funkce: výplňový text, slug, datum ze serveru.
     /// </summary>
     public static class GU
     {
@@ -40,9 +39,9 @@ namespace OS_LandaTor_Dalteto.G
         }
 
         /// <summary>
-        /// Slug pro adresu v e-shopu: malá písmena bez diakritiky, vše ostatní mimo písmena a číslice nahrazeno "-".
+        /// Slug pro adresu v e-shopu a klíč účinné látky či typu aplikace: malá písmena bez diakritiky, vše ostatní mimo písmena a číslice nahrazeno "-".
         /// </summary>
-        public static string GenerateSlug2(string text)
+        public static string GenerateSlug(string text)
         {
             StringBuilder sb = new StringBuilder();
             foreach (char c in text.Normalize(NormalizationForm.FormD))
@@ -62,10 +61,5 @@ namespace OS_LandaTor_Dalteto.G
                 return dt;
             return DateTime.MinValue;
         }
-
-        /// <summary>
-        /// Znak ikony Font Awesome (PRITENIX.U.AsHexString).
-        /// </summary>
-        public static string AsHexString(I icon) => PRITENIX.U.AsHexString(icon);
     }
 }

@@ -21,7 +21,7 @@ public class Downloader
 
     private bool bWorking;
 
-    public async void ReQuesrTick()
+    public async void RequestTick()
     {
         var _GUID_Active = SecurityNew.GetActiveGuid();
         using (var enumerator = DataID_to_DataToReceive.GetEnumerator())

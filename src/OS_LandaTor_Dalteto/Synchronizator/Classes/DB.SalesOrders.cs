@@ -325,7 +325,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 // ZACINAME ANALYZU TYPU ZAZNAMU
                 if (RadekPlodina == csUcinnaLatka)
                 {
-                    var LatkaSLUG = EvraDor.G.U.GenerateSlug(RadekIndikace.Trim());
+                    var LatkaSLUG = GU.GenerateSlug(RadekIndikace.Trim());
                     var LatkaNAME = RadekIndikace.ToLowerInvariant().Trim();
 
                     if (!dctAllUcinnaLatka_SLUG_2_NAME.ContainsKey(LatkaSLUG))
@@ -523,7 +523,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         foreach (var cistySLUG in arrTypAplikace)
                         {
-                            var TypAplikaceSLUG = EvraDor.G.U.GenerateSlug(cistySLUG.Trim());
+                            var TypAplikaceSLUG = GU.GenerateSlug(cistySLUG.Trim());
                             var TypAplikaceNAME = cistySLUG.ToLowerInvariant().Trim();
 
                             if (TypAplikaceSLUG.Length > 0)
