@@ -7,7 +7,7 @@ namespace EvraDor
         public override object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            if ((int)value != 99999999)
+            if ((int)value != OS_LandaTor_Dalteto.G.C.iSolvedDaysToPAy)
             {
                 return ((int)value).ToString("#,##0");
             }

@@ -390,8 +390,8 @@ namespace EvraDor.ViewModels
 									int desetinyDPH = DI.DI.VM_APP.getDesetinyDPH(VM_product.ID_VatCode);
 
 									c.SazbaDesetiny = desetinyDPH;
-									c.TotalPriceVat = (decimal)c.Quantity * c.UnitPrice * (1 + (System.Convert.ToDecimal(desetinyDPH) / 1000));
-									byTotalAmount += (decimal)c.Quantity * c.UnitPrice;
+									c.TotalPriceVat = c.Quantity * c.UnitPrice * (1 + (System.Convert.ToDecimal(desetinyDPH) / 1000));
+									byTotalAmount += c.Quantity * c.UnitPrice;
 									bytotalamountvat += c.TotalPriceVat;
 									
 									c.Name = VM_product.Name;

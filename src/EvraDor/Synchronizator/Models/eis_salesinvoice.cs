@@ -457,7 +457,7 @@ namespace EvraDor.Synchronizator.Models
             {
                 return (DateDue - DateTime.Today).Days;
             } else {
-                return 99999999;
+                return OS_LandaTor_Dalteto.G.C.iSolvedDaysToPAy;
             }
         }
         #endregion
