@@ -136,7 +136,7 @@ namespace EvraDor.HUB
 
         #endregion
 
-        #region RECIVE_METHODS__HUJ_2_CLI
+        #region RECIVE_METHODS__HUB_2_CLI
         public async System.Threading.Tasks.Task HUB__FOR_CLIENT__UpdateWarehouseBinary(int part, bool Last, byte[] data, string MD5)
         {
             HUB.WarehouseFullOnlineReceiver.ReceiveChunk(part, Last, data, MD5);
@@ -636,7 +636,7 @@ namespace EvraDor.HUB
 
         #endregion
 
-        #region SEND_METHODS_CLI_2_HUJ
+        #region SEND_METHODS_CLI_2_HUB
 
         public async void CLIENT__FOR_HUB__SendOrderBinary(Guid _GUID_Active, string OrderID, int part, bool Last, byte[] data, string MD5)
         {

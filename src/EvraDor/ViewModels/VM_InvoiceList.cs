@@ -62,7 +62,7 @@ namespace EvraDor.ViewModels
 
     public class VM_InvoiceList : VM_base
     {
-        #region Progerties
+        #region Properties
         #region Invoices
         public ListCollectionView Invoices
         {

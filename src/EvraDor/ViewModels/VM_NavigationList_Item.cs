@@ -67,7 +67,7 @@ namespace EvraDor.ViewModels
     /// </summary>
     public class VM_NavigationList_Item : VM_base
     {
-        #region Propertyies
+        #region Properties
         #region VM_Icon
         /// <summary>
         /// ICON pro polozku v liste

@@ -82,7 +82,7 @@ namespace EvraDor.ViewModels
     /// </summary>
     public class VM_OrderLinesList : VM_base
     {
-        #region Propertieis
+        #region Properties
         #region Orders
         public ListCollectionView Lines
         {

@@ -122,7 +122,7 @@ namespace EvraDor.ViewModels
     /// </summary>
     public partial class VM_OrdersList : VM_base
     {
-        #region Propertieis
+        #region Properties
         #region Orders
         public ListCollectionView Orders
         {

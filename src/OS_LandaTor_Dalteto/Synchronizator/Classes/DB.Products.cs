@@ -205,7 +205,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 Thread.Sleep(5);
             }
             {
-                int odbards = 0;
+                int iOdmeny = 0;
                 List<VM_Reward> tmpOrd = new List<VM_Reward>();
                 for (int i = 0; i < data_products.Rows.Count; i++)
                 {
@@ -233,7 +233,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         if (System.Convert.ToInt32(data_products.Rows[i][C_eis_product_type]) == 1)
                         {
-                            odbards++;
+                            iOdmeny++;
                             /* ODMEŇA */
 
                             string vm_eis_product_image_rew_filepath; bool vm_eis_product_image_rew_downloading;
