@@ -1,5 +1,5 @@
 // A plain stand-in for the distributor's SignalR hub (activation always refused: it never sends an activation
-// key). It answers the client's HUB_Instance (src/EvraDor/HUB/HUB_CLINT.cs) at /hub, the client's HUB_URL:
+// key). It answers the client's HUB_Instance (src/EvraDor/HUB/HUB_Instance.cs) at /hub, the client's HUB_URL:
 // it refuses every activation and every Allowed (HUB__FOR_CLIENT__DisAllow), serves RequestData from the data
 // folder's files/<DATAID> in chunks, and acknowledges the orders, shared orders and "dovykryt" requests it receives.
 using System.Collections.Concurrent;

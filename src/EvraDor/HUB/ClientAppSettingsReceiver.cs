@@ -5,7 +5,7 @@ namespace EvraDor.HUB
 {
     /// <summary>
     /// Přijímá nastavení klientské aplikace (DataType_HUB_TO_CLI.CLIENTAPP_SETINGS) po částech;
-    /// složenou zprávu se souhlasným MD5 potvrdí HUBu HUB_CLINT (SendBinaryData_OK). Nastavení nikdo nečte.
+    /// složenou zprávu se souhlasným MD5 potvrdí HUBu HUB_Instance (SendBinaryData_OK). Nastavení nikdo nečte.
     /// </summary>
     public class ClientAppSettingsReceiver : FromHub_UniversalReceiver
     {
