@@ -124,7 +124,7 @@ public sealed class TableStore(string folder)
 
     /// <summary>
     /// Finds the column element an argument's attribute names. Matching follows the client's own
-    /// column-to-POG-name rule (PogFiles.cs:238-267): same name ignoring case, else name + "id",
+    /// column-to-POG-name rule (PogFiles.cs:234-263): same name ignoring case, else name + "id",
     /// else name without a trailing "id".
     /// </summary>
     public static XElement? FindColumn(XElement item, string name, bool exactOnly = false)

@@ -16,7 +16,7 @@ namespace EvraDorServer;
 /// &lt;communication id="c"&gt;&lt;query id="q" command="Update" object="eio_activity" data="base64(gzip(xml))" format="xml"
 ///     compression="gzip" encoding="base64" authkey="…"/&gt;&lt;/communication&gt;
 /// </code>
-/// Answer (the client reads the first child of &lt;communication&gt;, DBBrarovel.cs:101-162):
+/// Answer (the client reads the first child of &lt;communication&gt;, DBBrarovel.cs:101-160):
 /// <code>
 /// &lt;communication id="c"&gt;&lt;answer id="q" command=… object=… status="ok" from=… perpage=… count=… total=…
 ///     data="base64(gzip(&lt;object&gt;&lt;item id hash&gt;…&lt;/item&gt;…&lt;/object&gt;))" compression="gzip" encoding="base64" format="xml"/&gt;&lt;/communication&gt;
@@ -25,8 +25,8 @@ namespace EvraDorServer;
 /// has no data attribute (the client would add returned rows to the table it uploads).
 /// A table with no file in the data folder answers as a table with no rows.
 /// Errors (bad query, broken data file) answer a 4xx/5xx status with a plain-text body: the client's
-/// HttpWebRequest throws on it and PostQuery raises its error -13 (DBBrarovel.cs:426-429).
-/// POST /activity (the client's ping after uploading an order activity, DBBrarovel.cs:284) answers "OK".
+/// HttpWebRequest throws on it and PostQuery raises its error -13 (DBBrarovel.cs:424-427).
+/// POST /activity (the client's ping after uploading an order activity, DBBrarovel.cs:282) answers "OK".
 /// GET /update/&lt;file&gt; serves the data folder's update/&lt;file&gt; (the update bar's UpdateURL, VM_Application.Update.cs).
 /// </summary>
 public static class XmlPogSync
@@ -162,7 +162,7 @@ public static class XmlPogSync
     }
 
     /// <summary>Update's data: base64 (the client's only form) of gzip (compression="gzip")
-    /// of <c>&lt;table&gt;&lt;item id=…&gt;&lt;column&gt;value&lt;/column&gt;…&lt;/item&gt;…&lt;/table&gt;</c> (DBBrarovel.cs:209-253).</summary>
+    /// of <c>&lt;table&gt;&lt;item id=…&gt;&lt;column&gt;value&lt;/column&gt;…&lt;/item&gt;…&lt;/table&gt;</c> (DBBrarovel.cs:207-251).</summary>
     static List<XElement> DecodeUpdateData(XElement query, string table)
     {
         var data = (string?)query.Attribute("data") ?? throw new SyncError(400, "Update without a data attribute");

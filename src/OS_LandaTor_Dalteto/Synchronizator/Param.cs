@@ -44,7 +44,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             int prm = 0;
 
             XmlElement _Wrapper = _xmldoc.CreateElement("", "arguments", ""); // wrapper
-            foreach (KeyValuePair<int, Filter> ztWKP in filters)
+            foreach (KeyValuePair<int, Filter> kvFilter in filters)
             {
                 if (prm > 0)
                 {
@@ -53,7 +53,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     // znak or
                     _Wrapper.AppendChild(_OR);
                 }
-                ztWKP.Value.EvaluateParamsToXml(ref _Wrapper, _xmldoc);
+                kvFilter.Value.EvaluateParamsToXml(ref _Wrapper, _xmldoc);
                 // ---
                 prm++;
             }
