@@ -1069,9 +1069,9 @@ namespace EvraDor.ViewModels
             {
                 if (!retVal.ContainsKey(Product_to_cat.Key))
                 {
-                    retVal.Add(Product_to_cat.Key, new BitArray(256));
+                    retVal.Add(Product_to_cat.Key, new BitArray(OS_LandaTor_Dalteto.G.C.CategoryBitArraySize));
                 }
-                BitArray ProdToCat_list_temp = new BitArray(256);
+                BitArray ProdToCat_list_temp = new BitArray(OS_LandaTor_Dalteto.G.C.CategoryBitArraySize);
                 //procházím kategorie, ve kerých se zboží nachází
                 foreach (int directCat in ProdToCategories[Product_to_cat.Key])
                 {
