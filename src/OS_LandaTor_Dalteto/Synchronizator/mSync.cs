@@ -46,7 +46,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         public static string sError = "";
 
         /// <summary>Konstanty pro vyber Customeru, resp. jeho identifikace (Eidio ID customera-) z lokani db na zaklade zda je prihlasen landator user nebo uzivatel od zakaznika</summary>
-        private static string setConForAdminOrClient(string sDefault, string sForAdmin, string sForNonAdmin)
+        private static string getConForAdminOrClient(string sDefault, string sForAdmin, string sForNonAdmin)
         {
             string sValue = sDefault;
             // ---
@@ -116,22 +116,22 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     }                    
                     break;
                 case APP_TABLES.agb_vrnbodovesety:
-                    sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                    sValue = getConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     param.AddCondition(0, 0, "customerextid", Condition.ColumnEQUAL, sValue);
                     break;
                 case APP_TABLES.eis_salesorder:
-                    sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                    sValue = getConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     param.AddCondition(0, 0, "cus_department", Condition.ColumnEQUAL, sValue);
                     param.AddCondition(1, 0, "cus_company", Condition.ColumnEQUAL, sValue);
                     break;
                 case APP_TABLES.eis_salesorderline:
-                    sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                    sValue = getConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     //---
                     param.AddCondition(0, 0, "varchar01", Condition.ColumnEQUAL, sValue);
                     param.AddCondition(1, 0, "unit", Condition.ColumnEQUAL, sValue); // pro historii
                     break;
                 case APP_TABLES.eis_salesinvoice:
-                    sValue = setConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
+                    sValue = getConForAdminOrClient("NEEXISTUJICI", DI.VM_APP.SelectedUser?.EXTID_eis_customer, DI.VM_APP.ActivatedUser.EXTID_eis_customer);
                     param.AddCondition(0, 0, "cus_department", Condition.ColumnEQUAL, sValue);
                     param.AddCondition(1, 0, "cus_company", Condition.ColumnEQUAL, sValue); // pro historii
                     break;
@@ -323,8 +323,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         Param prm = new Param();
                         prm.AddCondition(0, 0, "id", Condition.ColumnEQUAL, sEvidiId);
                         PogTableInfo prmTable = _Table.DBBrarovelGenerateBrarovelCopyObject();
-                        string sValueError = "";
-                        DBBrarovel.getBrarovelTableData(prmTable, prm, ref sValueError);
+                        string sMessageProgres = "";
+                        DBBrarovel.getBrarovelTableData(prmTable, prm, ref sMessageProgres);
                         _Table.DBBrarovelAddRowsFromThisTableToDBBrarovel((prmTable));
 
                         downloaded.Add(sEvidiId, 0);
@@ -415,13 +415,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         // --- Neaktualizuje se IS tabulka (!), tj. pokud je na serveru změněn záznam, tak v IS se propíše aż po aplikaci z tohoto sync
         private static bool refreshSyncTableFromBrarovel(ref PogTableInfo _Table, ref Param _param)
         {
-            Dictionary<string, string> ztWK_MD5_Brarovel = new Dictionary<string, string>();
-            Dictionary<string, string> ztWK_MD5_IS = new Dictionary<string, string>();
+            Dictionary<string, string> dBrarovelMD5 = new Dictionary<string, string>();
+            Dictionary<string, string> dISMD5 = new Dictionary<string, string>();
             // ---
-            ztWK_MD5_Brarovel = _Table.DBBrarovelMD5Copy();
+            dBrarovelMD5 = _Table.DBBrarovelMD5Copy();
             // ---
             _Table.DBISMD5Actualize();
-            ztWK_MD5_IS = _Table.DBISMD5Copy();
+            dISMD5 = _Table.DBISMD5Copy();
             // ---
             foreach (DataRow dr in _Table.SYNC.DataTable.Rows)
             {
@@ -434,36 +434,36 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     string sBrarovelId = dr["evidioid"].ToString();
                     string sISID = dr["isid"].ToString();
                     // ---
-                    if (!ztWK_MD5_Brarovel.ContainsKey(sBrarovelId))   // zaznam z sync neni na serveru - mažu
+                    if (!dBrarovelMD5.ContainsKey(sBrarovelId))   // zaznam z sync neni na serveru - mažu
                     {                      
                         dr.Delete();                        
                     }
-                    else if (sMD5Brarovel == ztWK_MD5_Brarovel[sBrarovelId]) // má shodné id, MD5Brarovel shoda, bude se přátím synchronizovat, tedy tuto informaci nechat v ccsync
+                    else if (sMD5Brarovel == dBrarovelMD5[sBrarovelId]) // má shodné id, MD5Brarovel shoda, bude se přátím synchronizovat, tedy tuto informaci nechat v ccsync
                     {// nepotřebuji dál s~nim pracovat                       
-                        ztWK_MD5_Brarovel.Remove(sBrarovelId); // tento dokument se pri ist synchrotizaci nebude stahovat                                                
+                        dBrarovelMD5.Remove(sBrarovelId); // tento dokument se pri ist synchrotizaci nebude stahovat                                                
                     }
                 }
             }                        
             // --- zápis nutných podmínek pro Brarovel, tj. Id nebo Brarovel, viz dbevidio.getevidio
-            foreach (KeyValuePair<string, string> kvp in ztWK_MD5_Brarovel)
+            foreach (KeyValuePair<string, string> kvp in dBrarovelMD5)
             {  
                 string sValue = kvp.Value;
                 _param.AddCondition(0, 0, "d", Condition.ColumnIN, kvp.Key);
             }
             //
-            return ztWK_MD5_Brarovel.Count > 0;
+            return dBrarovelMD5.Count > 0;
         }
 
        
         // --- obnovit sync tabulku na zakladě IS tabulky  - IS id se nenachází v evidió id => neexistuje, tedy smassu, IS md5 se neshoduje -> nelze davsnchronizovat přes SyncDOwnloadTable
         private static bool refreshIsTableFromSyncTable(ref PogTableInfo _Table)
         {
-            Dictionary<string, string> ztWK_MD5_IS = new Dictionary<string, string>();
+            Dictionary<string, string> dISMD5 = new Dictionary<string, string>();
             Dictionary<string, int> IDBrarovelFutureUpdate = new Dictionary<string, int>();
 
             // ---
             _Table.DBISMD5Actualize();
-            ztWK_MD5_IS = _Table.DBISMD5Copy();
+            dISMD5 = _Table.DBISMD5Copy();
 
             foreach (DataRow dr in _Table.SYNC.DataTable.Rows)
             {
@@ -477,7 +477,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
                         // ---
                         string sISID = dr["isid"].ToString();
-                        if (!ztWK_MD5_IS.ContainsKey(sISID))
+                        if (!dISMD5.ContainsKey(sISID))
                         { // Neni v IS, tedy smazu - Reuest pro IS tabulky obsahuji pouze matky a dve ceny ktere dockant                       
                             dr.Delete();
                         }
@@ -485,9 +485,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                         { // brarovel id je na serveru, tedy kontrola a porovnani MD5 suma s Brarovel a Sync
                             if (sMD5Brarovel == _Table.DBBrarovelMD5[sBrarovelId])
                             { // Sumy Brarovel Sync se shoduji
-                                if (sMD5IS == ztWK_MD5_IS[sISID])
+                                if (sMD5IS == dISMD5[sISID])
                                 { // Sumy IS, sync se shoduji                                
-                                    ztWK_MD5_IS.Remove(sISID);// není nutné s nim dál nic dělat, tento soubor se metodou StahnoutTabulku nestahuje
+                                    dISMD5.Remove(sISID);// není nutné s nim dál nic dělat, tento soubor se metodou StahnoutTabulku nestahuje
                                 }
                                 else
                                 { // Sumy IS se neschoduji, tedy je zde jina verze dokumentu tedy nutne ho pove stahnout, mazu ze sync tabulky - bude se tak muset stahnout
@@ -515,20 +515,20 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 }
 
             }
-            if (ztWK_MD5_IS.Count > 0)
+            if (dISMD5.Count > 0)
             {
                 foreach (DataRow dr in _Table.DATA.DataTable.Rows)
                 {
                     // ---
                     string sIsKeyValue = dr[_Table.DBISPrimaryKeyName()].ToString();
-                    if (ztWK_MD5_IS.ContainsKey(sIsKeyValue))
+                    if (dISMD5.ContainsKey(sIsKeyValue))
                     {
                         // ---                    
                         dr.Delete();
                     }
                 }
             }            
-            return ztWK_MD5_IS.Count > 0;
+            return dISMD5.Count > 0;
         }
 
         private static bool fillSyncTableFromISTable(ref PogTableInfo _Table, ref Param parm)
@@ -566,14 +566,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         // --- Naplnit / nebo updakte tabulku IS hodnotuami z Evidia
         private static bool fillIsTableFromBrarovelTable(ref PogTableInfo _Table, ref Param _parm)
         {
-            Dictionary<string, string> ztWK_MD5_Brarovel = new Dictionary<string, string>();
-            Dictionary<string, string> ztWK_MD5_IS = new Dictionary<string, string>();
+            Dictionary<string, string> dBrarovelMD5 = new Dictionary<string, string>();
+            Dictionary<string, string> dISMD5 = new Dictionary<string, string>();
 
             // ---
-            ztWK_MD5_Brarovel = _Table.DBBrarovelMD5Copy();
+            dBrarovelMD5 = _Table.DBBrarovelMD5Copy();
             // ---
             _Table.DBISMD5Actualize();
-            ztWK_MD5_IS = _Table.DBISMD5Copy();
+            dISMD5 = _Table.DBISMD5Copy();
 
             // ---
             _Table.DBBrarovelIDToISIDActualize();
@@ -594,7 +594,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     if (paramDic.ContainsKey(sBrarovelID))
                     {
                         // ---
-                        string sMD5Brarovel = ztWK_MD5_Brarovel[sBrarovelID];
+                        string sMD5Brarovel = dBrarovelMD5[sBrarovelID];
                         // ---
                         string sISID = "";
                         Int32 iAddOrUpdate = 1;  // 1 - přidat, 0 - aktualizat
