@@ -225,12 +225,12 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             _destination = new Dictionary<string, string>();
             foreach (DataRow dr in SYNC.DataTable.Rows)
             {
-                string sID = dr[_KeyString].ToString();
-                string sMD5 = dr[_ValueString].ToString();
+                string sKey = dr[_KeyString].ToString();
+                string sValue = dr[_ValueString].ToString();
 
-                if (!_destination.ContainsKey(sID))
+                if (!_destination.ContainsKey(sKey))
                 {
-                    _destination.Add(sID, sMD5);
+                    _destination.Add(sKey, sValue);
                 }
 
             }
@@ -743,7 +743,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             if (sHash.Length > 0 && sId.Length > 0)
             {
 
-                DBBrarovelMD5OnlyAdd(sId, sHash);
+                DBBrarovelMD5AddOrReplace(sId, sHash);
             }
         }
         public DataRow CreateDataRowFromXmlNode(XmlNode _xmlnode, int iFunction)
@@ -941,23 +941,6 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         }
 
         public void DBBrarovelMD5AddOrReplace(string sRowID, string sBrarovelMD5)
-        {
-            if (!DBBrarovelMD5.ContainsKey(sRowID))
-            {
-                DBBrarovelMD5.Add(sRowID, sBrarovelMD5);
-            }
-            else
-            {
-                DBBrarovelMD5[sRowID] = sBrarovelMD5;
-            }
-
-        }
-        /// <summary>
-        ///  Add MD5 without Exception
-        /// </summary>
-        /// <param name="sRowID"></param>
-        /// <param name="sBrarovelMD5"></param>
-        public void DBBrarovelMD5OnlyAdd(string sRowID, string sBrarovelMD5)
         {
             if (!DBBrarovelMD5.ContainsKey(sRowID))
             {
