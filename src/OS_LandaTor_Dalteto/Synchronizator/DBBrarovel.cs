@@ -119,7 +119,6 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     {
                         string sBase64 = xData.InnerText;
                         sXML = System.Text.Encoding.UTF8.GetString(Functions.DecompressNEW(System.Convert.FromBase64String(sBase64)));
-                        int l = sBase64.Length;
 
                     }
 
@@ -262,8 +261,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
             while ((!bConnectingSuccessfullyDone) && (iTryToConnect <= MaxRetryToSend))
             {
-                string sPage = _URL;
-                sAnswerFromBrarovel = PostQuery(sPage, "query=" + sXMLQueryUpdate);
+                sAnswerFromBrarovel = PostQuery(_URL, "query=" + sXMLQueryUpdate);
 
                 if (getBrarovelTable_AnalyzeAnswer(ref _table, sAnswerFromBrarovel, ref sErrorMessage, ref bRecordsRestore, iPerpage, ref bTryNextPerpage, iFunction))
                 {

@@ -108,7 +108,6 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         }
         public static void SQLiteExecuteCmd(SE.DBType dbType, string sCommand)
         {
-            string sSQL = sCommand;
             try
             {
                 using (var cmd = DB.DBSelector(dbType).CreateCommand())
@@ -120,7 +119,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             catch (System.Exception e)
             {
                 Debugger.Break();
-                ErrorCodes.RaiseExeption(-11, e.Message + " " + sSQL);
+                ErrorCodes.RaiseExeption(-11, e.Message + " " + sCommand);
             }
         }
 
@@ -606,17 +605,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     }
                     else if (dr.RowState == DataRowState.Deleted)
                     {
-                        string d = dr[connectionColumnName, DataRowVersion.Original].ToString();
-                        if (d.Trim().Length == 0) { d = "null"; }
-                        if (!ids.ContainsKey(d))
+                        string id = dr[connectionColumnName, DataRowVersion.Original].ToString();
+                        if (id.Trim().Length == 0) { id = "null"; }
+                        if (!ids.ContainsKey(id))
                         {
-                            ids.Add(d, 0);
+                            ids.Add(id, 0);
                             if (!noDelete)
                             {
                                 sbDO.Append(",");
                             }
                             noDelete = false;
-                            sbDO.Append(d);
+                            sbDO.Append(id);
                         }
                     }
                     else if (dr.RowState == DataRowState.Modified)
