@@ -3,7 +3,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator;
 
 public static class PogFiles
 {
-	private static System.Resources.ResourceManager MyResourceClass;
+	private static System.Resources.ResourceManager resourceManager;
 	/// <summary>
 	/// RES  - resource obsahující soubory - nastavení tabulek
 	/// </summary>
@@ -16,9 +16,9 @@ public static class PogFiles
 	/// </summary>
 	public static void init()
 	{
-		MyResourceClass =
+		resourceManager =
 			new System.Resources.ResourceManager(typeof(EvraDor.Synchronizator.RES));
-		resourceSet = MyResourceClass.GetResourceSet(
+		resourceSet = resourceManager.GetResourceSet(
 			System.Globalization.CultureInfo.CurrentUICulture, true, true);
 		foreach (System.Collections.DictionaryEntry entry in resourceSet)
 		{

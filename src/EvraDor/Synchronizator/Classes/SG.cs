@@ -63,7 +63,7 @@ namespace EvraDor.Synchronizator.Classes
         public static Dictionary<SE.APP_TABLES, PogTableInfo> ExistujiciTabulky = new Dictionary<SE.APP_TABLES, PogTableInfo>();
 
 
-        private static ResourceManager MyResourceClass;
+        private static ResourceManager resourceManager;
         private static ResourceSet resourceSet;
 
 
@@ -92,8 +92,8 @@ namespace EvraDor.Synchronizator.Classes
 
             DatabaseValid = false;
 
-            MyResourceClass = new ResourceManager(typeof(RES));
-            resourceSet = MyResourceClass.GetResourceSet(System.Globalization.CultureInfo.CurrentUICulture, true, true);
+            resourceManager = new ResourceManager(typeof(RES));
+            resourceSet = resourceManager.GetResourceSet(System.Globalization.CultureInfo.CurrentUICulture, true, true);
 
             if (ExistujiciTabulky == null)
                 ExistujiciTabulky = new Dictionary<SE.APP_TABLES, PogTableInfo>();
