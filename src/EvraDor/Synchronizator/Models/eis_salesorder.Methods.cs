@@ -61,8 +61,8 @@ namespace EvraDor.Synchronizator.Models
             byte[] arr = ExecuteFile.GetPDF(this);
 
             int errcounter = 0;
-            bool isok = false;
-            while (!isok)
+            bool bDone = false;
+            while (!bDone)
             {
                 try
                 {
@@ -70,14 +70,14 @@ namespace EvraDor.Synchronizator.Models
                     if (errcounter > 0)
                         filename += errcounter;
                     ExecuteFile.TryOpenFile(filename, "pdf", arr);
-                    isok = true;
+                    bDone = true;
                 }
                 catch (Exception err)
                 {
                     errcounter++;
                     if (errcounter >= 10)
                     {
-                        isok = true;
+                        bDone = true;
                         SentrySdk.CaptureException(err);
                     }
                 }
