@@ -65,23 +65,23 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             Dictionary<string, string> catKodove = new Dictionary<string, string>();
             for (int i = 0; i < data_vyrobky.Rows.Count; i++)
             {
-                string kody = data_vyrobky.Rows[i]["baleni"].ToString().Trim();
+                string baleni = data_vyrobky.Rows[i]["baleni"].ToString().Trim();
                 string popis = data_vyrobky.Rows[i]["popis"].ToString().Trim();
                 string pripravek = data_vyrobky.Rows[i]["pripravek"].ToString().Trim();
                 string typvyrobku = data_vyrobky.Rows[i]["typvyrobku"].ToString().Trim();
-                string ids = data_vyrobky.Rows[i]["kody"].ToString().Trim();
+                string kody = data_vyrobky.Rows[i]["kody"].ToString().Trim();
                 string OdberatelHBO = data_vyrobky.Rows[i]["OdberatelHBO"].ToString().Trim();
 
                 if (PripravkyData.ContainsKey(pripravek) == false)
                 {
-                    OSAPP_ABO_Pripravek p1 = new OSAPP_ABO_Pripravek();
-                    p1.ID = PripravkyData.Count() + 1;
-                    p1.agb_vyrobky__Pripravek = pripravek;
-                    PripravkyData.Add(pripravek, p1);
+                    OSAPP_ABO_Pripravek novyPripravek = new OSAPP_ABO_Pripravek();
+                    novyPripravek.ID = PripravkyData.Count() + 1;
+                    novyPripravek.agb_vyrobky__Pripravek = pripravek;
+                    PripravkyData.Add(pripravek, novyPripravek);
                 }
-                PripravkyData[pripravek].agb_vyrobky__Baleni = kody;
+                PripravkyData[pripravek].agb_vyrobky__Baleni = baleni;
                 PripravkyData[pripravek].agb_vyrobky__Popis = popis;
-                PripravkyData[pripravek].agb_vyrobky__Kody = ids;
+                PripravkyData[pripravek].agb_vyrobky__Kody = kody;
                 PripravkyData[pripravek].agb_vyrobky__TypVyrobku = typvyrobku;
 
                 if (OdberatelHBO.Trim().Length > 0)
@@ -124,9 +124,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                         { 
                             Items = new List<VM_ParametrValueList_Item>()
                         };
-                int var_r = 6; for (int i = 0; i < pairs.Count(); i++)
+                int iItemsInRow = 6; for (int i = 0; i < pairs.Count(); i++)
                 {
-                    if ((var_r % 6) == 0)
+                    if ((iItemsInRow % 6) == 0)
                     {
                         vm_row = new VM_ParametrValueList_Row
                         {
@@ -145,7 +145,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                     vm_row.Items.Add(vm_item);
 
-                    var_r++;
+                    iItemsInRow++;
                 }
 
                 DI.DI.VM_APP.Parameter_UcinnaLatka = vm_list;
@@ -170,9 +170,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 {
                     Items = new List<VM_ParametrValueList_Item>()
                 };
-                int var_r = 6; for (int i = 0; i < pairs.Count(); i++)
+                int iItemsInRow = 6; for (int i = 0; i < pairs.Count(); i++)
                 {
-                    if ((var_r - 6) == 0)
+                    if ((iItemsInRow - 6) == 0)
                     {
                         vm_row = new VM_ParametrValueList_Row
                         {
@@ -188,7 +188,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                     vm_row.Items.Add(vm_item);
 
-                    var_r++;
+                    iItemsInRow++;
                 }
             }
 
@@ -196,17 +196,17 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             ObservableCollection<VM_eis_product> retOC = new ObservableCollection<VM_eis_product>();
 
 
-            VM_APP_Rewards a = EvraDor.ViewModelLocator.Instance.VM_Rewards;
-            int ai = 0;
-            while (Equals(a, null))
+            VM_APP_Rewards vmRewards = EvraDor.ViewModelLocator.Instance.VM_Rewards;
+            int iWaitCount = 0;
+            while (Equals(vmRewards, null))
             {
-                ai++;
-                a = EvraDor.ViewModelLocator.Instance.VM_Rewards;
+                iWaitCount++;
+                vmRewards = EvraDor.ViewModelLocator.Instance.VM_Rewards;
                 Thread.Sleep(5);
             }
             {
                 int iOdmeny = 0;
-                List<VM_Reward> tmpOrd = new List<VM_Reward>();
+                List<VM_Reward> rewards = new List<VM_Reward>();
                 for (int i = 0; i < data_products.Rows.Count; i++)
                 {
                     int actWH = System.Convert.ToInt32(data_products.Rows[i][C_as_eis_warehouseid]);
@@ -245,7 +245,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                             decimal vm_eis_product_priceDPC = Read_DECIMAL_from_STRING_SQLITE(data_products.Rows[i][itcnObjProd_DPC]);
 
                             DATA_ID_TO_FilePath(ObjectType.Reward, vm_eis_product_image_rew_id, out vm_eis_product_image_rew_downloading, out vm_eis_product_image_rew_filepath);
-                            VM_Reward vm_reward1 = new VM_Reward
+                            VM_Reward vm_reward = new VM_Reward
                             {
                                 Popis = vm_eis_product_popis,
                                 Nazev = vm_eis_product_name,
@@ -255,7 +255,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 EXTID_Product = vm_eis_product_extid,
                             };
 
-                            tmpOrd.Add(vm_reward1);
+                            rewards.Add(vm_reward);
 
                             if (vm_eis_product_image_rew_downloading == false)
                             {
@@ -264,7 +264,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 if (vm_eis_product_image_rew_id.Length == 0) { vm_eis_product_image_rew_exists = false; }
                                 if (vm_eis_product_image_rew_exists)
                                 {
-                                    HUB.APP_DOWNLOADER.AddRequest(vm_eis_product_image_rew_id, ObjectType.Reward, vm_reward1);
+                                    HUB.APP_DOWNLOADER.AddRequest(vm_eis_product_image_rew_id, ObjectType.Reward, vm_reward);
                                 }
                             }
                         }
@@ -373,10 +373,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
 
                             vm_eis_product_ean = data_products.Rows[i][C_as_ean].ToString();
-                            string[] impr = data_products.Rows[i][C_as_KMENOVA_KARTA_AND_PRIPRAVEK].ToString().Split('|');
+                            string[] saKmenovaKartaAPripravek = data_products.Rows[i][C_as_KMENOVA_KARTA_AND_PRIPRAVEK].ToString().Split('|');
 
-                            string vm_eis_product_abo_kmenovakarta_eiskod = impr[0];
-                            string vm_eis_product_abo_pripravek_zkraceny_nazev = impr[1];
+                            string vm_eis_product_abo_kmenovakarta_eiskod = saKmenovaKartaAPripravek[0];
+                            string vm_eis_product_abo_pripravek_zkraceny_nazev = saKmenovaKartaAPripravek[1];
 
                             int vm_eis_product_landator_web_id = System.Convert.ToInt32(data_products.Rows[i][C_as_LandatorWebID]);
 
@@ -515,18 +515,18 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                 // Použitelnost aplikační bity
                                 IEnumerable<int> mesicePouziti = StringToIntList(vm_eis_product_pouziti);
-                                vm_eis_product_ProductFilterFlags.Set(13, mesicePouziti.Contains(1));
-                                vm_eis_product_ProductFilterFlags.Set(14, mesicePouziti.Contains(2));
-                                vm_eis_product_ProductFilterFlags.Set(15, mesicePouziti.Contains(3));
-                                vm_eis_product_ProductFilterFlags.Set(16, mesicePouziti.Contains(4));
-                                vm_eis_product_ProductFilterFlags.Set(17, mesicePouziti.Contains(5));
-                                vm_eis_product_ProductFilterFlags.Set(18, mesicePouziti.Contains(6));
-                                vm_eis_product_ProductFilterFlags.Set(19, mesicePouziti.Contains(7));
-                                vm_eis_product_ProductFilterFlags.Set(20, mesicePouziti.Contains(8));
-                                vm_eis_product_ProductFilterFlags.Set(21, mesicePouziti.Contains(9));
-                                vm_eis_product_ProductFilterFlags.Set(22, mesicePouziti.Contains(10));
-                                vm_eis_product_ProductFilterFlags.Set(23, mesicePouziti.Contains(11));
-                                vm_eis_product_ProductFilterFlags.Set(24, mesicePouziti.Contains(12));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex, mesicePouziti.Contains(1));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 1, mesicePouziti.Contains(2));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 2, mesicePouziti.Contains(3));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 3, mesicePouziti.Contains(4));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 4, mesicePouziti.Contains(5));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 5, mesicePouziti.Contains(6));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 6, mesicePouziti.Contains(7));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 7, mesicePouziti.Contains(8));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 8, mesicePouziti.Contains(9));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 9, mesicePouziti.Contains(10));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 10, mesicePouziti.Contains(11));
+                                vm_eis_product_ProductFilterFlags.Set(UseFlagStartingIndex + 11, mesicePouziti.Contains(12));
 
 
 
@@ -552,20 +552,20 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                     string[] celldata = cell.Split('|');
                                     SeasonAkt = System.Convert.ToInt32(celldata[0]);
                                     MinSeasonAkt = System.Convert.ToInt32(celldata[1]);
-                                    var crkRow = celldata[2].Split(',');
-                                    for (int ij = 1; ij < crkRow.Length; ij++)
+                                    var saPocty = celldata[2].Split(',');
+                                    for (int ij = 1; ij < saPocty.Length; ij++)
                                     {
-                                        predictions[ij - 1, 2] = System.Convert.ToInt32(crkRow[ij]);
+                                        predictions[ij - 1, 2] = System.Convert.ToInt32(saPocty[ij]);
                                     }
-                                    crkRow = celldata[3].Split(',');
-                                    for (int ij = 1; ij < crkRow.Length; ij++)
+                                    saPocty = celldata[3].Split(',');
+                                    for (int ij = 1; ij < saPocty.Length; ij++)
                                     {
-                                        predictions[ij - 1, 1] = System.Convert.ToInt32(crkRow[ij]);
+                                        predictions[ij - 1, 1] = System.Convert.ToInt32(saPocty[ij]);
                                     }
-                                    crkRow = celldata[4].Split(',');
-                                    for (int ij = 1; ij < crkRow.Length; ij++)
+                                    saPocty = celldata[4].Split(',');
+                                    for (int ij = 1; ij < saPocty.Length; ij++)
                                     {
-                                        predictions[ij - 1, 0] = System.Convert.ToInt32(crkRow[ij]);
+                                        predictions[ij - 1, 0] = System.Convert.ToInt32(saPocty[ij]);
                                     }
                                 }
 
@@ -618,7 +618,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                 ObservableCollection<VM_Reward> rewardsOC =
                     new ObservableCollection<VM_Reward>(
-                        tmpOrd.OrderBy(o => o.Price).ToList());
+                        rewards.OrderBy(o => o.Price).ToList());
 
                 DI.DI.VM_APP_REWARDS_INSTANCE.Rewards = rewardsOC;
                 DI.DI.VM_APP_REWARDS_INSTANCE.ReCalcOrder();
