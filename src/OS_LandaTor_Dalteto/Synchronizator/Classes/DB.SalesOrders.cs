@@ -87,9 +87,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 decimal totalamountvatmst = Read_DECIMAL_from_STRING_SQLITE(row[C_eis_salesorder_totalamountvatmst]);
                 decimal totalamountmst = Read_DECIMAL_from_STRING_SQLITE(row[C_eis_salesorder_totalamountmst]);
 
-                long idpaymentType = (long)row[C_type];
+                long iOrderType = (long)row[C_type];
 
-                salesOrder.isReward = idpaymentType == 1;
+                salesOrder.isReward = iOrderType == 1;
 
                 // -------------- OSAPP MASTER STATUSY STAVY OBJEDNAVEK --------------
 
@@ -298,8 +298,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
             int index = 0;
 
-            var dtmSTANDARDTermins = new List<VM_Predzasobeni_Termin>();
-            var dtmSTANDART2Termins = new List<VM_Predzasobeni_Termin>();
+            var dtmTerminsP1 = new List<VM_Predzasobeni_Termin>();
+            var dtmTerminsP2 = new List<VM_Predzasobeni_Termin>();
 
             foreach (DataRow row in dtIT.Rows)
             {
@@ -346,7 +346,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                     if (RadekPlodina == csfotkysouboru)
                     {
-                        string datatype = RadekNazev;
+                        string sKmenovaKarta = RadekNazev;
                         string giudID = RadekIndikace;
 
                         dctAdded++;
@@ -381,14 +381,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                     }
                                 }
 
-                                if (!ABO_KmenovaKartaDATA.ContainsKey(datatype))
+                                if (!ABO_KmenovaKartaDATA.ContainsKey(sKmenovaKarta))
                                 {
-                                    ABO_KmenovaKartaDATA.Add(datatype, new OSAPP_ABO_KmenovaKarta { ID = ABO_KmenovaKartaDATA.Count() + 1, agb_vyrobky__KmenovaKarta = datatype });
+                                    ABO_KmenovaKartaDATA.Add(sKmenovaKarta, new OSAPP_ABO_KmenovaKarta { ID = ABO_KmenovaKartaDATA.Count() + 1, agb_vyrobky__KmenovaKarta = sKmenovaKarta });
                                 }
 
-                                if (!ABO_KmenovaKartaDATA[datatype].KmenovaKarta_Obrazky.ContainsKey(SRovina))
+                                if (!ABO_KmenovaKartaDATA[sKmenovaKarta].KmenovaKarta_Obrazky.ContainsKey(SRovina))
                                 {
-                                    ABO_KmenovaKartaDATA[datatype].KmenovaKarta_Obrazky.Add(SRovina, imgDTM);
+                                    ABO_KmenovaKartaDATA[sKmenovaKarta].KmenovaKarta_Obrazky.Add(SRovina, imgDTM);
                                 }
                             }
 
@@ -404,7 +404,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     {
                         try
                         {
-                            string datatype = RadekNazev;
+                            string sNadpis = RadekNazev;
 
                             bool isMedia = RadekIndikace.Substring(0, 1) == "M";
                             int order = System.Convert.ToInt32(RadekIndikace.Substring(1, 4));
@@ -420,19 +420,19 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 suborType = EvraDor.E.FileType.JPG;
                             }
 
-                            EvraDor.G.U.DATA_ID_TO_FilePath(EvraDor.E.ObjectType.PodporaObrazek, obrazkyGuid, out bool _success_picture1, out string _picture_path1);
-                            EvraDor.G.U.DATA_ID_TO_FilePath(EvraDor.E.ObjectType.PodporaSoubor, souboryGuid, out bool _success_picture2, out string _picture_path2);
+                            EvraDor.G.U.DATA_ID_TO_FilePath(EvraDor.E.ObjectType.PodporaObrazek, obrazkyGuid, out bool _success_picture, out string _picture_path);
+                            EvraDor.G.U.DATA_ID_TO_FilePath(EvraDor.E.ObjectType.PodporaSoubor, souboryGuid, out bool _success_file, out string _file_path);
 
                             if (RadekIndikace.Trim().Length > 0)
                             {
-                                VM_SupportItem SupportItem = new VM_SupportItem { Order = order, Popis = RadekPoznamka, Nadpis = datatype, DATAID_Obrazek = _picture_path1, DATAID_Soubor = _picture_path2, DATAID_Soubor_format = suborType };
+                                VM_SupportItem SupportItem = new VM_SupportItem { Order = order, Popis = RadekPoznamka, Nadpis = sNadpis, DATAID_Obrazek = _picture_path, DATAID_Soubor = _file_path, DATAID_Soubor_format = suborType };
 
-                                if (!_success_picture1)
+                                if (!_success_picture)
                                 {
                                     EvraDor.HUB.HUB.APP_DOWNLOADER.AddRequest(obrazkyGuid, EvraDor.E.ObjectType.PodporaObrazek, SupportItem);
                                 }
 
-                                if (!_success_picture2)
+                                if (!_success_file)
                                 {
                                     EvraDor.HUB.HUB.APP_DOWNLOADER.AddRequest(souboryGuid, EvraDor.E.ObjectType.PodporaSoubor, SupportItem);
                                 }
@@ -461,9 +461,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         var arr = RadekPoznamka.Split('|');
 
-                        foreach (var variants__ in arr)
+                        foreach (var variant in arr)
                         {
-                            var dataST = variants__.Split(';');
+                            var dataST = variant.Split(';');
 
                             if (dataST.Count() >= 4)
                             {
@@ -490,11 +490,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                                 if (SORT_TYPE == EvraDor.E.Sortiment_Terminy.TERMIN1)
                                 {
-                                    dtmSTANDARDTermins.Add(termin);
+                                    dtmTerminsP1.Add(termin);
                                 }
                                 else if (SORT_TYPE == EvraDor.E.Sortiment_Terminy.TERMIN2)
                                 {
-                                    dtmSTANDART2Termins.Add(termin);
+                                    dtmTerminsP2.Add(termin);
                                 }
                             }
                         }
@@ -506,15 +506,15 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         if ((RadekPlodina.Length > 0 || RadekIndikace.Length > 0 || RadekDavkovani.Length > 0 || RadekPoznamka.Length > 0))
                         {
-                            PouzitiPripravku nDodatkovaKalkulace = new PouzitiPripravku();
-                            nDodatkovaKalkulace.Plodina = RadekPlodina;
-                            nDodatkovaKalkulace.Indikace = RadekIndikace;
-                            nDodatkovaKalkulace.Davkovani = RadekDavkovani;
-                            nDodatkovaKalkulace.Poznamka = RadekPoznamka;
+                            PouzitiPripravku novePouziti = new PouzitiPripravku();
+                            novePouziti.Plodina = RadekPlodina;
+                            novePouziti.Indikace = RadekIndikace;
+                            novePouziti.Davkovani = RadekDavkovani;
+                            novePouziti.Poznamka = RadekPoznamka;
 
-                            if (!ABO_PripravkyDATA[RadekNazev].Pouziti.ContainsKey(nDodatkovaKalkulace.Plodina + "|" + RadekIndikace))
+                            if (!ABO_PripravkyDATA[RadekNazev].Pouziti.ContainsKey(novePouziti.Plodina + "|" + RadekIndikace))
                             {
-                                ABO_PripravkyDATA[RadekNazev].Pouziti[nDodatkovaKalkulace.Plodina + "|" + RadekIndikace] = nDodatkovaKalkulace;
+                                ABO_PripravkyDATA[RadekNazev].Pouziti[novePouziti.Plodina + "|" + RadekIndikace] = novePouziti;
                             }
                         }
 
@@ -551,10 +551,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             }
 
             // zde setridime data a pridame je v datumu splatnosti od nejblizsiho data
-            dtmSTANDARDTermins = dtmSTANDARDTermins.OrderBy(x => x.Splatnost).ToList();
-            dtmSTANDART2Termins = dtmSTANDART2Termins.OrderBy(x => x.Splatnost).ToList();
-            EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP1 = new System.Collections.ObjectModel.ObservableCollection<VM_Predzasobeni_Termin>(dtmSTANDARDTermins);
-            EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP2 = new System.Collections.ObjectModel.ObservableCollection<VM_Predzasobeni_Termin>(dtmSTANDART2Termins);
+            dtmTerminsP1 = dtmTerminsP1.OrderBy(x => x.Splatnost).ToList();
+            dtmTerminsP2 = dtmTerminsP2.OrderBy(x => x.Splatnost).ToList();
+            EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP1 = new System.Collections.ObjectModel.ObservableCollection<VM_Predzasobeni_Termin>(dtmTerminsP1);
+            EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP2 = new System.Collections.ObjectModel.ObservableCollection<VM_Predzasobeni_Termin>(dtmTerminsP2);
             if (EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP1.Count > 0)
             {
                 EvraDor.DI.DI.VM_APP.SelectedPredzasobeniTerminP1 = EvraDor.DI.DI.VM_APP.PredzasobeniVariantyP1[0];
