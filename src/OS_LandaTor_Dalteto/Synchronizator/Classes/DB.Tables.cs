@@ -126,55 +126,55 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         private static OSApp_Account CreateOSAPP_Account(DataRow xrow)
         {
-            string[] x1 = ((string)xrow[C_as_GroupBody__GroupP1__GroupP2]).Split('|');
-            int ID_eis_customergroupBody = System.Convert.ToInt32(x1[0]);
+            string[] saSettingsParts = ((string)xrow[C_as_GroupBody__GroupP1__GroupP2]).Split('|');
+            int ID_eis_customergroupBody = System.Convert.ToInt32(saSettingsParts[0]);
             int ID_eis_customerP1Group = 0;
             int ID_eis_customerP2Group = 0;
             DateTime dt_P1Group_PlatnostDo = DateTime.MaxValue;
             DateTime dt_P2Group_PlatnostDo = DateTime.MaxValue;
-            if (x1.Count() > 1)
+            if (saSettingsParts.Count() > 1)
             {
-                string[] x2 = x1[1].Split(':');
-                if (x2.Count() > 1 && x2[1].Length > 0)
+                string[] saP1Group = saSettingsParts[1].Split(':');
+                if (saP1Group.Count() > 1 && saP1Group[1].Length > 0)
                 {
-                    ID_eis_customerP1Group = System.Convert.ToInt32(x2[1]);
+                    ID_eis_customerP1Group = System.Convert.ToInt32(saP1Group[1]);
                 }
             }
-            if (x1.Count() > 2)
+            if (saSettingsParts.Count() > 2)
             {
-                string[] x3 = x1[2].Split(':');
-                if (x3.Count() > 1 && x3[1].Length > 0)
+                string[] saP2Group = saSettingsParts[2].Split(':');
+                if (saP2Group.Count() > 1 && saP2Group[1].Length > 0)
                 {
-                    ID_eis_customerP2Group = System.Convert.ToInt32(x3[1]);
+                    ID_eis_customerP2Group = System.Convert.ToInt32(saP2Group[1]);
                 }
             }
-            if (x1.Count() > 3)
+            if (saSettingsParts.Count() > 3)
             {
-                string[] x4 = x1[3].Split(':');
-                if (x4.Count() > 1 && x4[1].Length > 0)
+                string[] saP1PlatnostDo = saSettingsParts[3].Split(':');
+                if (saP1PlatnostDo.Count() > 1 && saP1PlatnostDo[1].Length > 0)
                 {
-                    if (DateTime.TryParseExact(x4[1], "yyyy-MM-dd"
+                    if (DateTime.TryParseExact(saP1PlatnostDo[1], "yyyy-MM-dd"
                         , new CultureInfo("cs-CZ")
                         , DateTimeStyles.None
-                        , out DateTime x4dt)
+                        , out DateTime dtPlatnostDo)
                         )
                     {
-                        dt_P1Group_PlatnostDo = x4dt;
+                        dt_P1Group_PlatnostDo = dtPlatnostDo;
                     }
                 }
             }
-            if (x1.Count() > 4)
+            if (saSettingsParts.Count() > 4)
             {
-                string[] x4 = x1[4].Split(':');
-                if (x4.Count() > 1 && x4[1].Length > 0)
+                string[] saP2PlatnostDo = saSettingsParts[4].Split(':');
+                if (saP2PlatnostDo.Count() > 1 && saP2PlatnostDo[1].Length > 0)
                 {
-                    if (DateTime.TryParseExact(x4[1], "yyyy-MM-dd"
+                    if (DateTime.TryParseExact(saP2PlatnostDo[1], "yyyy-MM-dd"
                         , new CultureInfo("cs-CZ")
                         , DateTimeStyles.None
-                        , out DateTime x4dt)
+                        , out DateTime dtPlatnostDo)
                         )
                     {
-                        dt_P2Group_PlatnostDo = x4dt;
+                        dt_P2Group_PlatnostDo = dtPlatnostDo;
                     }
                 }
             }
@@ -259,10 +259,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 default:
                     throw new Exception("Unexpected Exception 2");
             }
-            string sql = "";
             try
             {
-                var deltaRowsStartedInsDel = new Dictionary<string, int>();
+                var deletedIds = new Dictionary<string, int>();
                 var BlobsAdd = new Dictionary<string, byte[]>();
                 var BlobsUpdate = new Dictionary<string, byte[]>();
                 StringBuilder cDELSt_end = new StringBuilder();
@@ -345,9 +344,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     {
                         var id = deltaRow[primaryKeyName, DataRowVersion.Original].ToString();
                         if (id.Trim().Length == 0) id = "null";
-                        if (!deltaRowsStartedInsDel.ContainsKey(id))
+                        if (!deletedIds.ContainsKey(id))
                         {
-                            deltaRowsStartedInsDel.Add(id, 0);
+                            deletedIds.Add(id, 0);
                             if (!bNoDELETEDRow) cDELSt_end.Append(",");
                             bNoDELETEDRow = false;
                             if (id == "null" || long.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out _))
@@ -410,7 +409,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 cDELSt_end.Append(")");
 
                 // Here, we check for NULL value for PrimaryKey - who knows where this bug comes from.
-                if(deltaRowsStartedInsDel.ContainsKey("null"))
+                if(deletedIds.ContainsKey("null"))
                 {
                     cDELSt_end.Append(" or " + primaryKeyName + " is null");
                 }
@@ -429,47 +428,47 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                 if (bNoINSERTEDRow == false)
                 {
-                    cINSSt = sql + cINSSt_end.ToString();
+                    cINSSt = cINSSt_end.ToString();
                 }
 
                 if (bNoUPDATEDRow == false)
                 {
-                    cUPDSt = sql + cUPDSt_end.ToString();
+                    cUPDSt = cUPDSt_end.ToString();
                 }
 
-                var cmd_fdel = cn.CreateCommand();
+                var cmdWrite = cn.CreateCommand();
                 if (cDELSt.Length > 0)
                 {
-                    cmd_fdel.CommandText = cDELSt;
-                    cmd_fdel.ExecuteNonQuery();
-                    cmd_fdel = cn.CreateCommand();
+                    cmdWrite.CommandText = cDELSt;
+                    cmdWrite.ExecuteNonQuery();
+                    cmdWrite = cn.CreateCommand();
                 }
 
                 if (cINSSt.Length > 0)
                 {
-                    cmd_fdel.CommandText = cINSSt;
+                    cmdWrite.CommandText = cINSSt;
                     foreach (var pi in BlobsAdd)
                     {
 #pragma warning disable CS0618 // Type or member is obsolete
-                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
+                        cmdWrite.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
 #pragma warning restore CS0618 // Type or member is obsolete
                     }
 
-                    cmd_fdel.ExecuteNonQuery();
-                    cmd_fdel = cn.CreateCommand();
+                    cmdWrite.ExecuteNonQuery();
+                    cmdWrite = cn.CreateCommand();
                 }
 
                 if (cUPDSt.Length > 0)
                 {
-                    cmd_fdel.CommandText = cUPDSt;
+                    cmdWrite.CommandText = cUPDSt;
                     foreach (var pi in BlobsUpdate)
                     {
 #pragma warning disable CS0618 // Type or member is obsolete
-                        cmd_fdel.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
+                        cmdWrite.Parameters.Add(pi.Key, SqliteType.Blob).Value = pi.Value;
 #pragma warning restore CS0618 // Type or member is obsolete
                     }
 
-                    cmd_fdel.ExecuteNonQuery();
+                    cmdWrite.ExecuteNonQuery();
                 }
             }
             catch (System.Exception exc)
@@ -605,7 +604,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         private static bool DeleteRemainingDBfiles(List<string> keepFiles)
         {
-            bool nasel = true;
+            bool bAllDeleted = true;
             GC.Collect();
             var di = new System.IO.DirectoryInfo(OS_Konfigurace.getAppDataDirectory());
             foreach (var fi in di.GetFiles())
@@ -632,13 +631,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         if (bisDeleted == false)
                         {
-                            nasel = false;
+                            bAllDeleted = false;
                         }
                     }
                 }
             }
 
-            return nasel;
+            return bAllDeleted;
         }
         private static bool DeleteRemainingDBfiles()
         {
@@ -651,16 +650,16 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         {
             try
             {
-                SqliteCommand cmPU1 = new SqliteCommand("ATTACH DATABASE 'file:memdb1?mode=memory&cache=shared' AS PUB KEY '';", dbConPublic);
-                cmPU1.ExecuteNonQuery();
-                var cmPU2 = new SqliteCommand("ATTACH DATABASE 'file:memdb1?mode=memory&cache=shared' AS PUB KEY '';", dbConPrivate);
+                SqliteCommand cmAttachPublic = new SqliteCommand("ATTACH DATABASE 'file:memdb1?mode=memory&cache=shared' AS PUB KEY '';", dbConPublic);
+                cmAttachPublic.ExecuteNonQuery();
+                var cmAttachPrivate = new SqliteCommand("ATTACH DATABASE 'file:memdb1?mode=memory&cache=shared' AS PUB KEY '';", dbConPrivate);
 
-                cmPU2.ExecuteNonQuery();
+                cmAttachPrivate.ExecuteNonQuery();
 
-                SqliteCommand cmPU4 = new SqliteCommand("SELECT sqlcipher_export('PUB');", dbConPublic);
-                cmPU4.ExecuteNonQuery();
-                SqliteCommand cmPU5 = new SqliteCommand("DETACH DATABASE PUB;", dbConPublic);
-                cmPU5.ExecuteNonQuery();
+                SqliteCommand cmExport = new SqliteCommand("SELECT sqlcipher_export('PUB');", dbConPublic);
+                cmExport.ExecuteNonQuery();
+                SqliteCommand cmDetach = new SqliteCommand("DETACH DATABASE PUB;", dbConPublic);
+                cmDetach.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -672,18 +671,18 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         {
             try
             {
-                SqliteCommand cmPU1 = new SqliteCommand("ATTACH DATABASE 'file:memdb2?mode=memory&cache=shared' AS "
+                SqliteCommand cmAttachIndividual = new SqliteCommand("ATTACH DATABASE 'file:memdb2?mode=memory&cache=shared' AS "
                                                         + IND + " KEY '';", dbConData_INDIVIDUAL);
-                cmPU1.ExecuteNonQuery();
-                var cmPU2 = new SqliteCommand("ATTACH DATABASE 'file:memdb2?mode=memory&cache=shared' AS "
+                cmAttachIndividual.ExecuteNonQuery();
+                var cmAttachPrivate = new SqliteCommand("ATTACH DATABASE 'file:memdb2?mode=memory&cache=shared' AS "
                                               + IND + " KEY '';", dbConPrivate);
 
-                cmPU2.ExecuteNonQuery();
+                cmAttachPrivate.ExecuteNonQuery();
 
-                SqliteCommand cmPU4 = new SqliteCommand("SELECT sqlcipher_export('" + IND + "');", dbConData_INDIVIDUAL);
-                cmPU4.ExecuteNonQuery();
-                SqliteCommand cmPU5 = new SqliteCommand("DETACH DATABASE " + IND + ";", dbConData_INDIVIDUAL);
-                cmPU5.ExecuteNonQuery();
+                SqliteCommand cmExport = new SqliteCommand("SELECT sqlcipher_export('" + IND + "');", dbConData_INDIVIDUAL);
+                cmExport.ExecuteNonQuery();
+                SqliteCommand cmDetach = new SqliteCommand("DETACH DATABASE " + IND + ";", dbConData_INDIVIDUAL);
+                cmDetach.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -693,13 +692,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         }
         public static void DetachPublicFromPrivate()
         {
-            SqliteCommand cmPU2 = new SqliteCommand("DETACH DATABASE " + PUB + ";", dbConPrivate);
-            cmPU2.ExecuteNonQuery();
+            SqliteCommand cmDetach = new SqliteCommand("DETACH DATABASE " + PUB + ";", dbConPrivate);
+            cmDetach.ExecuteNonQuery();
         }
         public static void DetachIndividualFromPrivate()
         {
-            SqliteCommand cmPU2 = new SqliteCommand("DETACH DATABASE " + IND + ";", dbConPrivate);
-            cmPU2.ExecuteNonQuery();
+            SqliteCommand cmDetach = new SqliteCommand("DETACH DATABASE " + IND + ";", dbConPrivate);
+            cmDetach.ExecuteNonQuery();
         }
         #endregion
         public static string ColumnSQLStringbyDataType(string sColumnType, DataRow dr, string columnname, DataRowVersion drv, ref Dictionary<string, byte[]> _Blobs)
