@@ -329,7 +329,6 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             if (RightType == OSAccountRightType.OZ_limited)
             {
 
-                string user = Funkce;
                 tab = dbGetDataTable
                     (dbType,
                     "SELECT ",
@@ -380,9 +379,9 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     " != ",
                     edbs(SG.OS_Konfigurace.CUSTOMER_ADMIN_EXTID),
                     " AND (" + myAlias1 + ".kod is not null or " + myAlias2 + ".kod is not null) AND ( ",
-                    myAlias1 + ".kod = ", edbs(user),
+                    myAlias1 + ".kod = ", edbs(Funkce),
                     " OR ",
-                    myAlias2 + ".kod = ", edbs(user),
+                    myAlias2 + ".kod = ", edbs(Funkce),
                     ")"
 
                  );
@@ -455,7 +454,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
  
                 int _DecDPH = (int)(Read_DECIMAL_from_STRING_SQLITE(rx[1]) * 10M);
-                string field2 = "";
+                string sVatTypeCode = "";
                 string EXTID = "";
                 if (!Object.Equals(rx[3].ToString(), null))
                 {
@@ -463,11 +462,11 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 }
                 if (!Object.Equals(rx[2].ToString(), null))
                 {
-                    field2 = rx[2].ToString();
+                    sVatTypeCode = rx[2].ToString();
                 }
                 VatType TVAT = VatType.Base;
 
-                switch (field2)
+                switch (sVatTypeCode)
                 {
                     case "0":
                         TVAT = VatType.Low; break;
@@ -476,7 +475,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     case "2":
                         TVAT = VatType.Zero; break;
                     default:
-                        throw new System.NotImplementedException("Neznamy typ DPH (T_eis_vatcode->name) ocekavano 0,1,2 skutecny obsah -" + field2 + "-");
+                        throw new System.NotImplementedException("Neznamy typ DPH (T_eis_vatcode->name) ocekavano 0,1,2 skutecny obsah -" + sVatTypeCode + "-");
                 }
                 myVatCode myVatTypedesDPH = new myVatCode()
                 {
@@ -516,8 +515,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             {
  
                 int id = System.Convert.ToInt32(rx[0]);
-                string field1 = "";
-                string field2 = "";
+                string sKod = "";
+                string sName = "";
                 string EXTID = "";
                 if (!Object.Equals(rx[3].ToString(), null))
                 {
@@ -525,19 +524,19 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 }
                 if (!Object.Equals(rx[2].ToString(), null))
                 {
-                    field2 = rx[2].ToString();
+                    sName = rx[2].ToString();
                 }
                 if (!Object.Equals(rx[1].ToString(), null))
                 {
-                    field1 = rx[1].ToString();
+                    sKod = rx[1].ToString();
                 }
                
                 // doplníme nacten data z db
                 myWarehouse myWhs = new myWarehouse()
                 {
                     EXTID = EXTID,
-                    Kod = field1,
-                    Name = field2
+                    Kod = sKod,
+                    Name = sName
                 };
                 if (!dic.ContainsKey(id))
                 {
