@@ -436,8 +436,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                 if (!DisableConnection)
                 {
                     #region HOTFIX - Zaloha DB pri aktualizaci & vymaz staronove databaze
-                    string oldDBfileName = "232.ver";
-                    OS_DBConfig oldDB = new OS_DBConfig(oldDBfileName);
+                    OS_DBConfig oldDB = new OS_DBConfig(EvraDor.Synchronizator.Classes.SC.csPublicBkpDBName);
                     if (!File.Exists(oldDB.getDBFullPath()))
                     {
                         DeleteRemainingDBfiles(new List<string> { OS_Konfigurace.Local.getDBFullPath() });
@@ -534,7 +533,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             string sCatNameString = "sortiment";
 
             CategoryL1_base = new VM_CategoryL1_Reg();
-            CategoryL1_base.id = -1;
+            CategoryL1_base.id = OS_LandaTor_Dalteto.G.C.IDCelysortiment;
             CategoryL1_base.Level = CategoryLevel.L1;
             CategoryL1_base.Name = sCatName;
             CategoryL1_base.stringorder = sCatNameString;
@@ -551,7 +550,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                 DataRow dr = tb.Rows[i];
 
-                int id = Convert.ToInt32(dr[dbcnProd_IdProd]);
+                int id = Convert.ToInt32(dr[dbcnKat_Id]);
 
                 int parentcategory = Convert.ToInt32(dr["parentcategory"]);
                 if (!Convert.ToBoolean(dr[dbcnKat_IdWarehouse]))
@@ -586,8 +585,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
                         if (iLvl == 1)
                         {
-                            sCatName = (string)dr[dbcnProd_Nazev];
-                            sCatNameString = (string)dr[C_eis_prouduct_nicename];
+                            sCatName = (string)dr[dbcnKat_Name];
+                            sCatNameString = (string)dr[dbcnKat_Nicename];
 
                             if (sCatName.ToLower() == "výprodej")
                             {
@@ -636,8 +635,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 id = id,
                                 Level = IntToCategoryLvl(iLvl),
                                 order = iOrder,
-                                Name = (string)dr[dbcnProd_Nazev],
-                                stringorder = (string)dr[C_eis_prouduct_nicename],
+                                Name = (string)dr[dbcnKat_Name],
+                                stringorder = (string)dr[dbcnKat_Nicename],
                                 BannerFilePath_BasedOnDataID = BannerPath
                             };
 
@@ -656,8 +655,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                                 id = id,
                                 Level = IntToCategoryLvl(iLvl),
                                 order = iOrder,
-                                Name = (string)dr[dbcnProd_Nazev],
-                                stringorder = (string)dr[C_eis_prouduct_nicename]
+                                Name = (string)dr[dbcnKat_Name],
+                                stringorder = (string)dr[dbcnKat_Nicename]
                             };
 
 
