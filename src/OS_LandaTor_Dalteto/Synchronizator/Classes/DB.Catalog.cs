@@ -78,7 +78,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             foreach (DataRow row in tblStatuses.Rows)
             {
                 int productID = Convert.ToInt32(row["eis_productid"].ToString());
-                int type = Convert.ToInt32(row[C_eis_product_type].ToString());
+                int type = Convert.ToInt32(row[dbcnProdStat_Type].ToString());
                 int position = 0;
                 switch (type)
                 {

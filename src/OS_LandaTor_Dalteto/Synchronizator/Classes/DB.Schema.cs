@@ -112,7 +112,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             while (data.Read())
             {
                 string sColumn = data["name"].ToString().Trim();
-                string sDatatype = data[C_eis_product_type].ToString().Trim();
+                string sDatatype = data["type"].ToString().Trim();
                 if (!ExistingColumns.ContainsKey(sColumn))
                 {
                     ExistingColumns.Add(sColumn, sDatatype);
