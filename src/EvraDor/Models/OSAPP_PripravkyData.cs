@@ -12,37 +12,37 @@ namespace EvraDor.Models
         public Dictionary<int, string> PopisPouzitiDescription { get; set; } = new Dictionary<int, string>();
 
         public Dictionary<int, SortedList<int, VM_image>> ObrazkyChorob { get; set; } = new Dictionary<int, SortedList<int, VM_image>>();
-        public void ADD_GalleryImagePath(int ImageOrder, SortedList<int, VM_image> sortedlist)
+        public void ADD_GalleryImagePath(int ABO_KmenovaKartaID, SortedList<int, VM_image> sortedlist)
         {
-            this.ObrazkyChorob[ImageOrder] = sortedlist;
+            this.ObrazkyChorob[ABO_KmenovaKartaID] = sortedlist;
         }
-        public String GET_GalleryImagePath(int ABO_PripravekID, int index)
+        public String GET_GalleryImagePath(int ABO_KmenovaKartaID, int index)
         {
-            if (ABO_PripravekID == 401) { System.Diagnostics.Debugger.Break(); }
-            if (this.ObrazkyChorob.ContainsKey(ABO_PripravekID))
+            if (ABO_KmenovaKartaID == 401) { System.Diagnostics.Debugger.Break(); }
+            if (this.ObrazkyChorob.ContainsKey(ABO_KmenovaKartaID))
             {
-                if (index >= ObrazkyChorob[ABO_PripravekID].Values.Count) index = 0;
-                if (this.ObrazkyChorob[ABO_PripravekID].Values.Count > index) return this.ObrazkyChorob[ABO_PripravekID].Values[index].ImagePath;
+                if (index >= ObrazkyChorob[ABO_KmenovaKartaID].Values.Count) index = 0;
+                if (this.ObrazkyChorob[ABO_KmenovaKartaID].Values.Count > index) return this.ObrazkyChorob[ABO_KmenovaKartaID].Values[index].ImagePath;
             }
             bool exists;
             string path;
             G.U.DATA_ID_TO_FilePath(E.ObjectType.StaticZDROJ, OS_LandaTor_Dalteto.G.C.DATAID_LANDATOR_OS_SORTIMENT_DARKY_ZELENA_KULATEROHY, out exists, out path);
             return path;
         }
-        public String GET_GalleryImagePath2(int ABO_PripravekID, int index)
+        public String GET_GalleryImagePath2(int ABO_KmenovaKartaID, int index)
         {
-            if (ABO_PripravekID == 401) { System.Diagnostics.Debugger.Break(); }
+            if (ABO_KmenovaKartaID == 401) { System.Diagnostics.Debugger.Break(); }
             index++;
-            if (this.ObrazkyChorob.ContainsKey(ABO_PripravekID))
+            if (this.ObrazkyChorob.ContainsKey(ABO_KmenovaKartaID))
             {
-                if (this.ObrazkyChorob[ABO_PripravekID].Values.Count > 1)
+                if (this.ObrazkyChorob[ABO_KmenovaKartaID].Values.Count > 1)
                 {
-                    if (index >= ObrazkyChorob[ABO_PripravekID].Values.Count) index = 0;
+                    if (index >= ObrazkyChorob[ABO_KmenovaKartaID].Values.Count) index = 0;
 
                     index++;
-                    if (index >= ObrazkyChorob[ABO_PripravekID].Values.Count) index = 0;
+                    if (index >= ObrazkyChorob[ABO_KmenovaKartaID].Values.Count) index = 0;
 
-                    if (this.ObrazkyChorob[ABO_PripravekID].Values.Count > index) return this.ObrazkyChorob[ABO_PripravekID].Values[index].ImagePath;
+                    if (this.ObrazkyChorob[ABO_KmenovaKartaID].Values.Count > index) return this.ObrazkyChorob[ABO_KmenovaKartaID].Values[index].ImagePath;
                 }
             }
             bool exists;
