@@ -118,10 +118,10 @@ namespace PRITENIX
 
         public static void SetPropertyValue<T>(this Expression<Func<T>> lambda, T value)
         {
-            MemberExpression propertyInfo = lambda.Body as MemberExpression;
-            PropertyInfo property = propertyInfo.Member as PropertyInfo;
+            MemberExpression memberExpression = lambda.Body as MemberExpression;
+            PropertyInfo property = memberExpression.Member as PropertyInfo;
 
-            object target = Expression.Lambda(propertyInfo.Expression).Compile().DynamicInvoke();
+            object target = Expression.Lambda(memberExpression.Expression).Compile().DynamicInvoke();
             property.SetValue(target, value);
         }
 
@@ -135,8 +135,8 @@ namespace PRITENIX
         /// <param name="input">Input object</param>
         public static void SetPropertyValue<In, T>(this Expression<Func<In, T>> lambda, T value, In input)
         {
-            MemberExpression propertyInfo = lambda.Body as MemberExpression;
-            PropertyInfo property = propertyInfo.Member as PropertyInfo;
+            MemberExpression memberExpression = lambda.Body as MemberExpression;
+            PropertyInfo property = memberExpression.Member as PropertyInfo;
 
             property.SetValue(input, value);
         }
