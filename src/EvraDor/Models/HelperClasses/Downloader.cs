@@ -106,7 +106,7 @@ public class Downloader
                 sDataID = _DataID,
                 ObjectType = ObjectType.UNKNOW
             };
-            var addedOrGot = DataID_to_DataToReceive.AddOrUpdate(_DataID, _DownloadItem,
+            DataID_to_DataToReceive.AddOrUpdate(_DataID, _DownloadItem,
                 (key, oldValue) => oldValue);
         }
 
@@ -152,8 +152,7 @@ public class Downloader
                     break;
             }
 
-            DownloaderItem __DI;
-            DataID_to_DataToReceive.TryRemove(_DataID, out __DI);
+            DataID_to_DataToReceive.TryRemove(_DataID, out _);
         }
     }
 }
