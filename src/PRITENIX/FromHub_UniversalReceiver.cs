@@ -55,7 +55,6 @@ namespace PRITENIX
 
         private string DECOMPRESS_MESSAGE(out string MD5)
         {
-            int iCountFullDataChunksCount = ReceivedDataChunks[0].Length;
             int ValidDataBytes = (ReceivedDataChunks.Count() - 1) * ReceivedDataChunks[0].Length;
             int LastChunkCount = ReceivedDataChunks[LastIndex].Length;
             byte[] receivedBytes = new byte[ValidDataBytes + LastChunkCount];

@@ -26,8 +26,6 @@ namespace EvraDor.Models
 
         public String getDesription()
         {
-            var list = Pouziti.ToList<KeyValuePair<string, PouzitiPripravku>>();
-
             var ordered = from x in Pouziti orderby x.Key ascending select x;
 
             StringBuilder sb = new StringBuilder();

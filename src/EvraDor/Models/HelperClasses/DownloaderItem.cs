@@ -37,7 +37,6 @@ public class DownloaderItem
 
     private byte[] MERGE_MESSAGE(out string MD5)
     {
-        var iFirstLength = ReceivedDataChunks[0].Length;
         var iMIDLength = (ReceivedDataChunks.Count() - 1) * ReceivedDataChunks[0].Length;
         var iLastLength = ReceivedDataChunks[iLast].Length;
         var MergedMessage = new byte[iMIDLength + iLastLength];

@@ -19,8 +19,6 @@ public static class ExecuteFile
     public static byte[] GetPDF(eis_salesorder orderd)
     {
         byte[] FileChunks = null;
-        var results = new Dictionary<string, string>();
-        var ResultsNext = new Dictionary<int, Dictionary<string, string>>();
 
         OrdersPDF ordersPdf = new();
         var document = ordersPdf.start(orderd);

@@ -550,7 +550,6 @@ namespace EvraDor.Models.HelperClasses
             {
                 totalExtendedPriceVat = order.TotalAmountVat;
             }
-            var dph = totalExtendedPriceVat - totalExtendedPrice;
         }
     }
 }
