@@ -26,8 +26,7 @@ namespace PRITENIX
 
         public static byte[] Zip(string str)
         {
-            var bytes = System.Text.Encoding.UTF8.GetBytes(str);
-            return Zipbytes(bytes);
+            return Zipbytes(System.Text.Encoding.UTF8.GetBytes(str));
         }
         private static byte[] Zipbytes(byte[] bytes)
         {
@@ -66,8 +65,7 @@ namespace PRITENIX
 
         public static string Unzip(byte[] compressedbytes)
         {
-            var bytes = Unzipbytes(compressedbytes);
-            return System.Text.Encoding.UTF8.GetString(bytes);
+            return System.Text.Encoding.UTF8.GetString(Unzipbytes(compressedbytes));
         }
         public static byte[] Unzipbytes(byte[] bytes)
         {

@@ -238,8 +238,7 @@ namespace rentanix.G
         }
         public static async Task<string> xUnzipAsync(byte[] compressedBytes, System.Threading.CancellationToken cancellationToken = new System.Threading.CancellationToken())
         {
-            var bytes = await UnzipbytesAsync(compressedBytes, cancellationToken);
-            return System.Text.Encoding.UTF8.GetString(bytes);
+            return System.Text.Encoding.UTF8.GetString(await UnzipbytesAsync(compressedBytes, cancellationToken));
         }
         private static async Task<byte[]> ZipbytesAsync(byte[] bytes, System.Threading.CancellationToken cancellationToken = new System.Threading.CancellationToken())
         {

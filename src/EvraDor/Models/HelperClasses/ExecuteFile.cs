@@ -46,8 +46,7 @@ public static class ExecuteFile
 
     private static string GetTempFile(string sName, string fileExtension)
     {
-        var fileName = string.Format("{0}.{1}", sName, fileExtension);
-        return Path.Combine(Path.GetTempPath(), fileName);
+        return Path.Combine(Path.GetTempPath(), string.Format("{0}.{1}", sName, fileExtension));
     }
 
 
@@ -84,9 +83,7 @@ public static class ExecuteFile
             {
                 var resourceInfo = Application.GetResourceStream(new Uri("pack://application:,,,/AppData/" + new FileInfo(DATAID_Soubor).Name));
                 // ... Write it to a byte string.
-                var array = ReadFully(resourceInfo.Stream);
-
-                File.WriteAllBytes(sNewFilePath, array);
+                File.WriteAllBytes(sNewFilePath, ReadFully(resourceInfo.Stream));
             }
 
             OpenBrowser(sNewFilePath);
@@ -105,9 +102,7 @@ public static class ExecuteFile
             {
                 var resourceInfo = Application.GetResourceStream(new Uri(DATAID_Soubor));
                 // ... Write it to a byte string.
-                var array = ReadFully(resourceInfo.Stream);
-
-                File.WriteAllBytes(sNewFilePath, array);
+                File.WriteAllBytes(sNewFilePath, ReadFully(resourceInfo.Stream));
             }
 
             return sNewFilePath;

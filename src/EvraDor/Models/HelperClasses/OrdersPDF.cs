@@ -328,8 +328,7 @@ namespace EvraDor.Models.HelperClasses
             Paragraph paragraphDelivery = row.Cells[1].AddParagraph("");
             paragraphDate.Format.Font.Size = 10;
             paragraphDate.AddFormattedText("Datum vystavení: ", TextFormat.Bold);
-            string dateCreated = order.DateCreated.ToString("d.MMMM yyy");
-            paragraphDate.AddText(dateCreated);
+            paragraphDate.AddText(order.DateCreated.ToString("d.MMMM yyy"));
             paragraphDate.Format.Alignment = ParagraphAlignment.Left;
             if (!bDarek)
             {
