@@ -81,7 +81,7 @@ namespace PRITENIX.Log
 
                         if (CFG_LOG_FILEPATH.Length <= 0)
                         {
-                            CFG_LOG_FILEPATH = @"C:\";
+                            CFG_LOG_FILEPATH = C.LogPath;
                         }
 
                         if (!Directory.Exists(CFG_LOG_FILEPATH))
@@ -198,7 +198,7 @@ namespace PRITENIX.Log
             {
                 if (string.IsNullOrEmpty(CFG_LOG_FILEPATH))
                 {
-                    CFG_LOG_FILEPATH = @"C:\";
+                    CFG_LOG_FILEPATH = C.LogPath;
                 }
 
                 if (!Directory.Exists(CFG_LOG_FILEPATH))
