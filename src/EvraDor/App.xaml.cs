@@ -13,7 +13,7 @@ namespace EvraDor
         {
             base.OnStartup(e);
 
-            DI.DI.VM_APP.m = new Mutex(true, "EvraDor." + CFG.JSON.Prostredi, out bool bCreatedNew);
+            DI.DI.VM_APP.SingleInstanceMutex = new Mutex(true, "EvraDor." + CFG.JSON.Prostredi, out bool bCreatedNew);
             if (!bCreatedNew)
             {
                 MessageBox.Show("Aplikace již běží.");

@@ -9,7 +9,7 @@ namespace EvraDor.ViewModels
     public partial class VM_Application : VM_base
     {
         /// <summary>Mutex jediné běžící instance; VM_Error jej uvolní před restartem.</summary>
-        public Mutex m;
+        public Mutex SingleInstanceMutex;
 
         ApplicationPage _currentPage = ApplicationPage.Synchronize;
         public ApplicationPage CurrentPage { get => _currentPage; set { _currentPage = value; OnPropertyChanged(); } }

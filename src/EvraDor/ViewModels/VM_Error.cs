@@ -34,7 +34,7 @@ namespace EvraDor.ViewModels
 
         private void RestartOrReset(bool bReset)
         {
-            DI.DI.VM_APP.m.ReleaseMutex();
+            DI.DI.VM_APP.SingleInstanceMutex.ReleaseMutex();
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.Arguments = "/C choice /C Y /N /D Y /T 1 & START \"\" \"" + Environment.ProcessPath + "\"";
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
