@@ -1054,8 +1054,7 @@ namespace EvraDor.ViewModels
             Dictionary<int, Models.ProductPrices> Prices = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.GetProductPrices(Synchronizator.Classes.SE.DBType.PRIVATE_DATA);
             Dictionary<int, BitArray> ProdToCategories = addParents(ProdToDirectCategory, IDToParentCategor);
             Dictionary<int, string> PZboziToNastaveni = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.getPohyby_nastaveniProduktu(Synchronizator.Classes.SE.DBType.PRIVATE_DATA);
-            ObservableCollection<Synchronizator.Models.VM_eis_product> ocPRODUKTY = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.getProducts(Synchronizator.Classes.SE.DBType.PRIVATE_DATA, ProdToCategories, Statuses, Prices, PZboziToNastaveni);
-            DI.DI.VM_APP.AllProducts = ocPRODUKTY;
+            DI.DI.VM_APP.AllProducts = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.getProducts(Synchronizator.Classes.SE.DBType.PRIVATE_DATA, ProdToCategories, Statuses, Prices, PZboziToNastaveni);
             Products = new ListCollectionView(DI.DI.VM_APP.AllProducts);
             DI.DI.VM_APP_ORDER_SINGLETON.Products = new ListCollectionView(DI.DI.VM_APP.AllProducts);
             DI.DI.VM_APP_ORDER_SINGLETON.setFilter();
