@@ -103,7 +103,6 @@ namespace EvraDor.ViewModels
                 {
                   
                    
-                    LandaTor_Dalteto.G.TransportOrder TO = new LandaTor_Dalteto.G.TransportOrder();
                     EvraDor.Synchronizator.Models.eis_salesorder Order = new Synchronizator.Models.eis_salesorder();
                     
                     Order.Note = DI.DI.VM_APP_REWARDS_INSTANCE.RewardNote;
