@@ -340,7 +340,6 @@ namespace EvraDor.ViewModels
             K_Dipozici = Priznane - Celkem;
 
 
-            ObservableCollection<VM_Reward> list = new ObservableCollection<VM_Reward>();
 
             if (!Equals(Rewards, null))
             {
