@@ -856,7 +856,7 @@ namespace EvraDor.ViewModels
             Filter12.Enabled = false;
             Filter_Vyprodej.Enabled = false;
             Filter_Top20.Enabled = false;
-            setCategorySelectedLVL0or1(-1);
+            setCategorySelectedLVL0or1(OS_LandaTor_Dalteto.G.C.IDCelysortiment);
         }
 
         private async Task _FilterReset()
