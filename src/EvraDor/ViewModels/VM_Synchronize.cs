@@ -405,8 +405,8 @@ public class VM_Synchronize : VM_base {
     private bool checkConnection() {
         PogTableInfo tableinfo = SG.ExistujiciTabulky[APP_TABLES.eis_eshop];
         tableinfo.DBBrarovelDataTable.Clear();
-        string tmp = "";
-        checkTable(tableinfo, ref tmp);
+        string sMessageProgres = "";
+        checkTable(tableinfo, ref sMessageProgres);
         return tableinfo.DBBrarovelDataTable.Rows.Count > 0;
     }
     private void checkTable(PogTableInfo _Table, ref string MessageProgres) {
