@@ -323,10 +323,10 @@ namespace EvraDor.ViewModels
 		        bool dirty = false;
 
 				Dictionary<long, eis_salesorder>? ServerSideOrders = DB.getSalesOrders(SE.DBType.PRIVATE_DATA);
-				ObservableCollection<eis_salesorderline>? l = null;
+				ObservableCollection<eis_salesorderline>? lines = null;
 				try
 				{
-					l = DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, ServerSideOrders);
+					lines = DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, ServerSideOrders);
 				}
 				catch (Exception ex)
 				{
@@ -356,16 +356,16 @@ namespace EvraDor.ViewModels
 						item.LoadDataFromJSON();
 						foreach (KeyValuePair<string, int> line in item.LocalLines)
 						{
-							eis_salesorderline c = new eis_salesorderline { Quantity = line.Value };
+							eis_salesorderline orderLine = new eis_salesorderline { Quantity = line.Value };
                             if (item.isReward)
                             {
-	                            c.UnitPrice = 0;
-	                            c.SazbaDesetiny = 0;
-	                            c.TotalPriceVat = 0;
+	                            orderLine.UnitPrice = 0;
+	                            orderLine.SazbaDesetiny = 0;
+	                            orderLine.TotalPriceVat = 0;
 	                            byTotalAmount = 0;
 	                            bytotalamountvat = 0;
-	                            c.Name = "dárek";
-	                            c.Kod = "";
+	                            orderLine.Name = "dárek";
+	                            orderLine.Kod = "";
 	                        } 
 							else
 							{
@@ -376,37 +376,37 @@ namespace EvraDor.ViewModels
 									switch (item.PREDZASOBENI_Typ)
 									{
 										case E.Sortiment_Terminy.STANDART:
-											c.UnitPrice = VM_product.Price;
+											orderLine.UnitPrice = VM_product.Price;
 											break;
 										case E.Sortiment_Terminy.TERMIN1:
-											c.UnitPrice = VM_product.Price_P1_NoDiscount;
+											orderLine.UnitPrice = VM_product.Price_P1_NoDiscount;
 											break;
 										case E.Sortiment_Terminy.TERMIN2:
-											c.UnitPrice = VM_product.Price_P2_NoDiscount;
+											orderLine.UnitPrice = VM_product.Price_P2_NoDiscount;
 											break;
 									}
 
 
 									int desetinyDPH = DI.DI.VM_APP.getDesetinyDPH(VM_product.ID_VatCode);
 
-									c.SazbaDesetiny = desetinyDPH;
-									c.TotalPriceVat = c.Quantity * c.UnitPrice * (1 + (System.Convert.ToDecimal(desetinyDPH) / 1000));
-									byTotalAmount += c.Quantity * c.UnitPrice;
-									bytotalamountvat += c.TotalPriceVat;
+									orderLine.SazbaDesetiny = desetinyDPH;
+									orderLine.TotalPriceVat = orderLine.Quantity * orderLine.UnitPrice * (1 + (System.Convert.ToDecimal(desetinyDPH) / 1000));
+									byTotalAmount += orderLine.Quantity * orderLine.UnitPrice;
+									bytotalamountvat += orderLine.TotalPriceVat;
 									
-									c.Name = VM_product.Name;
-									c.Kod = VM_product.VoucherNr;
+									orderLine.Name = VM_product.Name;
+									orderLine.Kod = VM_product.VoucherNr;
 								}
-								else c.Kod = "";
+								else orderLine.Kod = "";
 						}
 
-							c.ID_eis_salesorderline = 654;
-							c.Dodano = 0;
-							c.StavPolozkyObjednavky = E.StavPolozkyObjednavky.OcekavaZpracovani;
-							c.StavDodani = E.OrderLineDeliveryState.Objednano;
-							c.ID_eis_salesorder = -(int)item.LocalId;
+							orderLine.ID_eis_salesorderline = 654;
+							orderLine.Dodano = 0;
+							orderLine.StavPolozkyObjednavky = E.StavPolozkyObjednavky.OcekavaZpracovani;
+							orderLine.StavDodani = E.OrderLineDeliveryState.Objednano;
+							orderLine.ID_eis_salesorder = -(int)item.LocalId;
 
-							l.Add(c);
+							lines.Add(orderLine);
 						}
 
 						item.TotalAmountVat = bytotalamountvat;
@@ -449,7 +449,7 @@ namespace EvraDor.ViewModels
                     .OrderByDescending(o => o.DateCreated)
 					.ToList());
 				Orders = new ListCollectionView(RefreshedCollection);
-				Lines = new ListCollectionView(l);
+				Lines = new ListCollectionView(lines);
 
 				if (!Equals(LastOrder, null))
 				{
