@@ -1029,19 +1029,19 @@ namespace EvraDor.ViewModels
         }
 
         #region Naplnit záložku "ÚČINNÁ LÁTKA" v panelu filtrace sortimentu
-        private DVM_ParametrValueList_Item _bit25 = new DVM_ParametrValueList_Item() { Name = "bit26", FilterFit = 26 };
-        public DVM_ParametrValueList_Item bit25
+        private DVM_ParametrValueList_Item _bit26 = new DVM_ParametrValueList_Item() { Name = "bit26", FilterFit = 26 };
+        public DVM_ParametrValueList_Item bit26
         {
             get
             {
-                return _bit25;
+                return _bit26;
             }
             set
             {
-                if (object.Equals(_bit25, value))
+                if (object.Equals(_bit26, value))
                     return;
-                _bit25 = value;
-                OnPropertyChanged("bit25");
+                _bit26 = value;
+                OnPropertyChanged("bit26");
             }
         }
         #endregion
