@@ -204,10 +204,8 @@ namespace EvraDor.ViewModels
         public VM_Info()
         {
             VM_APP_Sortiment vm = ViewModelLocator.Instance.VM_Sortiment;
-            int i = 0;
             while (object.Equals(vm, null))
             {
-                i++;
                 vm = ViewModelLocator.Instance.VM_Sortiment;
                 System.Threading.Thread.Sleep(5);
             }
