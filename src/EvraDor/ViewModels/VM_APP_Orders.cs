@@ -441,7 +441,7 @@ namespace EvraDor.ViewModels
 				if (dirty)
 				{
 					using ApplicationDBContext localdb = new();
-					DI.DI.VM_APP.LocalOrders = new ObservableCollection<eis_salesorder>(localdb.LocalSalesOrders.Where(s => s.LocalId > 9).ToList());
+					DI.DI.VM_APP.LocalOrders = new ObservableCollection<eis_salesorder>(localdb.LocalSalesOrders.Where(s => s.LocalId > VM_Application.ciPocetSlotu).ToList());
 				}
 				ObservableCollection<eis_salesorder>? RefreshedCollection = new ObservableCollection<eis_salesorder>(orders
 					.Where(y =>

@@ -22,7 +22,7 @@ namespace EvraDor.ViewModels
         #region SLOTY
 
         /// <summary>Počet slotů; slot WorkOrder wo má v LocalSalesOrders LocalId = (int)wo + 1, lokální objednávky vyšší.</summary>
-        const int ciPocetSlotu = 9;
+        internal const int ciPocetSlotu = 9;
 
         readonly object _lockFor_Sloty = new object();
         eis_salesorder[] _Sloty;
