@@ -84,13 +84,13 @@ namespace EvraDor.ViewModels
             {
                 if (FiltrBit == FilterBits.B53_TOP20)
                 {
-                    // Marke click Filtr TOP20	FND
+                    // Marke click Filtr TOP20
 
                     EvraDor.G.U.AppCenterEvent_User_Customer_Hour_END_USER_ONLY("MARKER KLIK Filtr Top20");
                 }
                 else if (FiltrBit == FilterBits.B09_Prirodni)
                 {
-                    // Marke click Filtr Přírodní	FND
+                    // Marke click Filtr Přírodní
 
                     EvraDor.G.U.AppCenterEvent_User_Customer_Hour_END_USER_ONLY("MARKER KLIK Filtr Přírodní");
                 }
