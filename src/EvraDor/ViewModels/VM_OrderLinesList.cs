@@ -83,7 +83,7 @@ namespace EvraDor.ViewModels
     public class VM_OrderLinesList : VM_base
     {
         #region Properties
-        #region Orders
+        #region Lines
         public ListCollectionView Lines
         {
             get { return _Lines; }
@@ -97,7 +97,7 @@ namespace EvraDor.ViewModels
         }
         private ListCollectionView _Lines;
         #endregion
-        #region Order_Selected
+        #region Line_Selected
         public eis_salesorderline Line_Selected
         {
             get { return _Line_Selected; }
