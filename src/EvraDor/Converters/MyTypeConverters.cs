@@ -475,7 +475,7 @@ namespace EvraDor
             BitArray bits = (BitArray)value;
             string strResult ="";
 
-            if (!boo_OnlyOneBit || enm_OnlyThisBit == default(FilterBits))
+            if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B00_cenova_akce)
             { if (bits[0]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B00_cenova_akce]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B01)
