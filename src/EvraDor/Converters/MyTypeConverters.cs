@@ -476,37 +476,37 @@ namespace EvraDor
             string strResult ="";
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B00_cenova_akce)
-            { if (bits[0]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B00_cenova_akce]); } }
+            { if (bits[(int)FilterBits.B00_cenova_akce]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B00_cenova_akce]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B01)
-            { if (bits[1]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B01]); } }
+            { if (bits[(int)FilterBits.B01]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B01]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B02)
-            { if (bits[2]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B02]); } }
+            { if (bits[(int)FilterBits.B02]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B02]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B03)
-            { if (bits[3]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B03]); } }
+            { if (bits[(int)FilterBits.B03]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B03]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B04)
-            { if (bits[4]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B04]); } }
+            { if (bits[(int)FilterBits.B04]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B04]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B05_podpora_tisk)
-            { if (bits[5]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B05_podpora_tisk]); } }
+            { if (bits[(int)FilterBits.B05_podpora_tisk]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B05_podpora_tisk]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B06_podpora_tv)
-            { if (bits[6]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B06_podpora_tv]); } }
+            { if (bits[(int)FilterBits.B06_podpora_tv]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B06_podpora_tv]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B07_bezprodavace)
-            { if (bits[7]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B07_bezprodavace]); } }
+            { if (bits[(int)FilterBits.B07_bezprodavace]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B07_bezprodavace]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B08_chemicky)
-            { if (bits[8]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B08_chemicky]); } }
+            { if (bits[(int)FilterBits.B08_chemicky]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B08_chemicky]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B09_Prirodni)
-            { if (bits[9]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B09_Prirodni]); } }
+            { if (bits[(int)FilterBits.B09_Prirodni]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B09_Prirodni]); } }
 
             if (!boo_OnlyOneBit || enm_OnlyThisBit == FilterBits.B10)
-            { if (bits[10]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B10]); } }
+            { if (bits[(int)FilterBits.B10]) { strResult += U.AsHexString(C.FilterBitToIcon[FilterBits.B10]); } }
 
             return strResult;
         }
