@@ -26,9 +26,9 @@ namespace EvraDor
 
             DATA_PRO_MOD enm_parameter = (DATA_PRO_MOD)parameter;
 
-            bool isTrue = (bool)value;
+            bool bIsKatalog = (bool)value;
             
-            if (isTrue)
+            if (bIsKatalog)
             { 
                 switch (enm_parameter)  // Use a switch statement to determine the visibility based on the parameter.
                 {
