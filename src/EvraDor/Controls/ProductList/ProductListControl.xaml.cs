@@ -19,9 +19,9 @@ namespace EvraDor.Controls
 
         private void SelectedProduct_ProductChanged(object sender, RoutedEventArgs e)
         {
-            if (DataContext is VM_ProductList vmSortiment)
+            if (DataContext is VM_ProductList vmProductList)
             {
-                vmSortiment.Product_Selected = dataGrid.SelectedItem as Synchronizator.Models.VM_eis_product;
+                vmProductList.Product_Selected = dataGrid.SelectedItem as Synchronizator.Models.VM_eis_product;
             }
         }
 
