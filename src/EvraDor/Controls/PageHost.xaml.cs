@@ -20,8 +20,7 @@ namespace EvraDor.Controls
             InitializeComponent();
             if (DesignerProperties.GetIsInDesignMode(this))
             {
-                var demoPage = new VM_Application().CurrentPage;
-                NewPage.Content = demoPage.ToBasePage(null);
+                NewPage.Content = new VM_Application().CurrentPage.ToBasePage(null);
             }
         }
 
