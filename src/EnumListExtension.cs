@@ -53,8 +53,8 @@ public class EnumListExtension : MarkupExtension {
 				return enumValues;
 			}
 
-			// The Enum is of a Nullable type, so the actual Enum type must be added to the list.
-			Array tempArray= Array.CreateInstance(actualEnumType, enumValues.Length + 1);
+			// The Enum is of a Nullable type, so an empty (null) choice comes first.
+			Array tempArray= Array.CreateInstance(typeof(object), enumValues.Length + 1);
 			enumValues.CopyTo(tempArray, 1);
 			return tempArray;
 		}

@@ -41,9 +41,9 @@ namespace PRITENIX
                         ReceivedDataChunks.Clear();
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
-
+                    Log.L.LogMessageToFileIfLogEnabled(new Log.LogEntry { Function = "ReceiveChunkWithAction", Message = "Nelze zpracovat zprávu " + dataID + ": " + ex.Message });
                 }
             }
 

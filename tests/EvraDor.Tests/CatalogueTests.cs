@@ -5,6 +5,7 @@ using OS_LandaTor_Dalteto.Synchronizator;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Runtime.CompilerServices;
 using Xunit;
 using static EvraDor.Synchronizator.Classes.SE;
 using DB = OS_LandaTor_Dalteto.Synchronizator.Classes.DB;
@@ -82,6 +83,10 @@ namespace EvraDor.Tests
             Fill(t[APP_TABLES.agb_hlavni], pub, Ingredients.Select((latka, i) =>
                 R("evidioid", (i + 1).ToString(), "plodina", "---ucinna-latka---", "indikace", latka, "pripravek", "Prep", "davkovani", i == 0 ? "80 %" : "-",
                   "typaplikace", "", "mesicaplikace", "", "poznamka", "")).ToArray());
+            // použití přípravku: plodina - indikace - dávkování
+            Fill(t[APP_TABLES.agb_hlavni], pub,
+                R("evidioid", "8", "plodina", "Pšenice", "indikace", "padlí", "pripravek", "Prep", "davkovani", "1 l/ha", "typaplikace", "", "mesicaplikace", "", "poznamka", ""),
+                R("evidioid", "9", "plodina", "", "indikace", "plevele", "pripravek", "Prep", "davkovani", "2 l/ha", "typaplikace", "", "mesicaplikace", "", "poznamka", ""));
 
             foreach (var table in new[] { APP_TABLES.eis_pricelist, APP_TABLES.agb_vrnpohyb })
                 SQLiteFunctions.SQLiteValidateTable(DBType.PRIVATE_DATA, t[table], 0);
@@ -135,6 +140,41 @@ namespace EvraDor.Tests
             Assert.Equal(IDtoBit[911], DI.DI.VM_APP.CategoryVyprodejBit);
             Assert.Equal(new List<int> { 910 }, IDToParents[920]);
             Assert.Equal(new List<int> { 920, 910 }, IDToParents[930]);
+
+            // kategorie, které nelze načíst (veřejná DB odpojená), se zapíšou do logu
+            var sortiment = (VM_APP_Sortiment)RuntimeHelpers.GetUninitializedObject(typeof(VM_APP_Sortiment));
+            DB.DetachPublicFromPrivate();
+            try { Assert.Equal(1, TestApp.LoggedDuring("Nelze načíst kategorie: ", () => sortiment.FillCategory(out _))); }
+            finally { TestApp.AttachPublic(); }
+        }
+
+        /// <summary>Výběr kategorie 3. úrovně v jiné větvi zavře dříve vybranou kategorii 2. úrovně (a její 1. úroveň, je-li jiná).</summary>
+        [Fact]
+        public void SetSelectedExpanded_Level3InOtherBranch_ClosesOldBranch()
+        {
+            VM_CategoryList_base L1(int id) => new VM_CategoryL1_Reg { id = id, IsSelected = true, IsExpanded = true };
+            VM_CategoryList_base Child(VM_CategoryList_base parent, VM_CategoryList_base child) { parent.AddChild(child); child.IsSelected = child.IsExpanded = true; return child; }
+            VM_CategoryList_base l1 = L1(1), l1Other = L1(5);
+            VM_CategoryList_base old = Child(l1, new VM_CategoryL2 { id = 2 }), sibling = Child(l1, new VM_CategoryL2 { id = 3 }), other = Child(l1Other, new VM_CategoryL2 { id = 6 });
+            VM_CategoryList_base l3 = Child(sibling, new VM_CategoryL3 { id = 4 }), l3Other = Child(other, new VM_CategoryL3 { id = 7 });
+
+            l3.SetSelectedExpanded(old);
+            Assert.Equal((false, false, true), (old.IsSelected, old.IsExpanded, l1.IsSelected)); // stejná 1. úroveň zůstává
+            l3Other.SetSelectedExpanded(sibling);
+            Assert.Equal((false, false, false, true), (sibling.IsSelected, l1.IsSelected, l1.IsExpanded, l3Other.IsSelected));
+        }
+
+        /// <summary>Galerie produktu patří jeho kmenové kartě: po změně karty se cesta k obrázku načte znovu.</summary>
+        [Fact]
+        public void GalleryImagePath_FollowsMasterCard()
+        {
+            _ = Data.Value;
+            DI.DI.VM_APP.ADD_GalleryImagePath(9901, new SortedList<int, VM_image> { [0] = new VM_image { ImagePath = "kk9901.jpg" } });
+            DI.DI.VM_APP.ADD_GalleryImagePath(9902, new SortedList<int, VM_image> { [0] = new VM_image { ImagePath = "kk9902.jpg" } });
+            var product = new VM_eis_product { ABO_KmenovaKartaID = 9901 };
+            Assert.Equal("kk9901.jpg", product.Gallery1ImagePath);
+            product.ABO_KmenovaKartaID = 9902;
+            Assert.Equal("kk9902.jpg", product.Gallery1ImagePath);
         }
 
         [Fact]
@@ -195,6 +235,7 @@ namespace EvraDor.Tests
             Assert.Equal(items.Select(i => i.FilterFit), DI.DI.VM_APP.Paramter_UcinnaLatka_BIT_2_NAME.Keys);
             Assert.Contains("síra - 80 %", alfa.getDescription_UcinnaLatka);
             Assert.Contains("měď", alfa.getDescription_UcinnaLatka);
+            Assert.Equal("plevele - 2 l/ha\nPšenice - padlí - 1 l/ha", alfa.getDescription_PopisPouziti); // řádek na použití
         }
 
         [Fact]

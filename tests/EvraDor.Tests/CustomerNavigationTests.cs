@@ -70,6 +70,10 @@ namespace EvraDor.Tests
             Assert.Subset(full.ToHashSet(), new HashSet<string> { "i10-C1", "i10-C2", "i10-C3" });
             Assert.DoesNotContain(admin, full);
 
+            // uživatel distributora bez funkce (OZ1..OZ9) má omezená práva
+            Assert.Equal(OSAccountRightType.OZ_limited, DB.getIsLimitedAdminUser(DBType.PRIVATE_DATA, "i10-U0", out string funkce));
+            Assert.Equal("", funkce);
+
             // jiná práva metoda odmítá
             foreach (var other in new[] { OSAccountRightType.User, OSAccountRightType.Katalog, OSAccountRightType.Admin })
                 Assert.Throws<Exception>(() => DB.GetAccountsNonAdmin(DBType.PRIVATE_DATA, other, "i10-OZ"));

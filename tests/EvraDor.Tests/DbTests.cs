@@ -139,6 +139,13 @@ namespace EvraDor.Tests
             await Task.WhenAll(Enumerable.Range(0, 200).Select(i => Task.Run(() => PRITENIX.Log.L.LogMessageToFileAsync(new PRITENIX.Log.LogEntry { Message = marker + " " + i }))));
 
             Assert.Equal(200, File.ReadLines(TestApp.LogFile()).Count(l => l.Contains(marker)));
+
+            // log nad 1 MB se archivuje (logfile.001 …); archivů zůstává deset
+            string big = new string('x', 1024 * 1024);
+            for (int i = 0; i < 11; i++)
+                await PRITENIX.Log.L.LogMessageToFileAsync(new PRITENIX.Log.LogEntry { Message = big });
+            string dir = Path.GetDirectoryName(TestApp.LogFile());
+            Assert.Equal((true, false), (File.Exists(Path.Combine(dir, "logfile.010")), File.Exists(Path.Combine(dir, "logfile.011"))));
         }
 
         [Fact]
@@ -165,6 +172,50 @@ namespace EvraDor.Tests
                 Delete(SG.ExistujiciTabulky[APP_TABLES.eis_product], pub, product);
                 Assert.Empty(DB.ReadTable(pub, "eis_product").Select("evidioid = 'dbtests-2'"));
             });
+        }
+
+        /// <summary>Dávka vložení, která selže (tabulka v databázi chybí), nenechá spojení v rozpracované transakci.</summary>
+        [Fact]
+        public void WriteTable_FailedInsertBatch_RollsBackItsTransaction()
+        {
+            TestApp.Start();
+            PogTableInfo units = SG.ExistujiciTabulky[APP_TABLES.eis_unit];
+            DataTable saved = units.DATA.DataTable;
+            using var cn = new SqliteConnection("Data Source=:memory:");
+            cn.Open();
+            units.DATA.DataTable = DB.ReadTable(DB.DBSelector(ValidatorMode.DATA, units), units.TableName).Clone();
+            for (int i = 0; i < 101; i++)
+            {
+                DataRow dr = units.DATA.DataTable.NewRow();
+                dr["evidioid"] = dr["extid"] = "dbtests-" + i;
+                units.DATA.DataTable.Rows.Add(dr);
+            }
+            try { Assert.False(DB.WriteTable(ValidatorMode.DATA, cn, units)); }
+            finally { units.DATA.DataTable = saved; }
+            Assert.Equal(1L, new SqliteCommand("SELECT 1", cn).ExecuteScalar());
+        }
+
+        /// <summary>Čtení stavu databáze (isDatabaseready, getMonthStamp) nenechá otevřený dotaz: tabulku lze pak zrušit.</summary>
+        [Fact]
+        public void DatabaseStatusReads_CloseTheirReaders()
+        {
+            TestApp.Start();
+            DB.SetDBOk(DBType.PRIVATE_DATA);
+            string sError = "";
+            Assert.False(SQLiteFunctions.isDatabaseready(DBType.PRIVATE_DATA, "nikdo", "nikdo", ref sError));
+            Assert.EndsWith("Chyba 2", sError);
+            SQLiteFunctions.getMonthStamp(DBType.PRIVATE_DATA);
+            new SqliteCommand("CREATE TABLE dbtests_docasna (x); DROP TABLE dbtests_docasna;", DB.DBSelector(DBType.PRIVATE_DATA)).ExecuteNonQuery();
+        }
+
+        [Fact]
+        public void DisconnectAdminDBs_ClosesBothAdminConnections()
+        {
+            TestApp.Start();
+            Assert.True(DB.connectAdminDBs());
+            Assert.True(DB.disconnectAdminDBs());
+            foreach (string field in new[] { "dbConSyncINDIVIDUAL", "dbConData_INDIVIDUAL" })
+                Assert.Equal(ConnectionState.Closed, ((SqliteConnection)typeof(DB).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).State);
         }
 
         [Fact]

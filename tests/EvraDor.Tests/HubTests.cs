@@ -41,6 +41,12 @@ namespace EvraDor.Tests
             var vysledky = Posli(casti, U.ByteArrayToMD5(zip2), prijmi);
             Assert.Equal(new[] { ChunkReceiverReturnValue.NotAll, ChunkReceiverReturnValue.NotAll, ChunkReceiverReturnValue.Done }, vysledky);
             Assert.Equal(new[] { kratka, dlouha }, prijato);
+
+            // zprávu, kterou nelze rozbalit, přijímač zapíše do logu (bez potvrzení ji HUB pošle znovu)
+            TestApp.Start();
+            byte[] poskozena = Encoding.UTF8.GetBytes("není gzip");
+            Assert.Equal(1, TestApp.LoggedDuring("Nelze zpracovat zprávu id", () =>
+                Assert.Equal(ChunkReceiverReturnValue.NotAll, prijmi(0, true, poskozena, U.ByteArrayToMD5(poskozena)))));
         }
 
         [Fact]

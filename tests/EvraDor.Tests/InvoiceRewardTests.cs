@@ -86,6 +86,11 @@ namespace EvraDor.Tests
             HUB.HUB.APP_DOWNLOADER.ReceiveDataIDChunk(sMissing, 0, true, pdf);
             HUB.HUB.APP_DOWNLOADER.StoreAndRemove_DataID(sMissing, sPath, rentanix.G.HG.ByteArrayToMD5(pdf));
             Assert.Equal(sPath, invoices["2024002"].PDF_File_PathAndName);
+
+            // fakturu, kterou nelze přečíst, zapíše přehled faktur do logu
+            WritePrivate(APP_TABLES.eis_salesinvoice, Invoice("2024004", 10, due, ""));
+            new SqliteCommand("UPDATE eis_salesinvoice SET datecreated = 'neplatné datum'", DB.DBSelector(DBType.PRIVATE_DATA)).ExecuteNonQuery();
+            Assert.Equal(1, TestApp.LoggedDuring("neplatné datum", () => new VM_APP_Invoices()));
         }
 
         [Fact]

@@ -181,6 +181,12 @@ namespace EvraDor.Tests
             Assert.Equal((4, 1, 2), (a2.OrderQty, b2.OrderQty, app.OrderItemsCount));
             Assert.Equal(("na dvůr" + Beh, SalesOrderDelivery.NakladakoveOtevrene, SalesOrderPayment.Hotove1, "ADR2"),
                 (app.OrderNote, app.OrderDelivery, app.OrderPayment, app.OrderDeliveryAdressSelected?.adrExtIdCust));
+
+            // uložená adresa už mezi dodacími není: vybere se první
+            app.DodaciAdresy = new ObservableCollection<Nastaveni.DodaciAdresa> { new() { adrExtIdCust = "ADR3", nazev = "Dvůr", ulice = "Nová 3", mesto = "Lhota", psc = "11000" } };
+            app.Order05.isSelected = false;
+            await app.Order05._SetActive(WorkOrder.Order_E);
+            Assert.Equal("ADR3", app.OrderDeliveryAdressSelected?.adrExtIdCust);
         }
 
         static eis_salesorder Ulozena(long localId)

@@ -111,13 +111,8 @@ namespace EvraDor.Tests
 
             Assert.Throws<InvalidCastException>(() => DB.getAllSalesOrderLinesAll(SE.DBType.PRIVATE_DATA, DB.getSalesOrders(SE.DBType.PRIVATE_DATA)));
 
-            static int Logged() => TestApp.LogFile() is string log && File.Exists(log) ? File.ReadLines(log).Count(x => x.Contains("Nelze načíst řádky objednávek")) : 0;
             _ = DI.DI.VM_ORS; // vznikem už načetl objednávky
-            int before = Logged();
-            PRITENIX.Config.CFG.JSON.LOG_Enabled = true;
-            try { DI.DI.VM_ORS.FillOrders(); }
-            finally { PRITENIX.Config.CFG.JSON.LOG_Enabled = false; }
-            Assert.Equal(before + 1, Logged());
+            Assert.Equal(1, TestApp.LoggedDuring("Nelze načíst řádky objednávek", () => DI.DI.VM_ORS.FillOrders()));
         }
 
         [Fact]

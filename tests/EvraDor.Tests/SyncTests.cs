@@ -185,6 +185,11 @@ namespace EvraDor.Tests
 
             Assert.Equal("x<AB-12|K7>y", Functions.GetColumnValue(ds, @"x[$R01:[$C:name:C$]|[$C:code:C$]:$R01$:One([A-Z]+)-(\d+)Three\|(.*):$R01$:<[1]-[2]|[3]>:01R$]y"));
             Assert.Equal("12", Functions.GetColumnValue(ds, @"[$C:{$R02:t:name:$R02$:-(\d+):$R02$:[1]:02R$}:C$]"));
+
+            // blok funkce bez koncové značky svého typu zůstane, jak je
+            var unclosed = Task.Run(() => Functions.GetColumnValue(ds, "[$F25:[$C:code:C$]:26F$]"));
+            Assert.True(unclosed.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("[$F25:K7:26F$]", unclosed.Result);
         }
     }
 }

@@ -52,6 +52,17 @@ namespace EvraDor.Tests
         public static string LogFile() =>
             (string)typeof(PRITENIX.Log.L).GetField("OUT_LOG_FilePathName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 
+        /// <summary>Spustí akci se zapnutým logem a vrátí, kolik řádků s textem v logu přibylo.</summary>
+        public static int LoggedDuring(string _text, Action _action)
+        {
+            static int Count(string text) => LogFile() is string log && File.Exists(log) ? File.ReadLines(log).Count(x => x.Contains(text)) : 0;
+            int before = Count(_text);
+            CFG.JSON.LOG_Enabled = true;
+            try { _action(); }
+            finally { CFG.JSON.LOG_Enabled = false; }
+            return Count(_text) - before;
+        }
+
         /// <summary>
         /// Připojí PUBLIC k PRIVATE jako po synchronizaci (je-li už připojená, nejdřív ji odpojí).
         /// </summary>

@@ -32,7 +32,7 @@ namespace EvraDor
                 }
                 catch
                 {
-                    return "";
+                    return Visibility.Collapsed;
                 }
             }
             else

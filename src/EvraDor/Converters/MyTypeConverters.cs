@@ -228,7 +228,7 @@ namespace EvraDor
                     return 10;
 
                 default:
-                    return new SolidColorBrush(Colors.Red);
+                    return DependencyProperty.UnsetValue;
 
             }
         }
@@ -348,7 +348,7 @@ namespace EvraDor
                     return 2;
 
                 default:
-                    return new SolidColorBrush(Colors.Red);
+                    return DependencyProperty.UnsetValue;
 
             }
         }

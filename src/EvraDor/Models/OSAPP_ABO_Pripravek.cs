@@ -32,7 +32,8 @@ namespace EvraDor.Models
             bool bFrist = true;
             foreach (var item in ordered)
             {
-                if (bFrist) sb.Append('\n');
+                if (sb.Length > 0) sb.Append('\n');
+                bFrist = false;
                 if(item.Value.Plodina.Length>0)
                 {sb.Append(item.Value.Plodina); bFrist=true;}
                 if(item.Value.Indikace.Length>0)

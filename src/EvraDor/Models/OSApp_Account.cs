@@ -105,6 +105,10 @@ namespace EvraDor.Models
                     return this.deliveryDaysListString;
                 }
 
+                if (this.shift == UndefinedDaysShift)
+                {
+                    this.parseTransitConfigOneTimeOnly();
+                }
                 this.OneTimeInitString_deliveryDaysListString();
                 return this.deliveryDaysListString;
             }

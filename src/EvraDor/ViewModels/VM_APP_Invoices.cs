@@ -76,8 +76,9 @@ namespace EvraDor.ViewModels
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new PRITENIX.Log.LogEntry { Function = "FillInvoices", Message = "Nelze načíst faktury: " + ex.Message });
             }
         }
 

@@ -1023,8 +1023,9 @@ namespace EvraDor.ViewModels
             {
                 Categories = OS_LandaTor_Dalteto.Synchronizator.Classes.DB.getCategoriesOBJ(Synchronizator.Classes.SE.DBType.PRIVATE_DATA, out IDtoBit, out IDToCategory);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PRITENIX.Log.L.LogMessageToFileIfLogEnabled(new PRITENIX.Log.LogEntry { Function = "FillCategory", Message = "Nelze načíst kategorie: " + ex.Message });
             }
         }
 

@@ -312,6 +312,10 @@ namespace EvraDor.ViewModels
                 await ToInfoCommandAsync();
             });
 
+            Dev1Command = new PRITENIX.RelayCommand(async () =>
+            {
+                await Dev1CommandAsync();
+            });
             Dev2Command = new PRITENIX.RelayCommand(async () =>
             {
                 await Dev2CommandAsync();

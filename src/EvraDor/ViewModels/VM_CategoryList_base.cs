@@ -136,7 +136,13 @@ namespace EvraDor.ViewModels
                             case EvraDor.E.CategoryLevel.L3:
                                 if (_oldbase.id != this.Parent.id)
                                 {
-                                    break;
+                                    _oldbase.IsSelected = false;
+                                    _oldbase.IsExpanded = false;
+                                    if (_oldbase.Parent.id != this.Parent.Parent.id)
+                                    {
+                                        _oldbase.Parent.IsSelected = false;
+                                        _oldbase.Parent.IsExpanded = false;
+                                    }
                                 }
                                 break;
                         }

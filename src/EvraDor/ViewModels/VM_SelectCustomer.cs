@@ -52,6 +52,7 @@ namespace EvraDor.ViewModels
             {
             }
             FulltextTimer.Tick += new EventHandler(FulltextTimer_Tick);
+            FulltextTimer.Interval = new TimeSpan(0, 0, 0, 0, 250);
 
 
             ReFill();

@@ -112,11 +112,11 @@ public class VM_Synchronize : VM_base {
         DB.SetDBCorupted(SE.DBType.PRIVATE_DATA);
         try {
             await executeSync(SE.SyncExecute.FREE);
+            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
         } catch (Exception exc) {
             string message = exc.Message;
-            Debugger.Break();
-        } finally {
-            DB.SetDBOk(SE.DBType.PRIVATE_DATA);
+            VM_APP.App_Error = "CHYBA " + message;
+            if (Debugger.IsAttached) Debugger.Break();
         }
 
 

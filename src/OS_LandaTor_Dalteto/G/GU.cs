@@ -17,15 +17,15 @@ namespace OS_LandaTor_Dalteto.G
         /// </summary>
         public static string LoremIpsum(int minWords, int maxWords, int minSentences, int maxSentences, int numParagraphs)
         {
-            int numSentences = Random.Shared.Next(minSentences, maxSentences + 1);
-            int numWords = Random.Shared.Next(minWords, maxWords + 1);
             StringBuilder result = new StringBuilder();
             for (int p = 0; p < numParagraphs; p++)
             {
                 if (p > 0)
                     result.Append(Environment.NewLine);
+                int numSentences = Random.Shared.Next(minSentences, maxSentences + 1);
                 for (int s = 0; s < numSentences; s++)
                 {
+                    int numWords = Random.Shared.Next(minWords, maxWords + 1);
                     for (int w = 0; w < numWords; w++)
                     {
                         if (w > 0)

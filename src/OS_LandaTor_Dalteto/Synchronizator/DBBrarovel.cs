@@ -407,17 +407,18 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                 myRequest.ContentType = "application/x-www-form-urlencoded";
                 myRequest.ContentLength = dataStream.Length;
                 //POST
-                Stream newStream = myRequest.GetRequestStream();
+                using Stream newStream = myRequest.GetRequestStream();
 
                 // Send the data.
                 newStream.Write(dataStream, 0, dataStream.Length);
                 newStream.Close();
-                HttpWebResponse response = (HttpWebResponse)myRequest.GetResponse();
+                using HttpWebResponse response = (HttpWebResponse)myRequest.GetResponse();
 
                 Console.WriteLine(response.StatusCode);
                 Console.WriteLine(response.Server);
 
-                sResult = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
+                using var reader = new System.IO.StreamReader(response.GetResponseStream());
+                sResult = reader.ReadToEnd();
             }
             catch (Exception exr)
             {

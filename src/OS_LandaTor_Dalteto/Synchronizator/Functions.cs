@@ -87,6 +87,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                     sExpresion = sExpresion.Replace(sFullExpresion, @"");
                     newDict.Add(sFullExpresion, sLocalExpresion);
                 }
+                else
+                {
+                    break;
+                }
             }
             return newDict;
         }

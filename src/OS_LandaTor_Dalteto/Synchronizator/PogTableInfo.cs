@@ -470,7 +470,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
 
                     sParam += "    <column>vouchernr;datecreated;status;eis_companyid;eis_customerid;eis_currencyid;totalamountmst;name;ico;dic;street;zipcode;city;cus_name;cus_ico;cus_dic;cus_street;cus_zipcode;cus_city;cus_phone;cus_email;del_name;del_street;del_zipcode;del_city;totalamountvatmst;extid;note;eis_termofdeliveryid;eis_termofpaymentid;dateissued;eis_userid;noteint</column>";
-                    sParam += "    <vouchernr>" + sVoucherNr + "</vouchernr>";
+                    sParam += "    <vouchernr>" + System.Security.SecurityElement.Escape(sVoucherNr) + "</vouchernr>";
                     sParam += "    <datecreated>" + dDateCreated + "</datecreated>";
                     sParam += "    <status>1000</status>";// <!--  zprocesováno (status na local agb_salesorder -> zaměněn za status) -->
 
@@ -502,13 +502,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
 
                     sParam += "    <totalamountvatmst>" + sTotalAmountVatMst + "</totalamountvatmst>";
 
-                    sParam += "    <extid>" + sExtid + "</extid>";
+                    sParam += "    <extid>" + System.Security.SecurityElement.Escape(sExtid) + "</extid>";
                     sParam += "    <note>" + System.Security.SecurityElement.Escape(sNote) + "</note>";
                     sParam += "    <eis_termofdeliveryid>" + sTofdID + "</eis_termofdeliveryid>";
                     sParam += "    <eis_termofpaymentid>" + sTofpID + "</eis_termofpaymentid>";
                     sParam += "    <dateissued>" + dDateissued + "</dateissued>";
                     sParam += "    <eis_userid>" + sUserID + "</eis_userid>";
-                    sParam += "    <noteint>" + "customerextid:" + customerextid + "|termofdeliveryextid:" + termofdeliveryextid + "|termofpaymentextid:" + termofpaymentextid + "|userextid:" + userextid + "|deliveryaddressextid:" + deliveryaddressextid + "|warehouseextid:" + warehouseextid + "</noteint>";
+                    sParam += "    <noteint>" + System.Security.SecurityElement.Escape("customerextid:" + customerextid + "|termofdeliveryextid:" + termofdeliveryextid + "|termofpaymentextid:" + termofpaymentextid + "|userextid:" + userextid + "|deliveryaddressextid:" + deliveryaddressextid + "|warehouseextid:" + warehouseextid) + "</noteint>";
 
                     sParam += "  </header>";
                     sParam += "  <lines>";
@@ -553,13 +553,13 @@ namespace OS_LandaTor_Dalteto.Synchronizator
                             sParam += "  <pricevatmst>" + sPricevatmst + "</pricevatmst>";
                             sParam += "  <productname>" + System.Security.SecurityElement.Escape(sProductname) + "</productname>";
                             sParam += "  <productdescription>" + System.Security.SecurityElement.Escape(sProductdescription) + "</productdescription>";
-                            sParam += "  <extid>" + sExtId + "</extid>";
+                            sParam += "  <extid>" + System.Security.SecurityElement.Escape(sExtId) + "</extid>";
                             sParam += "  <order>" + sOrder + "</order>";
                             sParam += "  <eis_vatcodeid>" + sEis_vatcodeid + "</eis_vatcodeid>";
 
-                            sParam += "  <productextid>" + sproductextid + "</productextid>";
+                            sParam += "  <productextid>" + System.Security.SecurityElement.Escape(sproductextid) + "</productextid>";
                             sParam += "  <vat>" + sVat + "</vat>";
-                            sParam += "  <text01>" + "productextid:" + sproductextid + "|unitextid:" + sunitextid + "|vatcodeextid:" + svatcodeextid + "</text01>";
+                            sParam += "  <text01>" + System.Security.SecurityElement.Escape("productextid:" + sproductextid + "|unitextid:" + sunitextid + "|vatcodeextid:" + svatcodeextid) + "</text01>";
 
                             sParam += "</line>";
                         }

@@ -39,10 +39,10 @@ namespace OS_LandaTor_Dalteto.Synchronizator
         {
             try
             {
-                SqliteCommand cmd = DB.DBSelector(dbType).CreateCommand();
+                using SqliteCommand cmd = DB.DBSelector(dbType).CreateCommand();
                 string sSQL = "SELECT monthstamp FROM agb_osdatalocal";
                 cmd.CommandText = sSQL;
-                SqliteDataReader sql_rdr = cmd.ExecuteReader();
+                using SqliteDataReader sql_rdr = cmd.ExecuteReader();
                 if (!sql_rdr.Read()) return 0;
                 if (sql_rdr.HasRows)
                 {
@@ -64,34 +64,34 @@ namespace OS_LandaTor_Dalteto.Synchronizator
             try
             {
                 var cn = DB.DBSelector(dbType);
-                SqliteCommand cmdDbStatus = cn.CreateCommand();
+                using SqliteCommand cmdDbStatus = cn.CreateCommand();
                 string sSQL = "select dbstatus from " +
                                     "agb_osdatalocal " +
                                     "where agb_osdatalocalid = 1 and dbstatus = 1 and date( julianday(dbdate)) < date( julianday(date('now'))+15)";
                 cmdDbStatus.CommandText = sSQL;
-                SqliteDataReader rdrDbStatus = cmdDbStatus.ExecuteReader();
+                using SqliteDataReader rdrDbStatus = cmdDbStatus.ExecuteReader();
                 if (!rdrDbStatus.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 1";
                     return false;
                 }
 
-                SqliteCommand cmdUser = cn.CreateCommand();
+                using SqliteCommand cmdUser = cn.CreateCommand();
                 sSQL = "select extid from eis_user where extid = $extid";
                 cmdUser.CommandText = sSQL;
                 cmdUser.Parameters.AddWithValue("$extid", sUserExtId ?? "");
-                SqliteDataReader rdrUser = cmdUser.ExecuteReader();
+                using SqliteDataReader rdrUser = cmdUser.ExecuteReader();
                 if (!rdrUser.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 2";
                     return false;
                 }
 
-                SqliteCommand cmdCustomer = cn.CreateCommand();
+                using SqliteCommand cmdCustomer = cn.CreateCommand();
                 sSQL = "select extid from eis_customer where extid = $extid;";
                 cmdCustomer.CommandText = sSQL;
                 cmdCustomer.Parameters.AddWithValue("$extid", sCustomerExtId ?? "");
-                SqliteDataReader rdrCustomer = cmdCustomer.ExecuteReader();
+                using SqliteDataReader rdrCustomer = cmdCustomer.ExecuteReader();
                 if (!rdrCustomer.Read())
                 {
                     sError = "userExtID:" + sUserExtId + "-CustomerExtID:" + sCustomerExtId + "- Chyba 3";

@@ -215,7 +215,7 @@ namespace PRITENIX.Log
             await semaphore.WaitAsync();
             try
             {
-                for (int i = iLOG_KeepFiles; i > 0; i--)
+                for (int i = iLOG_KeepFiles - 1; i > 0; i--)
                 {
                     string oldFile = filenamewithcustompath(i);
                     string newFile = filenamewithcustompath(i + 1);

@@ -40,6 +40,7 @@ namespace PRITENIX.ReturnValues
                     return new ReturnValue_Property__OK_Error<T>
                     {
                         Result = ResultEnum__OK_Error.OK,
+                        OkObject = OkObject,
                     };
                 }
             }

@@ -78,8 +78,8 @@ namespace rentanix.G
                 {
                     enableSSL = false;
                 }
-                var msg = new System.Net.Mail.MailMessage();
-                var smtp = new System.Net.Mail.SmtpClient();
+                using var msg = new System.Net.Mail.MailMessage();
+                using var smtp = new System.Net.Mail.SmtpClient();
                 msg.From = new System.Net.Mail.MailAddress(FromMailAddress);
                 foreach (var t in ToMailAddresses)
                 {

@@ -91,7 +91,7 @@ public class Downloader
             TargetObject = _object
         };
         DataID_to_DataToReceive.TryAdd(_DataID, _DownloadItem);
-        DI.DI.VM_APP.StartTimerForDownload(false);
+        DI.DI.VM_APP.StartTimerForDownload(immediate);
     }
 
 

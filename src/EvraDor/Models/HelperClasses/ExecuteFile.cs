@@ -83,13 +83,15 @@ public static class ExecuteFile
             {
                 var resourceInfo = Application.GetResourceStream(new Uri("pack://application:,,,/AppData/" + new FileInfo(DATAID_Soubor).Name));
                 // ... Write it to a byte string.
-                File.WriteAllBytes(sNewFilePath, ReadFully(resourceInfo.Stream));
+                using (var stream = resourceInfo.Stream)
+                    File.WriteAllBytes(sNewFilePath, ReadFully(stream));
             }
 
             OpenBrowser(sNewFilePath);
         }
-        catch
+        catch (Exception exc)
         {
+            MessageBox.Show(exc.Message);
         }
     }
 
@@ -102,7 +104,8 @@ public static class ExecuteFile
             {
                 var resourceInfo = Application.GetResourceStream(new Uri(DATAID_Soubor));
                 // ... Write it to a byte string.
-                File.WriteAllBytes(sNewFilePath, ReadFully(resourceInfo.Stream));
+                using (var stream = resourceInfo.Stream)
+                    File.WriteAllBytes(sNewFilePath, ReadFully(stream));
             }
 
             return sNewFilePath;
@@ -170,6 +173,7 @@ public static class ExecuteFile
             }
             catch (Exception exc)
             {
+                MessageBox.Show(exc.Message);
             }
     }
 
@@ -177,6 +181,7 @@ public static class ExecuteFile
     {
         var tempFilePath = GetTempFile(filename, extension);
         File.WriteAllBytes(tempFilePath, filecontent);
+        TempFiles.Add(tempFilePath);
 
         if (File.Exists(tempFilePath)) OpenBrowser(tempFilePath);
     }

@@ -405,7 +405,9 @@ namespace EvraDor.Synchronizator.Classes
             }
             catch
             {
-
+                // zamčenou databázi smaže příští start (značka .del)
+                if (bForceDelete)
+                    DB.CreateDelFile(sFilename);
             }
         }
         private static void TryDestructDatabases(Boolean bFORCE_DELETE_ALL)

@@ -29,7 +29,7 @@ namespace EvraDor.Synchronizator.Classes
         /// </summary>
         public static bool InitOk
         {
-            get;
+            get { return DatabaseValid; }
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace EvraDor.Synchronizator.Classes
             }
             catch (Exception ex)
             {
-                Debugger.Break();
+                if (Debugger.IsAttached) Debugger.Break();
                 string msg = ex.Message;
                 return false;
                 

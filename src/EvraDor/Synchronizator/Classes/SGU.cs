@@ -51,13 +51,13 @@ namespace EvraDor.Synchronizator.Classes
 
         public static string TimeSpanToString(TimeSpan ts)
         {
-            if (ts.Minutes > 3)
-                return ts.Minutes.ToString() + "+ minut";
+            if (ts.TotalMinutes > 3)
+                return ((int)ts.TotalMinutes).ToString() + "+ minut";
 
-            if (ts.Seconds > 10)
-                return ts.Seconds.ToString() + " sekund";
+            if (ts.TotalSeconds > 10)
+                return ((int)ts.TotalSeconds).ToString() + " sekund";
 
-            return ts.Milliseconds.ToString() + " ms";
+            return ((int)ts.TotalMilliseconds).ToString() + " ms";
         }
 
 

@@ -252,6 +252,8 @@ namespace EvraDor.Synchronizator.Models
                 }
 
                 _ABO_KmenovaKartaID = value;
+                gallery1ImagePath = string.Empty;
+                gallery2ImagePath = string.Empty;
                 OnPropertyChanged(nameof(Gallery1ImagePath));
                 OnPropertyChanged(nameof(Gallery2ImagePath));
                 OnPropertyChanged();

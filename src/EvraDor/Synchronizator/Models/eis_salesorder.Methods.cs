@@ -169,7 +169,7 @@ namespace EvraDor.Synchronizator.Models
             {
                 try
                 {
-                    DI.DI.VM_APP.OrderDeliveryAdressSelected = DI.DI.VM_APP.DodaciAdresy.FirstOrDefault(x => x.adrExtIdCust == this.ExtId_DeliveryAddress);
+                    DI.DI.VM_APP.OrderDeliveryAdressSelected = DI.DI.VM_APP.DodaciAdresy.First(x => x.adrExtIdCust == this.ExtId_DeliveryAddress);
                 }
                 catch
                 {

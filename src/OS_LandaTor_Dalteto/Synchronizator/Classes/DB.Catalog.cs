@@ -146,7 +146,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         private static void dbExecuteStr(DBType dbType, string sqlText)
         {
             SqliteConnection cnn = DBSelector(dbType);
-            new SqliteCommand(sqlText, cnn).ExecuteNonQuery();
+            using var cmd = new SqliteCommand(sqlText, cnn);
+            cmd.ExecuteNonQuery();
         }
 
         private static void dbExecute
@@ -266,7 +267,8 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
 
         private static Byte[] dbGetByteArrayStr(DBType dbType, string CommandText)
         {
-            return (byte[])new SqliteCommand(CommandText, DBSelector(dbType)).ExecuteScalar();
+            using var cmd = new SqliteCommand(CommandText, DBSelector(dbType));
+            return (byte[])cmd.ExecuteScalar();
         }
 
         private static Byte[] dbGetByteArray(DBType dbType, params string[] strings)

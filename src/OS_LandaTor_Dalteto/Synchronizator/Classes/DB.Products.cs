@@ -676,7 +676,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         }
         public static BitmapImage getBitmapImageFromDb(string objectname, string objectid, string objectattribute)
         {
-            while (objectid.StartsWith("0") && objectid.Length > 0)
+            while (objectid.StartsWith("0") && objectid.Length > 1)
             {
                 objectid = objectid.Substring(1);
             }

@@ -420,6 +420,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             try
             {
                 dbConSyncINDIVIDUAL.Close();
+                dbConData_INDIVIDUAL.Close();
                 return true;
             }
             catch
@@ -440,7 +441,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                     if (!File.Exists(oldDB.getDBFullPath()))
                     {
                         DeleteRemainingDBfiles(new List<string> { OS_Konfigurace.Local.getDBFullPath() });
-                        File.Create(oldDB.getDBFullPath());
+                        File.Create(oldDB.getDBFullPath()).Dispose();
                     }
                     #endregion
                     dbConPrivate = new SqliteConnection(OS_Konfigurace.Private.getDBConnectionstring());

@@ -228,7 +228,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         const string AdminUserFunctionOZ9 = "OZ9";
         private static bool isLimitedAdminUser(string funkce)
         {
-            string sFunctionFist3 = funkce.Substring(0, 3);
+            string sFunctionFist3 = funkce.Length < 3 ? funkce : funkce.Substring(0, 3);
             if (sFunctionFist3 == AdminUserFunctionOZ9)
                 return false;
             else
@@ -562,7 +562,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
         {
             // odstraním z objectID úvodní nuly
             // ocekavam hodnotu 00420
-            for (; objectid.StartsWith("0") && objectid.Length > 0; objectid = objectid.Substring(1)) ;
+            for (; objectid.StartsWith("0") && objectid.Length > 1; objectid = objectid.Substring(1)) ;
 
             int i = -1;
             for (int z = 0; z < sysFilesTable.Rows.Count; z++)

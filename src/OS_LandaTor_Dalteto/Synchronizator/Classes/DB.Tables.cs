@@ -285,7 +285,7 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
                             var ssql = cINSSt_end.ToString();
                             if (ssql.Length > 0)
                             {
-                                var tran = cn.BeginTransaction();
+                                using var tran = cn.BeginTransaction();
                                 var cmd = new SqliteCommand(ssql, cn, tran);
                                 foreach (var pi in BlobsAdd)
                                 {
@@ -587,14 +587,14 @@ namespace OS_LandaTor_Dalteto.Synchronizator.Classes
             return DeleteRemainingDBfiles();
         }
 
-        private static void CreateDelFile(string sfile)
+        internal static void CreateDelFile(string sfile)
         {
             try
             {
                 var fnm = sfile + ".del";
                 if (!System.IO.File.Exists(fnm))
                 {
-                    System.IO.File.Create(fnm);
+                    System.IO.File.Create(fnm).Dispose();
                 }
             }
             catch
